@@ -1,0 +1,44 @@
+using UnityEngine;
+
+public class CInstantiateHorseTime : CInstantiateHorses
+{
+	public CInstantiateHorseTime( Texture[] textureHorse, Texture[] texturePerson, GameObject[] objParent ) : base( textureHorse, texturePerson, objParent )
+	{
+	}
+	
+	public override void SetPosition( Transform m_oPlayerHorseTransform, CHorse oPlayer, Vector3 horseBarsPos )
+	{
+		m_oPlayerHorseTransform.parent.position = new Vector3( horseBarsPos.x, 0f, -102.7f );
+		
+		float[] arrAiPosX = new float[] 
+		{ 
+			 horseBarsPos.x - 2.2f
+			,horseBarsPos.x + 2.2f
+			,horseBarsPos.x - 4.4f
+			,horseBarsPos.x + 4.4f
+			,horseBarsPos.x - 6.6f
+			,horseBarsPos.x + 6.6f
+		};
+		
+		float[] arrAiPosZ = new float[] 
+		{
+			-107,
+			-104,
+			-102,
+			-100,
+			-106,
+			-103
+		};
+		
+		int iTemp = 0;
+		for (iTemp = 0; iTemp < CommonData.m_AiCount; iTemp++)
+		{
+			m_arrAiHorseGb[iTemp].transform.parent.position = new Vector3( arrAiPosX [iTemp], -0.03f, arrAiPosZ [iTemp] );
+			m_arrAiHorseGb[iTemp].transform.localPosition = Vector3.zero;
+			
+			m_arrHorsePos[iTemp] = m_arrAiHorseGb[iTemp].transform;
+		}
+		m_arrHorse [iTemp] = oPlayer;
+		m_arrHorsePos [iTemp] = m_oPlayerHorseTransform;
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+
+public class CLongFence : CObstacle
+{
+    void Start()
+    {
+    }
+
+    public override bool IsJump()
+    {
+        return true;
+    }
+}

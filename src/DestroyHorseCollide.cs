@@ -1,0 +1,20 @@
+using System;
+using UnityEngine;
+public class DestroyHorseCollide : MonoBehaviour
+{
+	public GameObject[] arrCollide;
+
+	private void Awake()
+	{
+		if (CFileData.euPhoneConfiguration == EuPhoneConfiguration.enum_config_smallphone && this.arrCollide != null)
+		{
+			int num = this.arrCollide.Length;
+			for (int i = 0; i < num; i++)
+			{
+				UnityEngine.Object.Destroy(this.arrCollide[i]);
+				this.arrCollide[i] = null;
+			}
+			Resources.UnloadUnusedAssets();
+		}
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+public class HourseMaterial : MonoBehaviour
+{
+	public Renderer horseMaterial;
+
+	public Renderer personMaterial;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class StepFlagRotate : MonoBehaviour {
+
+    int factor = 70;
+
+    void Update()
+    {
+        transform.Rotate(Vector3.forward, factor*Time.deltaTime);
+    } 
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class StoreIntance : MonoBehaviour {
+
+	public GameObject objStoreUi;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class materialHorseInStable : MonoBehaviour {
+	
+	public Renderer horseMaterial;
+	
+	
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class promptGeneralGreast : MonoBehaviour
+{
+
+	private float fEndTime = 1.0f;
+
+	private void Update ()
+	{
+		fEndTime -= Time.deltaTime;
+		if (fEndTime < 0) 
+		{
+			gameObject.SetActiveRecursively(false);
+		}
+	}
+}
