@@ -96,6 +96,17 @@ public class CommonData {
 	public const int ADDSPEED_TIME = 8;
 	public const int MAGNET_TIME = 12;
 
+	// 游戏界面按钮标识（同 UI_Sign.PLAY_GAME_UI_*），道具生效时间
+	public const int iSkillPush = 1;
+	public const int iSkillEasy = 2;
+	public const int iSkillPause = 4;
+	public const int iSkillLeft = 5;
+	public const int iSkillRight = 6;
+	public const int iSkillAddSpeed = 7;
+	public const int iSkillAutoJump = 8;
+	public const int iSkillShield = 9;
+	public const int iToolEffectiveTime = 8;
+
 	public const float speedLimit = 250f;
 	public const float powerLimit = 250f;
 	public const float staminaLimit = 250f;

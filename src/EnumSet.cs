@@ -5,7 +5,13 @@ public enum EuRaceState
     racing,
     raceEnd,
     racePause,
-    raceWaitControlTypeSelect
+    raceWaitControlTypeSelect,
+    // 旧名称，都是 raceBefore
+    raceWaitting = raceBefore,
+    raceWaitStartRace = raceBefore,
+    raceInit = raceBefore,
+    init = raceBefore,
+    enumRaceStart = raceBefore,
 }
 
 public enum EuCurPlayAnimation
@@ -58,6 +64,7 @@ public enum EuSiteType
     enum_sitetype_line,
     enum_sitetype_lineAI,
     enum_sitetype_null,
+    enum_sitetype_oval = enum_sitetype_ring,     // 旧名称
 }
 
 public enum FeatureViewPosType
@@ -79,6 +86,7 @@ public enum EuPhoneConfiguration
     enum_config_normal = 0,
     enum_config_medium,
     enum_config_smallphone,
+    enum_HighConfiguration = enum_config_normal, // 旧名称
 }
 
 public enum EuJump
@@ -232,6 +240,13 @@ public enum EuTaskType
     enum_task_across_all_barrier,   //6 第六个任务，通过全部障碍点
     enum_tasktype_perfectjumpnum,   //完美跳跃多少次 7
     enum_tasktype_default,
+    // 旧名称
+    enum_tasktype_racecompletion = enum_tasktype_runalltheway,
+    enum_tasktype_makefault = enum_tasktype_jumpbar,
+    enum_tasktype_getspeedup = enum_tasktype_gainaddspeedtool,
+    enum_tasktype_rankonline = enum_tasktype_morethanrank,
+    enum_tasktype_overcomefault = enum_task_across_all_barrier,
+    enum_tasktype_fullscore = enum_tasktype_perfectjumpnum,
 }
 
 public enum ENUM_SKILL
@@ -308,4 +323,64 @@ public enum NotificationType
 public interface IRewardCallBack
 {
     void SaveRewardData(int taskItem);
+}
+
+// 按钮标识（BaseButton.m_iSign），取 UI_Sign 中对应的值
+public enum btnEnum
+{
+    enum_btn_ui_view = UI_Sign.HORSE_SELECT_UI_BACK,
+    enum_btn_ui_pay = UI_Sign.HORSE_SELECT_UI_PAY,
+    enum_btn_ui_store = UI_Sign.HORSE_SELECT_UI_STORE,
+    enum_btn_ui_rein = UI_Sign.HORSE_SELECT_UI_REIN,
+    enum_btn_ui_shoe = UI_Sign.HORSE_SELECT_UI_SHOE,
+    enum_btn_ui_saddle = UI_Sign.HORSE_SELECT_UI_SADDLE,
+    enum_btn_ui_whip = UI_Sign.HORSE_SELECT_UI_WHIP,
+    enum_btn_ui_start = UI_Sign.HORSE_SELECT_UI_START,
+    enum_btn_ui_left = UI_Sign.HORSE_SELECT_UI_LEFT,
+    enum_btn_ui_right = UI_Sign.HORSE_SELECT_UI_RIGHT,
+}
+
+public enum EuControl
+{
+    enum_clickbtn_pause_restart = UI_Sign.PAUSE_UI_RESTART,
+    enum_clickbtn_pause_resume = UI_Sign.PAUSE_UI_RESUME,
+    enum_clickbtn_pause_quit = UI_Sign.PAUSE_UI_QUIT,
+    enum_clickbtn_change_manual = UI_Sign.PAUSE_UI_MANUAL,
+    enum_clickbtn_change_gravity = UI_Sign.PAUSE_UI_GRAVITY,
+    enum_clickbtn_change_sensitive = UI_Sign.PAUSE_UI_SENSITIVE,
+}
+
+public enum EuGamingUIButtonSign
+{
+    enum_type_restart = UI_Sign.END_UI_RESTART,
+    enum_type_next = UI_Sign.END_UI_NEXT,
+    enum_type_back2mainmenu = UI_Sign.END_UI_QUIT,
+    enum_type_go = UI_Sign.END_UI_GO,
+    enum_type_touch = UI_Sign.TRANSITION_END_UI_TOUCH,
+    enum_type_jump = UI_Sign.JUMP_OTHER_UI,
+}
+
+public enum EnumBtnSign
+{
+    enum_shopCancel = UI_Sign.OFFERTIME_UI_CANCEL,
+    enum_shopPay = UI_Sign.OFFERTIME_UI_PAY,
+    enum_uiConfirmBuyToolOK = 260,      // UI_Sign 中没有对应值
+    enum_uiConfirmBuyToolCancel = 261,
+}
+
+public enum EuClickBtnSign
+{
+    choice_btn_gravity = UI_Sign.CONTROL_SELECT_UI_GRAVITY,
+    choice_btn_manual = UI_Sign.CONTROL_SELECT_UI_MANUAL,
+    btn_yes = UI_Sign.EXIT_UI_YES,      // 控制选择界面的 OK 也用它
+    btn_moregames = UI_Sign.EXIT_UI_MOREGAMES,
+    btn_no = UI_Sign.EXIT_UI_NO,
+}
+
+public enum SIGN_UI
+{
+    SIGN_DAILY_LOGIN_CLAIM = UI_Sign.DAILY_LOGIN_UI_CLAIM,
+    SIGN_DAILY_LOGIN_CANCEL = UI_Sign.DAILY_LOGIN_UI_CANCEL,
+    SIGN_REWARD_CONFIRM_OK = UI_Sign.REWARD_CONFIRM_UI_OK,
+    SIGN_ENDGAME_FULLSCREEN = 262,      // UI_Sign 中没有对应值
 }

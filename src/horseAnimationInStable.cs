@@ -55,7 +55,7 @@ public class horseAnimationInStable : MonoBehaviour
 			}
 			
 			//声音关闭直接返回
-			if(CFileData.g_euHorseSound != EuSound_ON_OFF.enum_sound_on)
+			if(CFileData.g_euHorseSound != EuPlaySoundInStable.enum_horse_play_sound_yes)
 			{
 				return;
 			}
