@@ -61,7 +61,7 @@ public class ShiftUiWithBackground : MonoBehaviour {
 		
 		if( bBlack ){
 			fAlpha = fElapsed ; 
-			if( fAlpha > 0.5f ){
+			if( fAlpha >= 0.5f ){
 				fAlpha = 0.5f ; 
 				bBlack = false ; 
 				fStartTime = Time.time ; 
