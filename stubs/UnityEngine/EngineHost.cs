@@ -156,6 +156,12 @@ namespace UnityEngine
 
 		static bool Live(Component c) { return !c.m_destroyed && !c.m_go.m_asset; }
 
+		static bool Updating(Component c)
+		{
+			MonoBehaviour mb = c as MonoBehaviour;
+			return mb != null && mb.m_started && mb.m_enabled && Live(mb) && mb.m_go.activeInHierarchy;
+		}
+
 		// ---- messages ----
 
 		static MethodInfo FindMethod(Type type, string name, Type argType)
@@ -465,14 +471,12 @@ namespace UnityEngine
 				Send(mb, "Start");
 			}
 
-			// components added during the Updates wait for the next frame
+			// components added, enabled or activated during the Updates wait for the next frame (as Unity's late additions)
 			int count = Components.Count;
+			bool[] updating = new bool[count];
+			for (int i = 0; i < count; i++) updating[i] = Updating(Components[i]);
 			for (int i = 0; i < count; i++)
-			{
-				MonoBehaviour mb = Components[i] as MonoBehaviour;
-				if (mb == null || !mb.m_started || !mb.m_enabled || !Live(mb) || !mb.m_go.activeInHierarchy) continue;
-				Send(mb, "Update");
-			}
+				if (updating[i] && Updating(Components[i])) Send((MonoBehaviour)Components[i], "Update");
 
 			RunInvokes();
 
