@@ -121,7 +121,7 @@ public class BuyToolConfirmUI : UI_Logic
 		switch(baseObj.m_iSign)
 		{
 			case (int)EnumBtnSign.enum_uiConfirmBuyToolOK:
-				DisableGameobject();
+				OnCancel();
 				break;
 					
 			case (int)EnumBtnSign.enum_uiConfirmBuyToolCancel:

@@ -7,6 +7,7 @@
  * shows; its OK calls IninGamingUI and sets bCompleteControlSelect. On a later race the camera
  * calls IninGamingUI itself. Once the HUD is up and the control type chosen, m_bOpenDoor lets
  * CHorseBars open the gate and start the race; from then on the camera follows the player horse.
+ * On level index 3, until the speed-up item tutorial is saved, its chapter shows 3 s into the race.
  */
 using UnityEngine;
 
@@ -76,6 +77,11 @@ public class CTPCamera : MonoBehaviour {
 			{
 				m_bOpenDoor = true;
 				euCameraState = EuCameraState.enum_follow;
+				// 第四关还没教过加速道具：开跑后教玩家使用加速道具
+				if (ChooseLevel.m_iLevelNum == 3 && !CFileData.bUseAddSpeedToolTutorial)
+				{
+					Invoke("ShowUseAddSpeedToolTutorial", 3f);
+				}
 			}
 			Follow(damping * Time.deltaTime);
 			break;
@@ -101,6 +107,19 @@ public class CTPCamera : MonoBehaviour {
 			IninGamingUI();
 			bCompleteControlSelect = true;
 		}
+	}
+
+	// 加速道具教学章节，比赛暂停时稍后再试
+	void ShowUseAddSpeedToolTutorial()
+	{
+		if (GameLogic.m_euRaceState != EuRaceState.racing)
+		{
+			Invoke("ShowUseAddSpeedToolTutorial", 1f);
+			return;
+		}
+		GamingScenceUIMgr.instance.ActiveTutorialUI();
+		CTutorialBaseOperation.instance.euActiveUI = EuCurActiveUI.enum_cur_active_ui_use_addspeedtool;
+		CTutorialBaseOperation.instance.ActiveCurUI();
 	}
 
 	// 跟随玩家马：t 为插值系数，1 为直接到位

@@ -55,7 +55,7 @@ public class GameRank : MonoBehaviour {
 			for(int i=0;i<=CommonData.m_AiCount;i++)
 			{
 				if(m_arrRank[i]==CommonData.m_AiCount)m_iPlayerRank=i+1;
-				GameLogic.instance.m_InstanHorse.m_arrHorse[i].m_iRank=i+1;
+				GameLogic.instance.m_InstanHorse.m_arrHorse[m_arrRank[i]].m_iRank=i+1;
 			}
 		}
 	}

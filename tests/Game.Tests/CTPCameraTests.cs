@@ -90,4 +90,21 @@ public class CTPCameraTests : GameTest
 		Assert.False(Cam.bBlur);
 		AssertNoScriptErrors();
 	}
+
+	[Fact]
+	public void FourthLevelTeachesTheSpeedUpItemOnce()
+	{
+		PlayerPrefs.SetInt("toolAddSpeedCount", 1);
+		RestartCFileData();
+		Assert.True(RaceScene.LoadRacing(3));
+		Assert.True(RaceScene.RunUntil(() => GameLogic.m_euRaceState == EuRaceState.racePause, 4f));
+		Assert.True(GamingScenceUIMgr.instance.objUseAddSpeedToolChapterUI.active);
+
+		Click(RaceScene.HudButton("addSpeed"));
+		Assert.Equal(0, PlayerPrefs.GetInt("toolAddSpeedCount", -1));
+		Assert.Equal(1, PlayerPrefs.GetInt("useAddSpeedToolTutorial", 0));
+		Assert.False(GamingScenceUIMgr.instance.objUseAddSpeedToolChapterUI.active);
+		Assert.True(RaceScene.Racing());
+		AssertNoScriptErrors();
+	}
 }
