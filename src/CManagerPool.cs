@@ -88,6 +88,7 @@ public class CManagerPool {
 		hashtabUsingGameObject = new Hashtable();		
 		oToolParent = new GameObject("toolParent");
 		oToolParent.transform.position = Vector3.zero;
+		bInactiveAllGameObject = true;
         CloneTool();
         
 	}

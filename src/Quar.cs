@@ -27,7 +27,7 @@ public class Quar {
 		len2 = Mathf.Abs(k * pointToCheck_x - pointToCheck_y + b) / Mathf.Sqrt(k * k + 1);
 
 		vtTmp1.x = rect.xLeft; vtTmp1.y = rect.yLeft;
-		vtTmp2.x = rect.xTop; vtTmp2.y = rect.yTop;
+		vtTmp2.x = rect.xDown; vtTmp2.y = rect.yDown;
 		dis = Vector2.Distance(vtTmp1, vtTmp2); 
 		if (len1 + len2 > dis) {
 			return false;
@@ -43,7 +43,7 @@ public class Quar {
 		len2 = Mathf.Abs(k * pointToCheck_x - pointToCheck_y + b) / Mathf.Sqrt(k * k + 1);
 
 		vtTmp1.x = rect.xLeft; vtTmp1.y = rect.yLeft;
-		vtTmp2.x = rect.xDown; vtTmp2.y = rect.yDown;
+		vtTmp2.x = rect.xTop; vtTmp2.y = rect.yTop;
 		dis = Vector2.Distance(vtTmp1, vtTmp2); 
 		if (len1 + len2 > dis) {
 			return false;

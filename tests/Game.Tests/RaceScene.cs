@@ -144,7 +144,7 @@ public static class RaceScene
 		foreach (string[] a in assets)
 		{
 			string[] spec = a;
-			EngineHost.MakeAsset(spec[0], root => { Apply(root, spec[1]); Kids(root, spec[2]); Wire(root, spec[3]); });
+			EngineHost.MakeAsset(spec[0], root => { Apply(root, spec[1]); Kids(root, spec[2]); Wire(root, spec[3]); Arms(root); });
 		}
 		EngineHost.ClipLengths["jumpAnim"] = JumpClipLength;
 		foreach (string clip in IntroClips) EngineHost.ClipLengths[clip] = IntroClipLength;
@@ -193,6 +193,14 @@ public static class RaceScene
 		logic.m_arrTexture = Textures(6);
 		logic.m_arrPersonTexture = Textures(6);
 		SkipButton = Root("jumpBegin@+JumpBeginAnimation", Vector3.zero);
+	}
+
+	// the AI's side points beside an obstacle (ObstacleLeft/Right, CManagerPool.FindNearPosOfObs): half a lane out
+	static void Arms(GameObject root)
+	{
+		Transform left = root.transform.Find("ObstacleLeft"), right = root.transform.Find("ObstacleRight");
+		if (left != null) left.localPosition = new Vector3(-1.4f, 0, 0);
+		if (right != null) right.localPosition = new Vector3(1.4f, 0, 0);
 	}
 
 	static GameObject Root(string spec, Vector3 position)
