@@ -134,7 +134,7 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly List<Object> pendingDestroy = new List<Object>();
 		static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
-		static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string, Type), MethodInfo> methodCache = new Dictionary<(Type, string, Type), MethodInfo>();
 		static long order;
 		internal static int assetDepth, loadDepth;
 		internal static string pendingLoad, currentScene;
@@ -166,7 +166,7 @@ namespace UnityEngine
 
 		static MethodInfo FindMethod(Type type, string name, Type argType)
 		{
-			string key = type.AssemblyQualifiedName + ":" + name + ":" + (argType == null ? "" : argType.Name);
+			var key = (type, name, argType);
 			MethodInfo found;
 			if (methodCache.TryGetValue(key, out found)) return found;
 			for (Type t = type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType)
