@@ -10,11 +10,7 @@ public class DynamicLoadUITests : GameTest
 		MenuScene.Register();
 	}
 
-	static bool Shown(string panel)
-	{
-		GameObject go = MenuScene.Panel(panel);
-		return go != null && go.activeInHierarchy;
-	}
+	static bool Shown(string panel) { return MenuScene.Shown(panel); }
 
 	[Fact]
 	public void MainMenuToToolShopBuyAndBack()

@@ -9,11 +9,7 @@ public class LevelAndShopTests : GameTest
 		MenuScene.Register();
 	}
 
-	internal static bool Shown(string panel)
-	{
-		GameObject go = MenuScene.Panel(panel);
-		return go != null && go.activeInHierarchy;
-	}
+	internal static bool Shown(string panel) { return MenuScene.Shown(panel); }
 
 	internal static GameObject Panel(string panel) { return MenuScene.Panel(panel); }
 

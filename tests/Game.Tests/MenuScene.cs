@@ -166,6 +166,13 @@ public static class MenuScene
 		return t == null ? null : t.gameObject;
 	}
 
+	// The panel is loaded and showing.
+	public static bool Shown(string name)
+	{
+		GameObject go = Panel(name);
+		return go != null && go.activeInHierarchy;
+	}
+
 	// A named child at any depth (the panel itself if it has that name).
 	public static GameObject Child(GameObject panel, string name)
 	{

@@ -10,11 +10,7 @@ public class TitleAndStableTests : GameTest
 
 	static GameObject Title { get { return UIFirstPage.instance.gameObject; } }
 
-	static bool Shows(string panel)
-	{
-		GameObject go = MenuScene.Panel(panel);
-		return go != null && go.activeInHierarchy;
-	}
+	static bool Shows(string panel) { return MenuScene.Shown(panel); }
 
 	static void Returning()
 	{

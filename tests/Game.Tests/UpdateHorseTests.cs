@@ -9,11 +9,7 @@ public class UpdateHorseTests : GameTest
 		MenuScene.Register();
 	}
 
-	static bool Shown(string panel)
-	{
-		GameObject go = MenuScene.Panel(panel);
-		return go != null && go.activeInHierarchy;
-	}
+	static bool Shown(string panel) { return MenuScene.Shown(panel); }
 
 	static string Text(string name)
 	{
