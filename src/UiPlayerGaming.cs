@@ -854,8 +854,12 @@ public class UiPlayerGaming : UI_Logic {
                 DisablePushChapterTutorial();
                 break;
 	        case CommonData.iSkillEasy	://音速口哨 拉
-                m_oAudio.PlaySound(EuAudioType.enum_type_easy);
-                EasyButtonDown();
+                // Once per press, as S's key down: the calls ClickButton makes while the press is held don't repeat it.
+                if (baseObj.m_euNewOpState == BaseButton.EuOpertaeState.ENUM_WAIT)
+                {
+                    m_oAudio.PlaySound(EuAudioType.enum_type_easy);
+                    EasyButtonDown();
+                }
                 break;
             case CommonData.iSkillPause:// 暂停按钮
                 break;
@@ -1025,9 +1029,9 @@ public class UiPlayerGaming : UI_Logic {
 	}
 	void EasyButtonDown()
     {
-        // bTouchEasy is set on every press. A press more than a second after the last accepted
-        // start begins easing and stamps the time; a press within that second ends easing instead,
-        // so double-tapping cancels.
+        // Called once per press (S's key down, or the easy button's first touch). bTouchEasy is set on
+        // every press. A press more than a second after the last accepted start begins easing and
+        // stamps the time; a press within that second ends easing instead, so double-tapping cancels.
         player.bTouchEasy = true;
         //2倍缓冲时间
 		if ((Time.time - fLeaveEasy) > 1) {

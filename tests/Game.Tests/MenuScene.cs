@@ -5,7 +5,7 @@ using UnityEngine;
 
 // The menu scene (StartScence) as a scene file would hold it, and the menu panels the game loads from Resources,
 // built as templates for the paths the game's own code loads (DynamicLoadUI "UI/<Name>", UiTitleAnimation, ChooseLevel,
-// DailyLoginUI, UIDailyTask, CloneHorseInStable). Usage: /work/notes/menu-fixture.md.
+// DailyLoginUI, UIDailyTask, CloneHorseInStable).
 //
 // Layout: every button gets its own 30 x 16 px rect, centred in a cell of a 20 x 20 grid (40 x 24 px cells) over the
 // 800 x 480 screen, so a click at one button's centre hits no other button. Cells that would overlap the rects the

@@ -183,18 +183,28 @@ public class RaceControlTests : GameTest
 		Click(RaceScene.HudButton("easy"));
 		Assert.True(Horse.m_fCurSpeed <= speed - 3);
 		Assert.True(AddSpeedEightSec.bManualDisable);
-
-		EngineHost.Run(1f);
-		EngineHost.KeyDown(KeyCode.S);
+		// A second press within the second cancels the brake: held, the horse does not stop.
+		EngineHost.MousePosition = EngineHost.ScreenCenter(RaceScene.HudButton("easy"));
+		EngineHost.MouseDown();
 		EngineHost.Run(0.5f);
-		Assert.Equal(0, Horse.m_fCurSpeed);
-		float z = RaceScene.Player.transform.position.z;
-		EngineHost.Run(0.5f);
-		Assert.Equal(z, RaceScene.Player.transform.position.z);
-		EngineHost.KeyUp(KeyCode.S);
-		EngineHost.Run(1f);
 		Assert.True(Horse.m_fCurSpeed > 1);
-		Assert.True(RaceScene.Player.transform.position.z > z);
+		EngineHost.MouseUp();
+
+		// Held, the easy button brakes as S does: stopped within half a second, still to the end of the second.
+		foreach (bool key in new bool[] { false, true })
+		{
+			EngineHost.Run(1.5f);
+			if (key) EngineHost.KeyDown(KeyCode.S); else EngineHost.MouseDown();
+			EngineHost.Run(0.5f);
+			Assert.Equal(0, Horse.m_fCurSpeed);
+			float z = RaceScene.Player.transform.position.z;
+			EngineHost.Run(0.5f);
+			Assert.Equal(z, RaceScene.Player.transform.position.z);
+			if (key) EngineHost.KeyUp(KeyCode.S); else EngineHost.MouseUp();
+			EngineHost.Run(1f);
+			Assert.True(Horse.m_fCurSpeed > 1);
+			Assert.True(RaceScene.Player.transform.position.z > z);
+		}
 		AssertNoScriptErrors();
 	}
 
