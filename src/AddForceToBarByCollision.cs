@@ -92,6 +92,7 @@ public class AddForceToBarByCollision : MonoBehaviour {
 	
 	void OnBecameInvisible()
 	{
+		CancelInvoke("ResetData");
 		ResetData();
 	}
 }

@@ -76,6 +76,7 @@ public class AddForceToCrossBarByCollision : MonoBehaviour {
 	
 	void OnBecameInvisible()
 	{
+		CancelInvoke("ResetData");
 		ResetData();
 	}
 }

@@ -140,6 +140,10 @@ public class AiHorse : MonoBehaviour {
             {
                 m_objHorse.m_oHorseEntity.m_fMaxSpeed = speedBuffStepPlusTwo;
             }
+            else
+            {
+                m_objHorse.m_oHorseEntity.m_fMaxSpeed = speedBuffOri;
+            }
             m_objHorse.m_oHorseEntity.m_fInitialSpeed = m_objHorse.m_oHorseEntity.m_fMaxSpeed * 0.5f;
 
             m_oMatchModel.SetMatchSpeed();

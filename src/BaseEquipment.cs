@@ -176,7 +176,8 @@ public class BaseEquipment : MonoBehaviour {
     {
         // Expects a child named "yuandun". When GameLogic.bDisableEffect is set, the child is
         // destroyed and the reference nulled, so the show and hide helpers below do nothing.
-        particleCover = transform.FindChild("yuandun").gameObject;
+        Transform cover = transform.FindChild("yuandun");
+        particleCover = cover != null ? cover.gameObject : null;
         if (GameLogic.bDisableEffect && particleCover != null)
         {
             GameObject.Destroy(particleCover);

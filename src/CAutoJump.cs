@@ -28,6 +28,7 @@ public class CAutoJump : BaseEquipment
 
 	void OnCollisionEnter(Collision other) 
 	{
+        if (!m_bEnable) return;
         DealCollision(other, (int)m_euSkill);
 
 

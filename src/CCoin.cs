@@ -64,6 +64,7 @@ public class CCoin : BaseEquipment {
 	
 	void OnCollisionEnter(Collision other) 
 	{
+		if (!m_bEnable) return;
 		DealCollision(other, (int)m_euSkill);
 
 		// Once touched, the coin stops flying, so the hidden coin does not keep moving toward the

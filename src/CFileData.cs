@@ -897,6 +897,7 @@ public class CFileData : MonoBehaviour {
 			return;
 		}
 
+		horseCount = count;
 		PlayerPrefs.SetInt(HORSE_COUNT, count);
 		PlayerPrefs.Save();
 	}
@@ -972,9 +973,7 @@ public class CFileData : MonoBehaviour {
 		
 		if(!Platform.SetCoins(coinCount)) {
 			
-			if(Application.platform != RuntimePlatform.Android){
-				PlayerPrefs.SetInt(COIN_COUNT, coinCount);
-			}
+			PlayerPrefs.SetInt(COIN_COUNT, coinCount);
 		}
 		
 		if(star > 0) {

@@ -441,7 +441,7 @@ public class CHorse
 
     public void AddStaminaByPerfectJump()
     {
-        m_fCurStamina += 0.1f * m_oHorseEntity.m_fMaxStamina;
+        m_oHorseEntity.m_fCurStamina += 0.1f * m_oHorseEntity.m_fMaxStamina;
 		CheckStamina();
     }
 

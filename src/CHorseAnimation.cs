@@ -126,12 +126,12 @@ public class CHorseAnimation : MonoBehaviour {
     void Update () {
         //马走动状态
         if(GameLogic.m_euRaceState == EuRaceState.raceWaitStartRace||GameLogic.m_euRaceState == EuRaceState.raceWaitControlTypeSelect){
-            if(euCurPlayAnim!=EuCurPlayAnimation.enum_animation_walk){
+            if(euCurPlayAnim!=EuCurPlayAnimation.enum_animation_walk && euCurPlayAnim!=EuCurPlayAnimation.enum_animation_stay){
                 animation.CrossFade(arrAnimationName[1]);
                 euCurPlayAnim = EuCurPlayAnimation.enum_animation_walk;
             }
 
-            if(tsMyself.parent!=null && !tsMyself.parent.animation.IsPlaying(strParentAnimationName))
+            if(euCurPlayAnim!=EuCurPlayAnimation.enum_animation_stay && tsMyself.parent!=null && !tsMyself.parent.animation.IsPlaying(strParentAnimationName))
             {
                 if(Random.Range(0,2)%2==0)
                 {

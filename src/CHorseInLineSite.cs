@@ -479,7 +479,7 @@ public class CHorseInLineSite:CHorse
             }
             else
             {
-                m_bRightCollide = false;
+                m_bRightCollide = true;
                 destQuar = Quaternion.Euler(new Vector3(0,180,0));
                 {
                     transform.rotation = Quaternion.Lerp(transform.rotation,destQuar,m_fCollisionInnerAngleFactor);

@@ -357,7 +357,7 @@ public class CHorseInRingSite : CHorse
                     {
                         Quar.OutOffPoint(ref x, ref y, 0.6f);
 
-                        if (Quar.GetDisToCenter(x, y) < m_fMaxNearCurveDis)
+                        if (Quar.GetDisToCenter(x, y) < Mathf.Sqrt(m_fMaxNearCurveDis))
                         {
                             transform.position = Vector3.Lerp(transform.position, new Vector3(x, transform.position.y, y), fCollisionInnerPosFactor);
                         }
@@ -737,7 +737,7 @@ public class CHorseInRingSite : CHorse
                 }
                 else
                 {
-                    qtDire = Quaternion.Euler(new Vector3(0, 0, 1));
+                    qtDire = Quaternion.Euler(new Vector3(0, 0, 0));
                     transform.rotation = Quaternion.Lerp(transform.rotation, qtDire,
                         m_fCollisionInnerAngleFactor);
                     m_bRightCollide = true;

@@ -26,6 +26,7 @@ public class CMagnet : BaseEquipment {
 
     void OnCollisionEnter(Collision other) 
 	{
+        if (!m_bEnable) return;
         DealCollision(other, (int)m_euSkill);
 
         if (other.gameObject.layer == 21)

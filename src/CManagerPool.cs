@@ -139,7 +139,7 @@ public class CManagerPool {
         if (data > 0 && data < 20) {
 			arrList[iLap].Add(GetSingleNormalNode(data, posIndex));
 		}
-        else if (data > 21 && data < 30) {
+        else if (data > 20 && data < 30) {
 			arrList[iLap].Add(GetSingleTopNode(data, posIndex));
 		}
 		else {
@@ -461,7 +461,7 @@ public class CManagerPool {
             int relIndex2 = bestIndex + 1;
             for (; relIndex2 < arrList[bestLap].Count; relIndex2++) {
                 tmpNode = arrList[bestLap][relIndex2];
-                if (relIndex2 + 1 >= arrList[bestLap].Count || Mathf.Abs(tmpNode.iIndexPos - arrList[bestLap][relIndex2 + 1].iIndexPos) > 2) {
+                if (Mathf.Abs(tmpNode.iIndexPos - arrList[bestLap][relIndex2 - 1].iIndexPos) > 2) {
                     break;
                 }
 

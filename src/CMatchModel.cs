@@ -284,8 +284,8 @@ public class CMatchModel
         curPosTop = transform.position + vtOri + vtDir;
 
         vtDir *=  2;
-        curPosLeft = leftPosTop - vtDir;
-        curPosBottom = leftPosRight - vtDir;
+        curPosLeft = curPosTop - vtDir;
+        curPosBottom = curPosRight - vtDir;
 
         rectCurPos.SetValue(curPosLeft, curPosTop, curPosRight, curPosBottom);
 
@@ -370,7 +370,7 @@ public class CMatchModel
 
         if (Dot > 1e-06f || Dot < -1e-06f)
         {
-            transform.Rotate(0f, -Dot, 0f);
+            transform.Rotate(0f, Vector3.Dot(transform.right, tempAngle) < 0 ? -Dot : Dot, 0f);
         }
     }
 

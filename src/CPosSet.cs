@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public class CPosSet {
@@ -43,7 +44,7 @@ public class CPosSet {
 		{
 			if (j < length)
 			{
-				arrPointRingTop[j] = float.Parse(sl[j]);
+				arrPointRingTop[j] = float.Parse(sl[j], CultureInfo.InvariantCulture);
 			}
 		}
 		
@@ -55,7 +56,7 @@ public class CPosSet {
 		{
 			if (j < length)
 			{
-				arrPointRingBottom[j] = float.Parse(sl1[j]); 
+				arrPointRingBottom[j] = float.Parse(sl1[j], CultureInfo.InvariantCulture); 
 			}
 		}
 	}

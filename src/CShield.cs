@@ -30,6 +30,7 @@ public class CShield : BaseEquipment {
 	 
     void OnCollisionEnter(Collision other) 
 	{
+        if (!m_bEnable) return;
         DealCollision(other, (int)m_euSkill);
 
 

@@ -27,6 +27,7 @@ public class CSpeedIncrease : BaseEquipment {
 
     void OnCollisionEnter(Collision other) 
 	{
+        if (!m_bEnable) return;
         CHorse horse = null;
         if (other.gameObject.layer == 21)
         {

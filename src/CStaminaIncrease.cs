@@ -27,6 +27,7 @@ public class CStaminaIncrease : BaseEquipment {
 
     void OnCollisionEnter(Collision other)
     {
+        if (!m_bEnable) return;
         DealCollision(other, (int)m_euSkill);
         if (other.gameObject.layer == 21)
         {

@@ -234,6 +234,7 @@ public class CTutorialBaseOperation : MonoBehaviour {
 		Vector3 aimPos = oCameraTutorial.camera.ScreenToWorldPoint( pos ) ; 
 		aimPos.z = 3 ; 
 		oParticleRing.transform.position = aimPos ; 
+		oParticleRing.SetActiveRecursively( true ) ; 
 	}
 	
 	public void DisableJumpChapter()

@@ -48,7 +48,7 @@ public class CVerticalBar : CObstacle
             }
             else
             {
-                if (Mathf.Abs(ts.position.x) > transform.position.x)
+                if (Mathf.Abs(ts.position.x) > Mathf.Abs(transform.position.x))
                 {
                     return EuOperateDir.enum_right;
                 }

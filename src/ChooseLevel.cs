@@ -761,6 +761,7 @@ public class ChooseLevel : UI_Logic ,IRewardCallBack{
 				}
 				arrEnableOpenBox[0] = true;
 				objStepFlag[0].active = false;
+				objStepBackgroundFlag[0].active = true;
 				clickbtnStepOne.gameObject.active = true;
 			} else if (CFileData.arrChapterStepRewardFlag[curChapter,0] == 1) {
 					arrEnableOpenBox[0] = false;
@@ -778,6 +779,7 @@ public class ChooseLevel : UI_Logic ,IRewardCallBack{
 					m_oStepBox.DisableFlag(0);
 				}
 				objStepFlag[0].active = false;
+				objStepBackgroundFlag[0].active = true;
 			}
 			
 			
@@ -792,6 +794,7 @@ public class ChooseLevel : UI_Logic ,IRewardCallBack{
 				}
 				arrEnableOpenBox[1] = true;
 				objStepFlag[1].active = false;
+				objStepBackgroundFlag[1].active = true;
 			}  else if (CFileData.arrChapterStepRewardFlag[curChapter,1] == 1) {
 					arrEnableOpenBox[1] = false;
 					if (m_oStepBox != null) {
@@ -810,6 +813,7 @@ public class ChooseLevel : UI_Logic ,IRewardCallBack{
 					m_oStepBox.DisableFlag(1);
 				}
 				objStepFlag[1].active = false;
+				objStepBackgroundFlag[1].active = true;
 			}
 			
 			
@@ -824,6 +828,7 @@ public class ChooseLevel : UI_Logic ,IRewardCallBack{
 				}
 				arrEnableOpenBox[2] = true;
 				objStepFlag[2].active = false;
+				objStepBackgroundFlag[2].active = true;
 			}   else if (CFileData.arrChapterStepRewardFlag[curChapter,2] == 1) {
 					arrEnableOpenBox[2] = false;
 					if (m_oStepBox != null) {
@@ -844,6 +849,7 @@ public class ChooseLevel : UI_Logic ,IRewardCallBack{
 					m_oStepBox.DisableFlag(2);
 				}
 				objStepFlag[2].active = false;
+				objStepBackgroundFlag[2].active = true;
 			}
 		}
 		
@@ -1152,18 +1158,19 @@ public class ChooseLevel : UI_Logic ,IRewardCallBack{
 				break;
 				case 31:
 					// Milestone buttons refuse presses unless ProfilerCurChapterTotalStarStep
-					// marked that step as claimable.
-					if (!arrEnableOpenBox[0]) {
+					// marked that step as claimable, and during a page slide, before it has run
+					// for the new chapter.
+					if (!arrEnableOpenBox[0] || bResumeStart) {
 						return false;
 					}
 				break;
 				case 32:
-					if (!arrEnableOpenBox[1]) {
+					if (!arrEnableOpenBox[1] || bResumeStart) {
 						return false;
 					}
 				break;
 				case 33:
-					if (!arrEnableOpenBox[2]) {
+					if (!arrEnableOpenBox[2] || bResumeStart) {
 						return false;
 					}
 				break;

@@ -237,11 +237,10 @@ public class GameLogic : MonoBehaviour
     }
     private void RefreshToolLine()
     {
-        // Spawns when the total run length is exactly 300, 900, 1500 and so on (300 plus a
-        // multiple of 600); exact float equality is needed, so a total that skips past these
-        // values gives no spawn.
+        // Spawns on the first frame that the total run length reaches 300, 900, 1500 and so on
+        // (300 plus a multiple of 600), within the 10 units that re-arm bRefreshTool.
         float length = m_oPlayer.m_objHorse.m_fTotalRunLength - 300;
-        if (bRefreshTool && length >= 0.0f && length % 600.0f== 0.0f)
+        if (bRefreshTool && length >= 0.0f && length % 600.0f < 10.0f)
         {
             if (m_oPlayer.m_objHorse.m_fTotalRunLength > 0)
             {

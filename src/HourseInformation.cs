@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public struct Equip
@@ -65,16 +66,16 @@ public struct HorseInformation
 		iUnlockLevelCount = unlockLevelCount;
 
 		//配件初始
-		horseRein 	= new Equip(float.Parse(rein[0]),   float.Parse(rein[1]),   float.Parse(rein[2]),   
+		horseRein 	= new Equip(float.Parse(rein[0], CultureInfo.InvariantCulture),   float.Parse(rein[1], CultureInfo.InvariantCulture),   float.Parse(rein[2], CultureInfo.InvariantCulture),   
 		                        int.Parse(rein[3]),   int.Parse(rein[4]),   int.Parse(rein[5]), 
 		                        int.Parse(rein[6]),   int.Parse(rein[7]));
-		horseSaddle = new Equip(float.Parse(saddle[0]), float.Parse(saddle[1]), float.Parse(saddle[2]), 
+		horseSaddle = new Equip(float.Parse(saddle[0], CultureInfo.InvariantCulture), float.Parse(saddle[1], CultureInfo.InvariantCulture), float.Parse(saddle[2], CultureInfo.InvariantCulture), 
 		                        int.Parse(saddle[3]), int.Parse(saddle[4]), int.Parse(saddle[5]), 
 		                        int.Parse(saddle[6]), int.Parse(saddle[7]));
-		horseShoe 	= new Equip(float.Parse(shoe[0]),   float.Parse(shoe[1]),   float.Parse(shoe[2]),  
+		horseShoe 	= new Equip(float.Parse(shoe[0], CultureInfo.InvariantCulture),   float.Parse(shoe[1], CultureInfo.InvariantCulture),   float.Parse(shoe[2], CultureInfo.InvariantCulture),  
 		                        int.Parse(shoe[3]),   int.Parse(shoe[4]),   int.Parse(shoe[5]), 
 		                        int.Parse(shoe[6]),   int.Parse(shoe[7]));
-		horseWhip	= new Equip(float.Parse(whip[0]),   float.Parse(whip[1]),   float.Parse(whip[2]),   
+		horseWhip	= new Equip(float.Parse(whip[0], CultureInfo.InvariantCulture),   float.Parse(whip[1], CultureInfo.InvariantCulture),   float.Parse(whip[2], CultureInfo.InvariantCulture),   
 		                        int.Parse(whip[3]),   int.Parse(whip[4]),   int.Parse(whip[5]), 
 		                        int.Parse(whip[6]),   int.Parse(whip[7]));
 
@@ -141,7 +142,7 @@ public class PlayerHorseData
 		{
 			if(temp >= length)
 			{
-				return;
+				break;
 			}
 			
 			string[] tempArr 	= strArr[temp].ToString().Split(new char[]{','});
@@ -174,10 +175,10 @@ public class PlayerHorseData
 			}
 			
 			arrHorseInformation[temp] = new HorseInformation(temp,
-			                                        		 float.Parse(tempArr[0]),
-															 float.Parse(tempArr[1]),
-															 float.Parse(tempArr[2]),
-															 float.Parse(tempArr[3]),
+			                                        		 float.Parse(tempArr[0], CultureInfo.InvariantCulture),
+															 float.Parse(tempArr[1], CultureInfo.InvariantCulture),
+															 float.Parse(tempArr[2], CultureInfo.InvariantCulture),
+															 float.Parse(tempArr[3], CultureInfo.InvariantCulture),
 															 int.Parse(tempArr[4]),
 															 int.Parse(tempArr[5]),
 															 int.Parse(tempArr[6]),

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public struct Level
@@ -162,7 +163,7 @@ public class LevelInformation
 				
 				euFirst,							//赠送道具类型
 				short.Parse(tempTask[20]),			//赠送道具数量
-				float.Parse(tempTask[21]));			//出现广告的时间
+				float.Parse(tempTask[21], CultureInfo.InvariantCulture));			//出现广告的时间
 		}
 		
 		int iLen = 8;

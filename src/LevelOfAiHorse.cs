@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using System.Collections.Generic;
 
@@ -53,15 +54,15 @@ public static class LevelOfAiHorse
 				break;
 			}
 			//难度id - 1表示编号
-			float fRunSpeedLimit = float.Parse(arr[3]);			
-			float fStaminaLimit = float.Parse(arr[4]);		
-			float fInitStamina = float.Parse(arr[5]);		
-			float fInitSpeed = float.Parse(arr[6]);			
-			float fInitPower = float.Parse(arr[7]);		
+			float fRunSpeedLimit = float.Parse(arr[3], CultureInfo.InvariantCulture);			
+			float fStaminaLimit = float.Parse(arr[4], CultureInfo.InvariantCulture);		
+			float fInitStamina = float.Parse(arr[5], CultureInfo.InvariantCulture);		
+			float fInitSpeed = float.Parse(arr[6], CultureInfo.InvariantCulture);			
+			float fInitPower = float.Parse(arr[7], CultureInfo.InvariantCulture);		
 
-			float fStaminaConsume = float.Parse(arr[8]);	
-			float fSprintConsume = float.Parse(arr[9]);		
-			float fJumpProbability = float.Parse(arr[10]);	
+			float fStaminaConsume = float.Parse(arr[8], CultureInfo.InvariantCulture);	
+			float fSprintConsume = float.Parse(arr[9], CultureInfo.InvariantCulture);		
+			float fJumpProbability = float.Parse(arr[10], CultureInfo.InvariantCulture);	
 			
 			HorseData horseData = new HorseData(fRunSpeedLimit, fStaminaLimit, fInitStamina, fInitSpeed, fInitPower,
 			                                    fStaminaConsume, fSprintConsume, fJumpProbability);

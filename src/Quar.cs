@@ -3,8 +3,6 @@ using UnityEngine;
 public class Quar {
 
 
-	private static float k;
-	private static float b;
 	private static float len1;	
 	private static float len2;	
 	private static float dis;
@@ -18,13 +16,9 @@ public class Quar {
 		}
 		// 辨别是否为同一边 同一边则不考虑
 		// check X
-		k = (rect.yLeft - rect.yTop) / (rect.xLeft - rect.xTop);
-		b = rect.yLeft - k * rect.xLeft;
-		len1 = Mathf.Abs(k * pointToCheck_x - pointToCheck_y + b) / Mathf.Sqrt(k * k + 1);
+		len1 = DisToLine(rect.xLeft, rect.yLeft, rect.xTop, rect.yTop, pointToCheck_x, pointToCheck_y);
 
-		k = (rect.yDown - rect.yRight) / (rect.xDown - rect.xRight);
-		b = rect.yDown - k * rect.xDown;
-		len2 = Mathf.Abs(k * pointToCheck_x - pointToCheck_y + b) / Mathf.Sqrt(k * k + 1);
+		len2 = DisToLine(rect.xDown, rect.yDown, rect.xRight, rect.yRight, pointToCheck_x, pointToCheck_y);
 
 		vtTmp1.x = rect.xLeft; vtTmp1.y = rect.yLeft;
 		vtTmp2.x = rect.xDown; vtTmp2.y = rect.yDown;
@@ -34,13 +28,9 @@ public class Quar {
 		}
 		
 		// check Y
-		k = (rect.yLeft - rect.yDown) / (rect.xLeft - rect.xDown);
-		b = rect.yLeft - k * rect.xLeft;
-		len1 = Mathf.Abs(k * pointToCheck_x - pointToCheck_y + b) / Mathf.Sqrt(k * k + 1);
+		len1 = DisToLine(rect.xLeft, rect.yLeft, rect.xDown, rect.yDown, pointToCheck_x, pointToCheck_y);
 
-		k = (rect.yTop - rect.yRight) / (rect.xTop - rect.xRight);
-		b = rect.yTop - k * rect.xTop;
-		len2 = Mathf.Abs(k * pointToCheck_x - pointToCheck_y + b) / Mathf.Sqrt(k * k + 1);
+		len2 = DisToLine(rect.xTop, rect.yTop, rect.xRight, rect.yRight, pointToCheck_x, pointToCheck_y);
 
 		vtTmp1.x = rect.xLeft; vtTmp1.y = rect.yLeft;
 		vtTmp2.x = rect.xTop; vtTmp2.y = rect.yTop;
@@ -49,6 +39,11 @@ public class Quar {
 			return false;
 		}
 		return true;
+	}
+
+	// Distance from the point to the line through (x1, y1) and (x2, y2), vertical lines included.
+	private static float DisToLine(float x1, float y1, float x2, float y2, float x, float y) {
+		return Mathf.Abs((x2 - x1) * (y - y1) - (y2 - y1) * (x - x1)) / Mathf.Sqrt((x2 - x1) * (x2 - x1) + (y2 - y1) * (y2 - y1));
 	}
 
 	public static bool IsInside(CRect rect, Point pointToCheck) {

@@ -1063,6 +1063,10 @@ public class ShiftHorseOp: object
         {
             this.bLeftSideOfStable = false;
         }
+        else
+        {
+            this.bLeftSideOfStable = true;
+        }
     }
 
     /// <summary>

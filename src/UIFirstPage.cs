@@ -180,6 +180,10 @@ public class UIFirstPage : UI_Logic
 		{
 			DynamicLoadUI.instance.ActiveDailyBonusAwakeUI();
 		}
+		else
+		{
+			DynamicLoadUI.instance.InactiveDailyBonusAwakeUI();
+		}
 	}
 
 	private void Update()

@@ -441,7 +441,7 @@ public class UiEnd : UI_Logic
 
         if (totalReward > 0)
         {
-            perFrameDelta = totalReward / 2;
+            perFrameDelta = totalReward / 2f;
             bUpdateTotalReward = true;
             m_oAudio.PlaySound(EuAudioType.enum_type_reward);
         }

@@ -10,6 +10,7 @@ public class promptGeneralGreast : MonoBehaviour
 		fEndTime -= Time.deltaTime;
 		if (fEndTime < 0) 
 		{
+			fEndTime = 1.0f;
 			gameObject.SetActiveRecursively(false);
 		}
 	}

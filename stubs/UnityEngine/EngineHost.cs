@@ -270,6 +270,11 @@ namespace UnityEngine
 			invokes.Add(new InvokeEntry { target = target, method = m, due = time + delay, rate = rate, repeat = rate > 0, seq = ++order });
 		}
 
+		internal static void CancelInvoke(MonoBehaviour target, string name)
+		{
+			invokes.RemoveAll(e => e.target == target && e.method.Name == name);
+		}
+
 		static void RunInvokes()
 		{
 			while (true)
