@@ -234,7 +234,6 @@ public class CTutorialBaseOperation : MonoBehaviour {
 		Vector3 aimPos = oCameraTutorial.camera.ScreenToWorldPoint( pos ) ; 
 		aimPos.z = 3 ; 
 		oParticleRing.transform.position = aimPos ; 
-		oParticleRing.SetActiveRecursively( true ) ; 
 	}
 	
 	public void DisableJumpChapter()

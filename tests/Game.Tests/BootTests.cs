@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -27,14 +28,26 @@ public class BootTests : GameTest
 		File.Delete(file);
 	}
 
+	// On a device whose language writes 3,5 for 3.5, as well.
 	[Fact]
 	public void InitGameDataLoadsTheLevelAndHorseTables()
 	{
-		EngineHost.BuildScene(() => new GameObject("InitGameData").AddComponent<InitGameData>());
+		CultureInfo device = CultureInfo.CurrentCulture;
+		CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = comma;
+		try
+		{
+			ResetGameStatics();
+			EngineHost.BuildScene(() => new GameObject("InitGameData").AddComponent<InitGameData>());
+		}
+		finally { CultureInfo.CurrentCulture = device; }
 		Assert.Equal(60, LevelInformation.arrLevel.Length);
 		Assert.True(LevelInformation.arrLevel[0].sPersonCount > 1);
 		Assert.Equal(6, PlayerHorseData.arrHorseInformation.Length);
 		Assert.True(PlayerHorseData.arrHorseInformation[2].iPrice > 0);
+		Assert.Equal(23.2f, LevelOfAiHorse.arrLevelHorse[1].arrHorseData[0].fSpeedLimit);
 		AssertNoScriptErrors();
 	}
 }

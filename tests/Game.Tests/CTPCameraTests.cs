@@ -53,16 +53,19 @@ public class CTPCameraTests : GameTest
 	[Fact]
 	public void FirstRaceWaitsForTheControlTypeThenStarts()
 	{
+		EngineHost.ClipLengths["stayAnim"] = EngineHost.ClipLengths["stay"] = 100f;
 		RaceScene.Load(RaceScene.TutorialLevel, tutorialDone: false);
 		Assert.True(RaceScene.RunUntil(() => GameLogic.m_euRaceState == EuRaceState.raceWaitControlTypeSelect));
 		GameObject chapter = GamingScenceUIMgr.instance.objControlSelectUI;
 		Assert.True(chapter.active);
 		Assert.Null(UiPlayerGaming.instance);
 
-		// nothing starts while the player chooses
+		// nothing starts while the player chooses; the horse stands in one stay clip that plays on
 		EngineHost.Run(2f);
 		Assert.Equal(EuRaceState.raceWaitControlTypeSelect, GameLogic.m_euRaceState);
 		Assert.Equal(EuRaceState.raceBefore, CPlayer.m_oInstance.m_objHorse.m_euRaceState);
+		Animation horse = CPlayer.m_oInstance.animation;
+		Assert.True(horse["stayAnim"].time + horse["stay"].time > 1f);
 
 		Click(RaceScene.Child(chapter, "gravityIcon"));
 		Assert.True(CFileData.bGravity);

@@ -280,11 +280,14 @@ public class RaceControlTests : GameTest
 		GameObject top = RaceScene.Child(RaceScene.Spawn("ObstacleCross", 3f), "JumpTop");
 		EngineHost.TapKey(KeyCode.Space);
 		Assert.True(RaceScene.RunUntil(() => JumpClip(RaceScene.Player).normalizedTime > 0.27f, 1f));
+		Horse.m_oHorseEntity.m_fCurStamina = Horse.m_oHorseEntity.m_fMaxStamina * 0.5f;
 		RaceScene.Collide(RaceScene.Player, top);
 		Land();
 		Assert.Equal(2, Horse.m_iJumpTimesSuccess);
 		Assert.Equal(1, Horse.m_iPerfectJumpCount);
 		Assert.True(RaceScene.Child(RaceScene.Player, "excellentJump").active);
+		// the perfect jump's stamina bonus, a tenth of the most
+		Assert.True(Horse.m_oHorseEntity.m_fCurStamina > Horse.m_oHorseEntity.m_fMaxStamina * 0.55f);
 		AssertNoScriptErrors();
 	}
 
@@ -349,11 +352,37 @@ public class RaceControlTests : GameTest
 		Assert.Equal(12, horse.m_fCurSpeed);
 		Assert.True(RaceScene.RunUntil(() => !horse.m_bJump, 2f));
 
+		// an AI heading a little off the straight to the inside turns back to it
+		Ai[2].transform.eulerAngles = new Vector3(0, -10, 0);
+		EngineHost.Step();
+		Assert.True(Ai[2].transform.forward.z > 0.999f);
+
 		Ai[1].transform.position = new Vector3(121, 0, 87);
 		Ai[1].transform.eulerAngles = Vector3.zero;
 		Assert.True(RaceScene.RunUntil(() => Ai[1].transform.position.z > 95, 2f));
 		Assert.True(Mathf.Abs(Ai[1].transform.position.x - 121) > 1);
 		AssertNoScriptErrors();
+	}
+
+	// The AI's area checks: an axis-aligned rectangle, as on a straight, and a vertical bar on the straight at x < 0.
+	[Fact]
+	public void AiAreaChecksHoldOnBothStraights()
+	{
+		CRect rect = new CRect();
+		rect.SetValue(new Vector3(119.2f, 0, 6.72f), new Vector3(120.4f, 0, 6.72f), new Vector3(120.4f, 0, -3.36f), new Vector3(119.2f, 0, -3.36f));
+		Assert.True(Quar.IsInRect(rect, 119.8f, 0));
+		Assert.False(Quar.IsInRect(rect, 125f, 0));
+
+		GameObject bar = new GameObject("vertical");
+		bar.transform.position = new Vector3(-121, 0, 0);
+		CVerticalBar vertical = bar.AddComponent<CVerticalBar>();
+		vertical.Init();
+		Transform horse = new GameObject("horse").transform;
+		horse.position = new Vector3(-120.5f, 0, 1);
+		horse.eulerAngles = new Vector3(0, 180, 0);
+		Assert.Equal(EuOperateDir.enum_left, vertical.GetOperateDir(horse, null, false));
+		horse.position = new Vector3(-121.5f, 0, 1);
+		Assert.Equal(EuOperateDir.enum_right, vertical.GetOperateDir(horse, null, false));
 	}
 
 	[Fact]

@@ -145,6 +145,10 @@ public class RaceToolsAndEndTests : GameTest
 		EngineHost.Step();
 		Assert.Equal(1, Horse.m_iCoinCount);
 		Assert.False(coin.renderer.enabled);
+		// while it is hidden, touching it again gives nothing
+		RaceScene.Collide(coin, RaceScene.Player);
+		EngineHost.Step();
+		Assert.Equal(1, Horse.m_iCoinCount);
 
 		foreach (string tool in new[] { "addSpeed", "shield", "autoJump", "magnet" })
 			RaceScene.Collide(Spawn(tool), RaceScene.Player);
@@ -165,6 +169,10 @@ public class RaceToolsAndEndTests : GameTest
 		// a taken coin comes back 2 s later
 		EngineHost.Run(2f);
 		Assert.True(coin.renderer.enabled);
+
+		// an item without the optional cover effect
+		new GameObject("addPower").AddComponent<CStaminaIncrease>();
+		EngineHost.Step();
 		AssertNoScriptErrors();
 	}
 
@@ -423,6 +431,10 @@ public class RaceToolsAndEndTests : GameTest
 		Assert.True(RaceScene.LoadRacing(RaceScene.LineLevel));
 		Assert.Equal(1000 - 91, RaceScene.Destination.transform.position.z);
 		EngineHost.Run(1f);
+		// a run length past 300 sends the items already passed back to the pool
+		MovePlayerTo(210);
+		EngineHost.Step();
+		foreach (Transform t in RaceScene.ToolParent().transform) Assert.False(t.gameObject.active && t.position.z < 207);
 		MovePlayerTo(600);
 		Assert.Equal(693, Horse.m_fTotalRunLength);
 		Assert.Equal(420, RaceScene.Child(RaceScene.Field, "farm2").transform.position.z);

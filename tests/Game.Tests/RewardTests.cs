@@ -164,6 +164,13 @@ public class RewardTests : GameTest
 		Assert.False(Shown("RewardConfirmUI"));
 		AssertCoins(0);
 		Assert.Equal(0, PlayerPrefs.GetInt("step0_1", 0));
+
+		// chapter 0's claimable first step does not carry over to chapter 1 while the page slides
+		MenuScene.ClickButton("LevelUI", "nextpage");
+		MenuScene.ClickButton("LevelUI", "step1");
+		EngineHost.Run(0.6f);
+		Assert.False(Shown("RewardConfirmUI"));
+		Assert.Equal(0, PlayerPrefs.GetInt("step1_0", 0));
 		AssertNoScriptErrors();
 	}
 
