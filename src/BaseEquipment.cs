@@ -174,8 +174,9 @@ public class BaseEquipment : MonoBehaviour {
 
     protected void ForbidingParticle()
     {
-        // Expects a child named "yuandun". When GameLogic.bDisableEffect is set, the child is
-        // destroyed and the reference nulled, so the show and hide helpers below do nothing.
+        // Reads the optional child "yuandun". Without it, or when GameLogic.bDisableEffect is set
+        // (the child is destroyed), the reference is null, so the show and hide helpers below do
+        // nothing.
         Transform cover = transform.FindChild("yuandun");
         particleCover = cover != null ? cover.gameObject : null;
         if (GameLogic.bDisableEffect && particleCover != null)
