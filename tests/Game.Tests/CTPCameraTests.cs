@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Issue 4: the race camera plays the intro, asks for the control type on a first race, and lets CHorseBars start the race.
+// The race camera plays the intro, asks for the control type on a first race, and lets CHorseBars start the race.
 public class CTPCameraTests : GameTest
 {
 	static CTPCamera Cam { get { return CTPCamera.m_oInstance; } }

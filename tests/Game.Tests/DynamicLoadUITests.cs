@@ -2,7 +2,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Issue 3: the menu scene's panel manager, driven as the screens call it.
+// The menu scene's panel manager, driven as the screens call it.
 public class DynamicLoadUITests : GameTest
 {
 	public DynamicLoadUITests()

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Issue 7: the level map to the race, the equipment upgrade, the shops and the way back from them (jobs M15-M19, M26).
+// The level map to the race, the equipment upgrade, the shops and the way back from them.
 public class LevelAndShopTests : GameTest
 {
 	public LevelAndShopTests()

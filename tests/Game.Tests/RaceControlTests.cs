@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Issue 8, race jobs R1-R8: enter a race, skip the intro, choose the control type, the gate, push, brake, steer, jump;
+// Enter a race, skip the intro, choose the control type, the gate, push, brake, steer, jump;
 // and the AI horses and the ranking.
 public class RaceControlTests : GameTest
 {

@@ -3,8 +3,8 @@ using System.Reflection;
 using UnityEngine;
 
 // The race scenes, GameScence (ring) and DirectFarmScence (line), as their scene files would load them: the root scripts with
-// their wired fields, in an order free of the start-up hazards of shared/engine.md §7, and the prefabs and panels the race loads
-// from Resources (§10).
+// their wired fields, in an order free of start-up hazards, and the prefabs and panels the race loads
+// from Resources.
 //
 // Objects are written as specs: "name" then markers: @ button (GUITexture at its own screen spot), # GUITexture, $ GUIText,
 // ~ AudioSource, ! Renderer, % Animation, =N layer, +Type component. "a/b" makes b under a. In a list of specs, "x:" makes the

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Issue 8, race jobs R9-R18: tools, pick-ups, pause, race store, finish and end screen, tutorial, HUD, line track.
+// Race tools, pick-ups, pause, race store, finish and end screen, tutorial, HUD, line track.
 public class RaceToolsAndEndTests : GameTest
 {
 	static CHorse Horse { get { return CPlayer.m_oInstance.m_objHorse; } }

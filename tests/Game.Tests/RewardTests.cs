@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Issue 7: daily tasks, the limited-time offer, chapter star milestones, first-clear items and the rate prompt (jobs M20-M24).
+// Daily tasks, the limited-time offer, chapter star milestones, first-clear items and the rate prompt.
 public class RewardTests : GameTest
 {
 	public RewardTests()

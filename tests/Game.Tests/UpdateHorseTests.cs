@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Issue 5: the "my horse" screen, opened by the main menu's myhorse button: buy a horse, upgrade its equipment.
+// The "my horse" screen, opened by the main menu's myhorse button: buy a horse, upgrade its equipment.
 public class UpdateHorseTests : GameTest
 {
 	public UpdateHorseTests()
