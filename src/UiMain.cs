@@ -262,14 +262,14 @@ public class UiMain : UI_Logic
 			if(strSelectShop.Equals(com.name.ToLower()))
 			{
 				clickbtnShop			=	com.gameObject.AddComponent<ClickButton>();
-				clickbtnShop.m_iSign	=	40;
+				clickbtnShop.m_iSign	=	UI_Sign.MAIN_UI_SHOP;
 				commonbuttonSet(clickbtnShop);
 			}
 			else
 			if(btnOffertimeName.Equals(com.gameObject.name))
 			{
 				clickbtnOffertime			=	com.gameObject.AddComponent<ClickButton>();
-				clickbtnOffertime.m_iSign	=	48;
+				clickbtnOffertime.m_iSign	=	UI_Sign.MAIN_UI_OFFERTIME;
 				commonbuttonSet(clickbtnOffertime);
 				Invoke("ResetClickbtnOfferTime", 0.6f);
 				Invoke("ResetClickbtnOfferTime", 0.8f);
@@ -279,49 +279,49 @@ public class UiMain : UI_Logic
 			if(strSelectSinglePlayer.Equals(com.name.ToLower()))
 			{
 				clickbtnSinglePlayer			=	com.gameObject.AddComponent<ClickButton>();
-				clickbtnSinglePlayer.m_iSign	=	42;
+				clickbtnSinglePlayer.m_iSign	=	UI_Sign.MAIN_UI_SINGLEPLAYER;
 				commonbuttonSet(clickbtnSinglePlayer);
 			}
 			else
 			if(strSelectMyHorse.Equals(com.name.ToLower()))
 			{
 				clickbtnMyHorse					=	com.gameObject.AddComponent<ClickButton>();
-				clickbtnMyHorse.m_iSign			=	41;
+				clickbtnMyHorse.m_iSign			=	UI_Sign.MAIN_UI_MYHORSE;
 				commonbuttonSet(clickbtnMyHorse);
 			}
 			else
 			if(strSelectLeft.Equals(com.name.ToLower()))
 			{
 				clickbtnLeft					=	com.gameObject.AddComponent<ClickButton>();
-				clickbtnLeft.m_iSign			=	43;
+				clickbtnLeft.m_iSign			=	UI_Sign.MAIN_UI_LEFT;
 				commonbuttonSet(clickbtnLeft);
 			}
 			else
 			if(strSelectRight.Equals(com.name.ToLower()))
 			{
 				clickbtnRight					=	com.gameObject.AddComponent<ClickButton>();
-				clickbtnRight.m_iSign			=	44;
+				clickbtnRight.m_iSign			=	UI_Sign.MAIN_UI_RIGHT;
 				commonbuttonSet(clickbtnRight);
 			}
 			else
 			if(strSelectStorebtn.Equals(com.name.ToLower()))
 			{
 				clickbtnStore					=	com.gameObject.AddComponent<ClickButton>();
-				clickbtnStore.m_iSign			=	45;
+				clickbtnStore.m_iSign			=	UI_Sign.MAIN_UI_STORE;
 				commonbuttonSet(clickbtnStore);
 			}
 			else
 			if(strSelectCenter.Equals(com.name.ToLower()))
 			{
 				clickbtnCenter					=	com.gameObject.AddComponent<ClickButton>();
-				clickbtnCenter.m_iSign			=	46;
+				clickbtnCenter.m_iSign			=	UI_Sign.MAIN_UI_BACK;
 				commonbuttonSet(clickbtnCenter);
 			}
 			else
 			if(strSelectDailyTask.Equals(com.name.ToLower()))
 			{
 				clickbtnDailyTask					=	com.gameObject.AddComponent<ClickButton>();
-				clickbtnDailyTask.m_iSign			=	47;
+				clickbtnDailyTask.m_iSign			=	UI_Sign.MAIN_UI_DAILYTASK;
 				commonbuttonSet(clickbtnDailyTask);
 			}
 		}
@@ -352,32 +352,32 @@ public class UiMain : UI_Logic
 		}
 		switch(baseObj.m_iSign)
 		{
-		case 40:
+		case UI_Sign.MAIN_UI_SHOP:
 			break;
-		case 41:
+		case UI_Sign.MAIN_UI_MYHORSE:
 			break;
-		case 42:
+		case UI_Sign.MAIN_UI_SINGLEPLAYER:
 			break;
-		case 43:
+		case UI_Sign.MAIN_UI_LEFT:
 			if(!ShiftHorseOp.GetInstance().IsLeft())
 			{
 				return false;
 			}
 			break;
-		case 44:
+		case UI_Sign.MAIN_UI_RIGHT:
 			if(!ShiftHorseOp.GetInstance().IsRight() || 
 				ShiftHorseOp.GetInstance().GetCurNumOfHorse() >= CGameData.GetInstance().iTotalHorseCount)
 			{
 				return false;
 			}
 			break;
-		case 45:
+		case UI_Sign.MAIN_UI_STORE:
 			break;
-		case 46:										//返回按钮
+		case UI_Sign.MAIN_UI_BACK:										//返回按钮
 			break;
-		case 47:										//每日任务
+		case UI_Sign.MAIN_UI_DAILYTASK:										//每日任务
 			break;
-		case 48:										//优惠时间
+		case UI_Sign.MAIN_UI_OFFERTIME:										//优惠时间
 			clickbtnOffertime.guiTexture.texture	=	textureSelectOffertime;
 			ButtonUpDownState.DownStateOfText(textOfTime);
 			break;
@@ -391,23 +391,23 @@ public class UiMain : UI_Logic
 	{ 
 		switch(baseObj.m_iSign)
 		{
-		case 40:
+		case UI_Sign.MAIN_UI_SHOP:
 			break;
-		case 41:
+		case UI_Sign.MAIN_UI_MYHORSE:
 			break;
-		case 42:
+		case UI_Sign.MAIN_UI_SINGLEPLAYER:
 			break;
-		case 43:
+		case UI_Sign.MAIN_UI_LEFT:
 			break;
-		case 44:
+		case UI_Sign.MAIN_UI_RIGHT:
 			break;
-		case 45:
+		case UI_Sign.MAIN_UI_STORE:
 			break;
-		case 46:										//返回按钮
+		case UI_Sign.MAIN_UI_BACK:										//返回按钮
 			break;
-		case 47:										//每日任务
+		case UI_Sign.MAIN_UI_DAILYTASK:										//每日任务
 			break;
-		case 48:										//优惠时间
+		case UI_Sign.MAIN_UI_OFFERTIME:										//优惠时间
 			break;
 		default:
 			break;
@@ -416,7 +416,7 @@ public class UiMain : UI_Logic
 		
 	public override void commonClickButton(BaseButton baseObj)
 	{
-		if(baseObj.m_iSign != 43 && baseObj.m_iSign != 44)
+		if(baseObj.m_iSign != UI_Sign.MAIN_UI_LEFT && baseObj.m_iSign != UI_Sign.MAIN_UI_RIGHT)
 		{
 			m_oAudio.PlaySound(EuAudioType.enum_type_btn_stone);
 		}
@@ -428,33 +428,33 @@ public class UiMain : UI_Logic
 
 		switch(baseObj.m_iSign)
 		{
-		case 40:
+		case UI_Sign.MAIN_UI_SHOP:
 			ShiftUI("EnableShopUI");
 			break;
-		case 41:
+		case UI_Sign.MAIN_UI_MYHORSE:
 			ShiftUI("EnableMyHorseUI");
 			break;
-		case 42:
+		case UI_Sign.MAIN_UI_SINGLEPLAYER:
 			ShiftUI("EnableLevelUI");
 			break;
-		case 43:
+		case UI_Sign.MAIN_UI_LEFT:
 			ShiftHorseOp.GetInstance().Left();
 			SetHorseInformation();
 			break;
-		case 44:
+		case UI_Sign.MAIN_UI_RIGHT:
 			ShiftHorseOp.GetInstance().Right();
 			SetHorseInformation();
 			break;
-		case 45:
+		case UI_Sign.MAIN_UI_STORE:
 			ShiftUI("EnableStoreUi");
 			break;
-		case 46:
+		case UI_Sign.MAIN_UI_BACK:
 			OnClickBtnBack();
 			break;
-		case 47:									//每日任务
+		case UI_Sign.MAIN_UI_DAILYTASK:									//每日任务
 			ShiftUI("EnableDailyTaskUI");
 			break;
-		case 48:									//优惠时间
+		case UI_Sign.MAIN_UI_OFFERTIME:									//优惠时间
 			UiOfferTime.bFromShopUI		=	false;
 			DynamicLoadUI.instance.ActiveOfferTimeUI();
 			break;
@@ -571,21 +571,21 @@ public class UiMain : UI_Logic
 	{ 
 		switch(baseObj.m_iSign)
 		{
-		case 40:
+		case UI_Sign.MAIN_UI_SHOP:
 			break;
-		case 41:
+		case UI_Sign.MAIN_UI_MYHORSE:
 			break;
-		case 42:
+		case UI_Sign.MAIN_UI_SINGLEPLAYER:
 			break;
-		case 43:
+		case UI_Sign.MAIN_UI_LEFT:
 			break;
-		case 44:
+		case UI_Sign.MAIN_UI_RIGHT:
 			break;
-		case 45:
+		case UI_Sign.MAIN_UI_STORE:
 			break;
-		case 46:										//返回按钮
+		case UI_Sign.MAIN_UI_BACK:										//返回按钮
 			break;
-		case 48:										//优惠时间
+		case UI_Sign.MAIN_UI_OFFERTIME:										//优惠时间
 			ButtonUpDownState.UpStateOfText(textOfTime);
 			clickbtnOffertime.guiTexture.texture		=	textureNoSelectOffertime;
 			break;
