@@ -65,11 +65,11 @@ public class UiMain : UI_Logic
 		Input.multiTouchEnabled = false;
 		width						= 	widthOfBackgroundBar.guiTexture.GetScreenRect().width * 0.85f;
 		rectOfStamina				=	new Rect(textureStamina.pixelInset.x, textureStamina.pixelInset.y, 
-		                                      	(float)width, textureStamina.pixelInset.height);
+		                                      	width, textureStamina.pixelInset.height);
 		rectOfSpeed					=	new Rect(textureSpeed.pixelInset.x, textureSpeed.pixelInset.y, 
-		                                     	(float)width, textureSpeed.pixelInset.height);
+		                                     	width, textureSpeed.pixelInset.height);
 		rectOfPower					=	new Rect(texturePower.pixelInset.x, texturePower.pixelInset.y, 
-		                                     	(float)width, texturePower.pixelInset.height);
+		                                     	width, texturePower.pixelInset.height);
 		gameDataObj					=	CGameData.GetInstance();
 		shiftHorseObj				=	ShiftHorseOp.GetInstance();
 			
