@@ -155,7 +155,7 @@ public class UiMain : UI_Logic
 		{
 			objLeaves.SetActiveRecursively(false);
 		}
-		float[]  arrFloat = new float[]{5.8f, 1.1f, -3.6f, -8.3f, -7.6f, -2.9f};
+		float[]  arrCameraPosZ = new float[]{5.8f, 1.1f, -3.6f, -8.3f, -7.6f, -2.9f};
 		float[]	 fArrAngle = new float[]{87.5f, 267.5f};
 		//初始化摄像机矫正视角
 		Camera.mainCamera.fieldOfView	=	20f;
@@ -166,7 +166,7 @@ public class UiMain : UI_Logic
 		shiftHorseObj.InitData(Stable.instance.transBarDoor, Stable.instance.transBlackUI);
 		int		curDoorIndex			=	shiftHorseObj.GetHorseIdInCurDoor();
 		//根据上次打开的门的路数，设置摄像机的位置;
-		Vector3		vtCameraPos		=	new Vector3(-5.8f, 1.15f, arrFloat[curDoorIndex]);
+		Vector3		vtCameraPos		=	new Vector3(-5.8f, 1.15f, arrCameraPosZ[curDoorIndex]);
 		Vector3		vtEulerAngle	=	new Vector3(0.5f, fArrAngle[0], 0f);
 		if(curDoorIndex > 3)
 		{
