@@ -256,19 +256,19 @@ public class UiMain : UI_Logic
 		string		strSelectCenter 			= 	"back";
 		string		strSelectDailyTask			=	"dailytask";
 		string		btnOffertimeName			=	"offertime";
-		Transform[] objCom = objUiOp.GetComponentsInChildren<Transform>();
-		foreach(Transform com in objCom)
+		Transform[] arrChildren = objUiOp.GetComponentsInChildren<Transform>();
+		foreach(Transform child in arrChildren)
 		{
-			if(strSelectShop.Equals(com.name.ToLower()))
+			if(strSelectShop.Equals(child.name.ToLower()))
 			{
-				clickbtnShop			=	com.gameObject.AddComponent<ClickButton>();
+				clickbtnShop			=	child.gameObject.AddComponent<ClickButton>();
 				clickbtnShop.m_iSign	=	UI_Sign.MAIN_UI_SHOP;
 				commonbuttonSet(clickbtnShop);
 			}
 			else
-			if(btnOffertimeName.Equals(com.gameObject.name))
+			if(btnOffertimeName.Equals(child.gameObject.name))
 			{
-				clickbtnOffertime			=	com.gameObject.AddComponent<ClickButton>();
+				clickbtnOffertime			=	child.gameObject.AddComponent<ClickButton>();
 				clickbtnOffertime.m_iSign	=	UI_Sign.MAIN_UI_OFFERTIME;
 				commonbuttonSet(clickbtnOffertime);
 				Invoke("ResetClickbtnOfferTime", 0.6f);
@@ -276,51 +276,51 @@ public class UiMain : UI_Logic
 				Invoke("ResetClickbtnOfferTime", 1.0f);
 			}
 			else
-			if(strSelectSinglePlayer.Equals(com.name.ToLower()))
+			if(strSelectSinglePlayer.Equals(child.name.ToLower()))
 			{
-				clickbtnSinglePlayer			=	com.gameObject.AddComponent<ClickButton>();
+				clickbtnSinglePlayer			=	child.gameObject.AddComponent<ClickButton>();
 				clickbtnSinglePlayer.m_iSign	=	UI_Sign.MAIN_UI_SINGLEPLAYER;
 				commonbuttonSet(clickbtnSinglePlayer);
 			}
 			else
-			if(strSelectMyHorse.Equals(com.name.ToLower()))
+			if(strSelectMyHorse.Equals(child.name.ToLower()))
 			{
-				clickbtnMyHorse					=	com.gameObject.AddComponent<ClickButton>();
+				clickbtnMyHorse					=	child.gameObject.AddComponent<ClickButton>();
 				clickbtnMyHorse.m_iSign			=	UI_Sign.MAIN_UI_MYHORSE;
 				commonbuttonSet(clickbtnMyHorse);
 			}
 			else
-			if(strSelectLeft.Equals(com.name.ToLower()))
+			if(strSelectLeft.Equals(child.name.ToLower()))
 			{
-				clickbtnLeft					=	com.gameObject.AddComponent<ClickButton>();
+				clickbtnLeft					=	child.gameObject.AddComponent<ClickButton>();
 				clickbtnLeft.m_iSign			=	UI_Sign.MAIN_UI_LEFT;
 				commonbuttonSet(clickbtnLeft);
 			}
 			else
-			if(strSelectRight.Equals(com.name.ToLower()))
+			if(strSelectRight.Equals(child.name.ToLower()))
 			{
-				clickbtnRight					=	com.gameObject.AddComponent<ClickButton>();
+				clickbtnRight					=	child.gameObject.AddComponent<ClickButton>();
 				clickbtnRight.m_iSign			=	UI_Sign.MAIN_UI_RIGHT;
 				commonbuttonSet(clickbtnRight);
 			}
 			else
-			if(strSelectStorebtn.Equals(com.name.ToLower()))
+			if(strSelectStorebtn.Equals(child.name.ToLower()))
 			{
-				clickbtnStore					=	com.gameObject.AddComponent<ClickButton>();
+				clickbtnStore					=	child.gameObject.AddComponent<ClickButton>();
 				clickbtnStore.m_iSign			=	UI_Sign.MAIN_UI_STORE;
 				commonbuttonSet(clickbtnStore);
 			}
 			else
-			if(strSelectCenter.Equals(com.name.ToLower()))
+			if(strSelectCenter.Equals(child.name.ToLower()))
 			{
-				clickbtnCenter					=	com.gameObject.AddComponent<ClickButton>();
+				clickbtnCenter					=	child.gameObject.AddComponent<ClickButton>();
 				clickbtnCenter.m_iSign			=	UI_Sign.MAIN_UI_BACK;
 				commonbuttonSet(clickbtnCenter);
 			}
 			else
-			if(strSelectDailyTask.Equals(com.name.ToLower()))
+			if(strSelectDailyTask.Equals(child.name.ToLower()))
 			{
-				clickbtnDailyTask					=	com.gameObject.AddComponent<ClickButton>();
+				clickbtnDailyTask					=	child.gameObject.AddComponent<ClickButton>();
 				clickbtnDailyTask.m_iSign			=	UI_Sign.MAIN_UI_DAILYTASK;
 				commonbuttonSet(clickbtnDailyTask);
 			}
