@@ -306,25 +306,25 @@ public class CurLevelInfo : UI_Logic
 			if (transform.gameObject.name.ToLower().Equals(back))
 			{
 				this.clickbtnBack = transform.gameObject.AddComponent<ClickButton>();
-				this.clickbtnBack.m_iSign = 60;
+				this.clickbtnBack.m_iSign = UI_Sign.LEVEL_INFO_UI_BACK;
 				this.commonClickbtnSet(this.clickbtnBack);
 			}
 			else if (transform.gameObject.name.ToLower().Equals(dailytask))
 			{
 				this.clickbtnDailytask = transform.gameObject.AddComponent<ClickButton>();
-				this.clickbtnDailytask.m_iSign = 61;
+				this.clickbtnDailytask.m_iSign = UI_Sign.LEVEL_INFO_UI_DAILYTASK;
 				this.commonClickbtnSet(this.clickbtnDailytask);
 			}
 			else if (transform.gameObject.name.ToLower().Equals(store))
 			{
 				this.clickbtnStore = transform.gameObject.AddComponent<ClickButton>();
-				this.clickbtnStore.m_iSign = 62;
+				this.clickbtnStore.m_iSign = UI_Sign.LEVEL_INFO_UI_STORE;
 				this.commonClickbtnSet(this.clickbtnStore);
 			}
 			else if (transform.gameObject.name.ToLower().Equals(next))
 			{
 				this.clickbtnNext = transform.gameObject.AddComponent<ClickButton>();
-				this.clickbtnNext.m_iSign = 63;
+				this.clickbtnNext.m_iSign = UI_Sign.LEVEL_INFO_UI_NEXT;
 				this.commonClickBtnDelegateSet(this.clickbtnNext);
 			}
 		}
@@ -376,14 +376,14 @@ public class CurLevelInfo : UI_Logic
 		this.m_oAudio.PlaySound(EuAudioType.enum_type_btn_stone);
 		switch (baseObj.m_iSign)
 		{
-		case 60:
+		case UI_Sign.LEVEL_INFO_UI_BACK:
 			this.ShiftUI("ShiftPreviousUI");
 			break;
-		case 63:
+		case UI_Sign.LEVEL_INFO_UI_NEXT:
 			this.ShiftUI("EnableNext");
 			this.clickbtnNext.gameObject.layer = 0;
 			break;
-		case 62:
+		case UI_Sign.LEVEL_INFO_UI_STORE:
 			this.ShiftUI("EnableStore");
 			break;
 		}
