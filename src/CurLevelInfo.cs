@@ -65,9 +65,9 @@ public class CurLevelInfo : UI_Logic
 	{
 		// Each entry in the table below names one icon resource and lists the one-based level
 		// numbers that use it. For example, "2_4_22" is stored at indices 1, 3 and 21.
-		int num = 60;
-		Texture[] array = new Texture[num];
-		string[] array2 = new string[]
+		int levelCount = CommonData.m_iTotalLevelCount;
+		Texture[] textures = new Texture[levelCount];
+		string[] iconNames = new string[]
 		{
 			"1_27_31_39_50",
 			"2_4_22",
@@ -90,31 +90,28 @@ public class CurLevelInfo : UI_Logic
 			"44_45",
 			"47_52"
 		};
-		string[] array3 = array2;
-		for (int i = 0; i < array3.Length; i++)
+		for (int i = 0; i < iconNames.Length; i++)
 		{
-			string text = array3[i];
-			Texture texture = Resources.Load("Texture/BigIcon/" + text) as Texture;
+			string iconName = iconNames[i];
+			Texture texture = Resources.Load("Texture/BigIcon/" + iconName) as Texture;
 			// A missing resource is logged by name and its levels are left without an icon.
 			if (texture == null)
 			{
-				Debug.Log(text);
+				Debug.Log(iconName);
 			}
 			else
 			{
-				string[] array4 = text.Split(new char[]
+				string[] levelNumbers = iconName.Split(new char[]
 				{
 					'_'
 				});
-				string[] array5 = array4;
-				for (int j = 0; j < array5.Length; j++)
+				for (int j = 0; j < levelNumbers.Length; j++)
 				{
-					string text2 = array5[j];
-					int num2 = int.Parse(text2) - 1;
+					int levelIndex = int.Parse(levelNumbers[j]) - 1;
 					// Numbers outside 1..60 are skipped rather than throwing on the array write.
-					if (num2 >= 0 && num2 < num)
+					if (levelIndex >= 0 && levelIndex < levelCount)
 					{
-						array[num2] = texture;
+						textures[levelIndex] = texture;
 					}
 				}
 			}
