@@ -145,44 +145,44 @@ public class CurLevelInfo : UI_Logic
 
 	private void InitDisplayObj()
 	{
-		string text = "textRaceName";
-		string text2 = "textSiteName";
-		string text3 = "textRound";
-		string text4 = "textCompetitors";
-		string text5 = "textTask1";
-		string text6 = "textTask2";
-		string text7 = "textTask3";
+		string raceName = "textRaceName";
+		string siteName = "textSiteName";
+		string round = "textRound";
+		string competitors = "textCompetitors";
+		string taskOne = "textTask1";
+		string taskTwo = "textTask2";
+		string taskThree = "textTask3";
 		this.objDisplayInfo = base.transform.Find("LevelInfoUiDisplay").gameObject;
 		// Enumerating a Transform yields only its direct children, so the text objects must sit
 		// directly under LevelInfoUiDisplay. Names are matched case-sensitively, and any name that
 		// does not match leaves its field null.
 		foreach (Transform transform in this.objDisplayInfo.GetComponentInChildren<Transform>())
 		{
-			if (text.Equals(transform.gameObject.name))
+			if (raceName.Equals(transform.gameObject.name))
 			{
 				this.textRacingName = transform.gameObject.guiText;
 			}
-			else if (text2.Equals(transform.gameObject.name))
+			else if (siteName.Equals(transform.gameObject.name))
 			{
 				this.textSiteName = transform.gameObject.guiText;
 			}
-			else if (text3.Equals(transform.gameObject.name))
+			else if (round.Equals(transform.gameObject.name))
 			{
 				this.textRound = transform.gameObject.guiText;
 			}
-			else if (text4.Equals(transform.gameObject.name))
+			else if (competitors.Equals(transform.gameObject.name))
 			{
 				this.textCompetitors = transform.gameObject.guiText;
 			}
-			else if (text5.Equals(transform.gameObject.name))
+			else if (taskOne.Equals(transform.gameObject.name))
 			{
 				this.textTaskOne = transform.gameObject.guiText;
 			}
-			else if (text6.Equals(transform.gameObject.name))
+			else if (taskTwo.Equals(transform.gameObject.name))
 			{
 				this.textTaskTwo = transform.gameObject.guiText;
 			}
-			else if (text7.Equals(transform.gameObject.name))
+			else if (taskThree.Equals(transform.gameObject.name))
 			{
 				this.textTaskThree = transform.gameObject.guiText;
 			}
