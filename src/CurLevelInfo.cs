@@ -220,12 +220,12 @@ public class CurLevelInfo : UI_Logic
 				this.objStar[i].SetActiveRecursively(false);
 			}
 		}
-		int num = ChooseLevel.m_iLevelNum;
+		int curLevelIndex = ChooseLevel.m_iLevelNum;
 		// Level index 26 matches the 27 in "1_27_31_39_50", so that resource becomes the icon.
 		// Indices outside 0..59 leave the current texture unchanged.
-		if (num >= 0 && num < 60)
+		if (curLevelIndex >= 0 && curLevelIndex < CommonData.m_iTotalLevelCount)
 		{
-			string[] array = new string[]
+			string[] iconNames = new string[]
 			{
 				"1_27_31_39_50",
 				"2_4_22",
@@ -248,22 +248,19 @@ public class CurLevelInfo : UI_Logic
 				"44_45",
 				"47_52"
 			};
-			string[] array2 = array;
-			for (int j = 0; j < array2.Length; j++)
+			for (int j = 0; j < iconNames.Length; j++)
 			{
-				string text = array2[j];
-				string[] array3 = text.Split(new char[]
+				string iconName = iconNames[j];
+				string[] levelNumbers = iconName.Split(new char[]
 				{
 					'_'
 				});
-				string[] array4 = array3;
-				for (int k = 0; k < array4.Length; k++)
+				for (int k = 0; k < levelNumbers.Length; k++)
 				{
-					string text2 = array4[k];
-					int num2 = int.Parse(text2) - 1;
-					if (num == num2)
+					int levelIndex = int.Parse(levelNumbers[k]) - 1;
+					if (curLevelIndex == levelIndex)
 					{
-						Texture texture = Resources.Load("Texture/BigIcon/" + text) as Texture;
+						Texture texture = Resources.Load("Texture/BigIcon/" + iconName) as Texture;
 						this.objLoadTexture.guiTexture.texture = texture;
 					}
 				}
