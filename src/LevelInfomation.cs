@@ -221,19 +221,19 @@ public class LevelInformation
 	/// </summary>
 	public static string GetTaskOne(int levelNum)
 	{
-		int name = (int)arrLevel[levelNum].euTaskOne;
+		int iType = (int)arrLevel[levelNum].euTaskOne;
 		
-		if(name < 0)
+		if(iType < 0)
 		{
 			return string.Empty;
 		}
 		
-		if(name == (int)EuTaskType.enum_tasktype_rankonline)
+		if(iType == (int)EuTaskType.enum_tasktype_rankonline)
 		{
-			return arrGamingTaskDesc[name] + arrLevel[levelNum].sParamTaskOne;
+			return arrGamingTaskDesc[iType] + arrLevel[levelNum].sParamTaskOne;
 		}
 
-		return arrGamingTaskDesc[name];
+		return arrGamingTaskDesc[iType];
 	}
 	
 	/// <summary>
@@ -241,19 +241,19 @@ public class LevelInformation
 	/// </summary>
 	public static string GetTaskTwo(int levelNum)
 	{
-		int name = (int)arrLevel[levelNum].euTaskTwo;
+		int iType = (int)arrLevel[levelNum].euTaskTwo;
 
-		if(name < 0)
+		if(iType < 0)
 		{
 			return string.Empty;
 		}
 
-		if(name == (int)EuTaskType.enum_tasktype_rankonline)
+		if(iType == (int)EuTaskType.enum_tasktype_rankonline)
 		{
-			return arrGamingTaskDesc[name] + arrLevel[levelNum].sParamTaskTwo;
+			return arrGamingTaskDesc[iType] + arrLevel[levelNum].sParamTaskTwo;
 		}
 		
-		return arrGamingTaskDesc[name];
+		return arrGamingTaskDesc[iType];
 	}
 	
 	/// <summary>
@@ -261,19 +261,19 @@ public class LevelInformation
 	/// </summary>
 	public static string GetTaskThree(int levelNum)
 	{
-		int name = (int)arrLevel[levelNum].euTaskThree;
+		int iType = (int)arrLevel[levelNum].euTaskThree;
 
-		if(name < 0)
+		if(iType < 0)
 		{
 			return string.Empty;
 		}
 
-		if(name == (int)EuTaskType.enum_tasktype_rankonline)
+		if(iType == (int)EuTaskType.enum_tasktype_rankonline)
 		{
-			return arrGamingTaskDesc[name] + arrLevel[levelNum].sParamTaskThree;
+			return arrGamingTaskDesc[iType] + arrLevel[levelNum].sParamTaskThree;
 		}
 
-		return arrGamingTaskDesc[name];
+		return arrGamingTaskDesc[iType];
 	}
 
 	/// <summary>
