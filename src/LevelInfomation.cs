@@ -102,9 +102,9 @@ public class LevelInformation
 	{
 		arrLevel = new Level[60];
 		TextAsset textAsset = ( TextAsset )Resources.Load ( "Data/LevelTaskInfo" );
-		string text = textAsset.text;
+		string strData = textAsset.text;
 		Resources.UnloadAsset(textAsset);
-		string[] strArr = text.Split (new char[]{ '|' });
+		string[] strArr = strData.Split (new char[]{ '|' });
 		
 		//跳过空行
 		int iMaxLen = strArr.Length;
