@@ -100,7 +100,7 @@ public class LevelInformation
 	// Use this for initialization
 	public static void Init()
 	{
-		arrLevel = new Level[60];
+		arrLevel = new Level[CommonData.m_iTotalLevelCount];
 		TextAsset textAsset = ( TextAsset )Resources.Load ( "Data/LevelTaskInfo" );
 		string strData = textAsset.text;
 		Resources.UnloadAsset(textAsset);
@@ -108,9 +108,9 @@ public class LevelInformation
 		
 		//跳过空行
 		int iMaxLen = strArr.Length;
-		if(iMaxLen > 60)
+		if(iMaxLen > CommonData.m_iTotalLevelCount)
 		{
-			iMaxLen = 60;
+			iMaxLen = CommonData.m_iTotalLevelCount;
 		}
 		
 		string zero = string.Empty + 0;
