@@ -132,28 +132,28 @@ public class ShiftHorseOp: object
         ShiftHorseOp.g_arrHorseRealityID = new int[6];
         // Two scratch lists: IDs of unlocked horses and IDs of locked ones, filled in the order of
         // the loop.
-        int[] numArray = new int[6];
-        int[] numArray2 = new int[6];
-        int index = 0;
-        int num3 = 0;
+        int[] unlockedIds = new int[6];
+        int[] lockedIds = new int[6];
+        int unlockedCount = 0;
+        int lockedCount = 0;
         for (int i = 0; i < 6; i++)
         {
             if (CFileData.arrbHorseUnlock[i])
             {
-                numArray[index++] = i;
+                unlockedIds[unlockedCount++] = i;
                 continue;
             }
-            numArray2[num3++] = i;
+            lockedIds[lockedCount++] = i;
         }
-        // Unlocked IDs fill the front of the table, then locked IDs follow starting at slot index,
+        // Unlocked IDs fill the front of the table, then locked IDs follow from there,
         // so all six slots are always filled.
-        for (int j = 0; j < index; j++)
+        for (int j = 0; j < unlockedCount; j++)
         {
-            ShiftHorseOp.g_arrHorseRealityID[j] = numArray[j];
+            ShiftHorseOp.g_arrHorseRealityID[j] = unlockedIds[j];
         }
-        for (int k = 0; k < num3; k++)
+        for (int k = 0; k < lockedCount; k++)
         {
-            ShiftHorseOp.g_arrHorseRealityID[index + k] = numArray2[k];
+            ShiftHorseOp.g_arrHorseRealityID[unlockedCount + k] = lockedIds[k];
         }
     }
 
