@@ -296,13 +296,13 @@ public class ShiftHorseOp: object
         }
         else
         {
-            float num2 = 2.27f;
+            float barDoorOff = 2.27f;
             if (ShiftHorseOp.iCurHorseIndex > 3)
             {
-                num2 = -2.27f;
+                barDoorOff = -2.27f;
             }
             this.vtLastDoorPos = this.transBarDoor[ShiftHorseOp.iCurHorseIndex].localPosition;
-            this.vtLastDoorPos.y = this.transBarDoor[ShiftHorseOp.iCurHorseIndex].localPosition.y - num2;
+            this.vtLastDoorPos.y = this.transBarDoor[ShiftHorseOp.iCurHorseIndex].localPosition.y - barDoorOff;
             this.transBarDoor[ShiftHorseOp.iCurHorseIndex].localPosition = this.vtLastDoorPos;
             // Without a snapshot, the door is only closed and the camera and door reset is left to
             // UiMain via this flag.
@@ -505,10 +505,10 @@ public class ShiftHorseOp: object
         {
             // Opening direction follows the side flag: up by 2.27 on the left side, down by 2.27
             // on the right side.
-            float num5 = 2.27f;
+            float barDoorOff = 2.27f;
             if (!this.bLeftSideOfStable)
             {
-                num5 = -2.27f;
+                barDoorOff = -2.27f;
             }
             this.vtCurDoorPos.z = 0.743f;
             this.vtCurDoorPos.x = 2.105f;
@@ -521,13 +521,13 @@ public class ShiftHorseOp: object
             {
                 // Final height is the start height plus the full offset, which CloseCurDoor and
                 // the closing steps later subtract again.
-                this.vtCurDoorPos.y = this.fCurDoorOriPos + num5;
+                this.vtCurDoorPos.y = this.fCurDoorOriPos + barDoorOff;
                 this.transBarDoor[ShiftHorseOp.iCurHorseIndex].localPosition = this.vtCurDoorPos;
                 this.bOpenBarDoor = false;
             }
             else
             {
-                this.vtCurDoorPos.y = this.fCurDoorOriPos + ((2f * num5) * this.delTime);
+                this.vtCurDoorPos.y = this.fCurDoorOriPos + ((2f * barDoorOff) * this.delTime);
                 this.transBarDoor[ShiftHorseOp.iCurHorseIndex].localPosition = this.vtCurDoorPos;
             }
         }
@@ -609,12 +609,12 @@ public class ShiftHorseOp: object
     /// </summary>
     public int GetHorseToolEquipLevel()
     {
-        int num = 0;
+        int totalLevel = 0;
         for (int i = 0; i < 4; i++)
         {
-            num += CFileData.arrEuipLevelHorse[ShiftHorseOp.g_arrHorseRealityID[ShiftHorseOp.iCurHorseIndex], i];
+            totalLevel += CFileData.arrEuipLevelHorse[ShiftHorseOp.g_arrHorseRealityID[ShiftHorseOp.iCurHorseIndex], i];
         }
-        return num;
+        return totalLevel;
     }
 
     /// <summary>
@@ -1029,9 +1029,9 @@ public class ShiftHorseOp: object
     public void SetCameraPosToTargetHorse(int horseIndex)
     {
         ShiftHorseOp.iCurHorseIndex = horseIndex;
-        float[] numArray = new float[] { -5.8f, -5.8f, -5.8f, -5.8f, 6f, 6f };
-        float num = 1.15f;
-        float[] numArray2 = new float[] { 5.8f, 1.1f, -3.6f, -8.3f, -7.6f, -2.9f };
+        float[] arrCameraPosX = new float[] { -5.8f, -5.8f, -5.8f, -5.8f, 6f, 6f };
+        float cameraPosY = 1.15f;
+        float[] arrCameraPosZ = new float[] { 5.8f, 1.1f, -3.6f, -8.3f, -7.6f, -2.9f };
         // Out-of-range input is clamped, so a horse count of 6 or more lands on stall 5 and a
         // negative value on stall 0.
         if (ShiftHorseOp.iCurHorseIndex > 5)
@@ -1042,7 +1042,7 @@ public class ShiftHorseOp: object
         {
             ShiftHorseOp.iCurHorseIndex = 0;
         }
-        Camera.mainCamera.transform.position = new Vector3(numArray[ShiftHorseOp.iCurHorseIndex], num, numArray2[ShiftHorseOp.iCurHorseIndex]);
+        Camera.mainCamera.transform.position = new Vector3(arrCameraPosX[ShiftHorseOp.iCurHorseIndex], cameraPosY, arrCameraPosZ[ShiftHorseOp.iCurHorseIndex]);
         // Left-side stalls face yaw 87.5 and right-side stalls face 267.5, the same poses used by
         // the crossing jumps in Left and Right.
         if (ShiftHorseOp.iCurHorseIndex < 4)
