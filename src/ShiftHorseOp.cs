@@ -749,11 +749,11 @@ public class ShiftHorseOp: object
             // Each gain is rounded to one decimal with Mathf.RoundToInt, which sends .5 to the
             // even integer; for example a speed factor of 0.26 becomes RoundToInt(2.6) = 3, then
             // 0.3.
-            arisePowerFactor = Mathf.RoundToInt((float) (arisePowerFactor * 10f));
+            arisePowerFactor = Mathf.RoundToInt(arisePowerFactor * 10f);
             arisePowerFactor *= 0.1f;
-            ariseSpeedFactor = Mathf.RoundToInt((float) (ariseSpeedFactor * 10f));
+            ariseSpeedFactor = Mathf.RoundToInt(ariseSpeedFactor * 10f);
             ariseSpeedFactor *= 0.1f;
-            ariseStaminaFactor = Mathf.RoundToInt((float) (ariseStaminaFactor * 10f));
+            ariseStaminaFactor = Mathf.RoundToInt(ariseStaminaFactor * 10f);
             ariseStaminaFactor *= 0.1f;
             // The rounded gains are added to the stored base values, the ones the stat getters
             // scale by 7 and 20, so the change shows at once on this screen.
@@ -841,19 +841,19 @@ public class ShiftHorseOp: object
         }
         // Example: power factor 0.123 × 20 = 2.46, × 10 = 24.6, rounded to 25, giving 2.5 and the
         // line "power + 2.5".
-        arisePowerFactor = Mathf.RoundToInt((float) (arisePowerFactor * 10f));
+        arisePowerFactor = Mathf.RoundToInt(arisePowerFactor * 10f);
         arisePowerFactor *= 0.1f;
         if (arisePowerFactor > 0.005f)
         {
             str = "power + " + arisePowerFactor + "\n";
         }
-        ariseSpeedFactor = Mathf.RoundToInt((float) (ariseSpeedFactor * 10f));
+        ariseSpeedFactor = Mathf.RoundToInt(ariseSpeedFactor * 10f);
         ariseSpeedFactor *= 0.1f;
         if (ariseSpeedFactor > 0.005f)
         {
             str = str + "speed + " + ariseSpeedFactor + "\n";
         }
-        ariseStaminaFactor = Mathf.RoundToInt((float) (ariseStaminaFactor * 10f));
+        ariseStaminaFactor = Mathf.RoundToInt(ariseStaminaFactor * 10f);
         ariseStaminaFactor *= 0.1f;
         if (ariseStaminaFactor > 0.005f)
         {
