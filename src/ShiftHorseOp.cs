@@ -279,10 +279,10 @@ public class ShiftHorseOp: object
     {
         if (ShiftHorseOp.bSaveCameraAngle)
         {
-            float barDoorOff = 2.27f;
+            float barDoorOff = BAR_DOOR_OFF;
             if (ShiftHorseOp.iCurHorseIndex > 3)
             {
-                barDoorOff = -2.27f;
+                barDoorOff = -BAR_DOOR_OFF;
             }
             this.vtLastDoorPos = this.transBarDoor[ShiftHorseOp.iCurHorseIndex].localPosition;
             this.vtLastDoorPos.y = this.transBarDoor[ShiftHorseOp.iCurHorseIndex].localPosition.y - barDoorOff;
@@ -296,10 +296,10 @@ public class ShiftHorseOp: object
         }
         else
         {
-            float barDoorOff = 2.27f;
+            float barDoorOff = BAR_DOOR_OFF;
             if (ShiftHorseOp.iCurHorseIndex > 3)
             {
-                barDoorOff = -2.27f;
+                barDoorOff = -BAR_DOOR_OFF;
             }
             this.vtLastDoorPos = this.transBarDoor[ShiftHorseOp.iCurHorseIndex].localPosition;
             this.vtLastDoorPos.y = this.transBarDoor[ShiftHorseOp.iCurHorseIndex].localPosition.y - barDoorOff;
@@ -348,7 +348,7 @@ public class ShiftHorseOp: object
             // Positive length moves the camera toward higher z; on the left side stall 2 at z -3.6
             // slides to stall 1 at -3.6 + 4.7 = 1.1. On the right side UpdateCameraPosAndDoor
             // flips the sign.
-            this.OffCamera(4.7f);
+            this.OffCamera(CAMERA_OFF);
         }
         // Time the step began, exposed for other code.
         this.fStartOpenDoorTime = Time.time;
@@ -386,7 +386,7 @@ public class ShiftHorseOp: object
         {
             // Negative length: on the left side stall 0 at z 5.8 goes to 1.1. On the right side
             // the sign flips, so stall 4 at -7.6 goes to -2.9.
-            this.OffCamera(-4.7f);
+            this.OffCamera(-CAMERA_OFF);
         }
         this.fStartOpenDoorTime = Time.time;
     }
@@ -410,10 +410,10 @@ public class ShiftHorseOp: object
     /// </summary>
     public void CloseCurDoor()
     {
-        float barDoorOff = 2.27f;
+        float barDoorOff = BAR_DOOR_OFF;
         if (ShiftHorseOp.iCurHorseIndex > 3)
         {
-            barDoorOff = -2.27f;
+            barDoorOff = -BAR_DOOR_OFF;
         }
         this.vtLastDoorPos = this.transBarDoor[ShiftHorseOp.iCurHorseIndex].localPosition;
         this.vtLastDoorPos.y = this.transBarDoor[ShiftHorseOp.iCurHorseIndex].localPosition.y - barDoorOff;
@@ -461,10 +461,10 @@ public class ShiftHorseOp: object
         {
             // The closing offset depends on the old stall's side: stalls 0 to 3 lower by 2.27, and
             // stalls 4 and 5 use -2.27.
-            float barDoorOff = 2.27f;
+            float barDoorOff = BAR_DOOR_OFF;
             if (this.iLastHorseIndex > 3)
             {
-                barDoorOff = -2.27f;
+                barDoorOff = -BAR_DOOR_OFF;
             }
             // The door's local x and z are forced to fixed values, with x mirrored for the
             // right-side stalls, so that only y varies.
@@ -505,10 +505,10 @@ public class ShiftHorseOp: object
         {
             // Opening direction follows the side flag: up by 2.27 on the left side, down by 2.27
             // on the right side.
-            float barDoorOff = 2.27f;
+            float barDoorOff = BAR_DOOR_OFF;
             if (!this.bLeftSideOfStable)
             {
-                barDoorOff = -2.27f;
+                barDoorOff = -BAR_DOOR_OFF;
             }
             this.vtCurDoorPos.z = 0.743f;
             this.vtCurDoorPos.x = 2.105f;
@@ -991,10 +991,10 @@ public class ShiftHorseOp: object
     /// </summary>
     private void CloseLastDoorWithShift()
     {
-        float barDoorOff = 2.27f;
+        float barDoorOff = BAR_DOOR_OFF;
         if (this.iLastHorseIndex > 3)
         {
-            barDoorOff = -2.27f;
+            barDoorOff = -BAR_DOOR_OFF;
         }
         // The range check keeps the door array index valid, for example when no previous stall
         // exists and iLastHorseIndex is -1.
