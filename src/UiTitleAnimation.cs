@@ -33,15 +33,15 @@ public class UiTitleAnimation : MonoBehaviour
 	{
 		LoadFirstPageUI();
 		this.objFirstPageUI.SetActiveRecursively(true);
-		UIFirstPage tmp = null;
+		UIFirstPage firstPage = null;
 		if(UIFirstPage.instance != null)
 		{
 			UIFirstPage.instance.ShowOrHideNetworkFlag();	
 		}
 		else
 		{
-			tmp = this.objFirstPageUI.GetComponent<UIFirstPage>();
-			tmp.ShowOrHideNetworkFlag();
+			firstPage = this.objFirstPageUI.GetComponent<UIFirstPage>();
+			firstPage.ShowOrHideNetworkFlag();
 		}
 	}
 	
