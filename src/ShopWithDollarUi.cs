@@ -416,11 +416,11 @@ public class ShopWithDollarUi : UI_Logic
             return;
         // For example, a remark text at scale (1,1,1) and y 0.5 becomes scale (0.9,0.9,0.9) at y
         // 0.507. The price text is scaled the same way and moves 0.015 left and 0.015 down.
-        float scaleSize = 0.9f, posX = 0.007f, posPay = 0.015f;
+        float scaleSize = 0.9f, posY = 0.007f, posPay = 0.015f;
         vtOriScale = arrTransTextRemark[index].localScale;
         arrTransTextRemark[index].localScale = vtOriScale * scaleSize;
         vtOriPos = arrTransTextRemark[index].position;
-        arrTransTextRemark[index].position = new Vector3(vtOriPos.x, vtOriPos.y + posX, vtOriPos.z);
+        arrTransTextRemark[index].position = new Vector3(vtOriPos.x, vtOriPos.y + posY, vtOriPos.z);
         vtOriScalePay = arrTransTextPay[index].localScale;
         arrTransTextPay[index].localScale = vtOriScalePay * scaleSize;
         vtOriPosPay = arrTransTextPay[index].position;
