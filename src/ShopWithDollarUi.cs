@@ -203,10 +203,10 @@ public class ShopWithDollarUi : UI_Logic
         string strCardSix = "card6";
         string strVideoAD = "videoad";
 
-        Transform arrOp = objShopWithDollarUiOpParent.GetComponent<Transform>();
+        Transform transOpParent = objShopWithDollarUiOpParent.GetComponent<Transform>();
         // Iterating a Transform visits only its direct children. Each recognised name gets a new
         // ClickButton with its sign and the shared delegate setup, and unknown names are skipped.
-        foreach (Transform op in arrOp)
+        foreach (Transform op in transOpParent)
         {
             if (strBack.Equals(op.gameObject.name))
             {
