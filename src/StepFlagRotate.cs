@@ -2,10 +2,10 @@ using UnityEngine;
 
 public class StepFlagRotate : MonoBehaviour {
 
-    int factor = 70;
+    int degreesPerSecond = 70;
 
     void Update()
     {
-        transform.Rotate(Vector3.forward, factor*Time.deltaTime);
+        transform.Rotate(Vector3.forward, degreesPerSecond*Time.deltaTime);
     } 
 }
