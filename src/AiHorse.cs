@@ -55,11 +55,11 @@ public class AiHorse : MonoBehaviour {
 
         int random;
         int uOld = -1;
-        int num = 2;
+        int actorCount = 2;
         if (CFileData.euPhoneConfiguration == EuPhoneConfiguration.enum_config_smallphone)
-            num = 1;
+            actorCount = 1;
 
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < actorCount; i++)
         {
             random = Random.Range(0, 6);
             if (random == uOld)
@@ -121,22 +121,22 @@ public class AiHorse : MonoBehaviour {
 
         if (arrActor[m_objHorse.m_oHorseEntity.m_iId] == true)
         {
-            int temp;
+            int leadOverPlayer;
 
-            temp = m_objHorse.m_fTotalRunLength - CPlayer.m_oInstance.m_objHorse.m_fTotalRunLength;
-            if (temp > RANGE_ONE && temp < RANGE_TWO)
+            leadOverPlayer = m_objHorse.m_fTotalRunLength - CPlayer.m_oInstance.m_objHorse.m_fTotalRunLength;
+            if (leadOverPlayer > RANGE_ONE && leadOverPlayer < RANGE_TWO)
             {
                 m_objHorse.m_oHorseEntity.m_fMaxSpeed = speedBuffStepMinusOne;
             }
-            else if(temp > -50 && temp < -25)
+            else if(leadOverPlayer > -50 && leadOverPlayer < -25)
             {
                 m_objHorse.m_oHorseEntity.m_fMaxSpeed = speedBuffStepPlusOne;
             }
-            else if (temp >= RANGE_TWO)
+            else if (leadOverPlayer >= RANGE_TWO)
             {
                 m_objHorse.m_oHorseEntity.m_fMaxSpeed = speedBuffStepMinusTwo;
             }
-            else if (temp <= -50)
+            else if (leadOverPlayer <= -50)
             {
                 m_objHorse.m_oHorseEntity.m_fMaxSpeed = speedBuffStepPlusTwo;
             }
