@@ -8,7 +8,7 @@ public class CHorseAnimation : MonoBehaviour {
     private DelegatePlayCurAnimation[] arrStateDealFun;
     private DelegatePlayCurAnimation DealCurState;
     private CHorse m_oHorse;
-    private int index;
+    private int curStateIndex;
 
     //---------------------------
     //for race horse
@@ -158,9 +158,9 @@ public class CHorseAnimation : MonoBehaviour {
         }else{
             
             if(tsMyself.parent!=null){
-                Vector3 v= tsMyself.parent.transform.position;
+                Vector3 vtParentPos= tsMyself.parent.transform.position;
                 tsMyself.parent=null;
-                tsMyself.position =v;
+                tsMyself.position =vtParentPos;
             }
             
             //如果不是*玩家的马*且AI马明确不可见的时候，不播放马的动画
@@ -244,10 +244,10 @@ public class CHorseAnimation : MonoBehaviour {
 
         if (m_euLastHorseState != m_euHorseState)
         {
-            index = (int)m_euHorseState;
-            DealCurState = arrStateDealFun[index];
+            curStateIndex = (int)m_euHorseState;
+            DealCurState = arrStateDealFun[curStateIndex];
             m_euLastHorseState = m_euHorseState;
-            animation.CrossFade(arrAnimationName[index],0.25f);
+            animation.CrossFade(arrAnimationName[curStateIndex],0.25f);
             if (m_euLastHorseState == EuHorseAnimationState.enum_state_jump)
             {
                 m_oHorse.iJumpCount = 1;
@@ -332,7 +332,7 @@ public class CHorseAnimation : MonoBehaviour {
 
     void DealStayState()
     {
-        if((int)euCurPlayAnim!=(int)EuCurPlayAnimation.enum_animation_stay)
+        if(euCurPlayAnim!=EuCurPlayAnimation.enum_animation_stay)
         {
             ForbidParticle();
             euCurPlayAnim = EuCurPlayAnimation.enum_animation_stay;
@@ -520,8 +520,7 @@ public class CHorseAnimation : MonoBehaviour {
             gameObject.audio.volume = 0.5f;
         }
 
-        EuHorseSound index = (EuHorseSound)horseSound;
-        switch (index)
+        switch (horseSound)
         {
             case EuHorseSound.enum_horse_walk:
                 gameObject.audio.clip = CRacingHorseAudioClip.apHorseWalk;
