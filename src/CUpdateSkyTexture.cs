@@ -6,11 +6,11 @@ public class CUpdateSkyTexture : MonoBehaviour
 
 	void Start ()
 	{
-		int n = LevelInformation.arrLevel[ChooseLevel.m_iLevelNum].sIndexSky;
+		int iSkyIndex = LevelInformation.arrLevel[ChooseLevel.m_iLevelNum].sIndexSky;
 
-		if (n >= 0 && n < arrTextureSky.Length)
+		if (iSkyIndex >= 0 && iSkyIndex < arrTextureSky.Length)
 		{
-			gameObject.renderer.material.mainTexture = arrTextureSky[n];
+			gameObject.renderer.material.mainTexture = arrTextureSky[iSkyIndex];
 		}
 	}
 }
