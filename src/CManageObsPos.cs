@@ -5,7 +5,7 @@ using System.Collections;
 public class CManageObsPos{
 	private CObsPosByAvoidOfLap[] arrAvoidPos;
 	private int iLapCount;
-	private int tmpIndex;
+	private int nearIndex;
 	private Vector2 pos;
 	private float viewLength = 14;
 
@@ -117,28 +117,28 @@ public class CManageObsPos{
 		
 		if (iPart == 1)
 		{
-			tmpIndex = FindNearPosOfOne(arrObj, pos);
+			nearIndex = FindNearPosOfOne(arrObj, pos);
 		}
 		else if (iPart == 3)
 		{
-			tmpIndex = FindNearPosOfThree(arrObj, pos);
+			nearIndex = FindNearPosOfThree(arrObj, pos);
 		}
 		else
 		{
-			tmpIndex = FindNearPosOfOtherPart(arrObj, pos);
+			nearIndex = FindNearPosOfOtherPart(arrObj, pos);
 		}
 
-		if (tmpIndex == -1)
+		if (nearIndex == -1)
 		{
 			leftPos = Vector2.zero;
 			rightPos = Vector2.zero;
 			return Vector2.zero;
 		}
 		
-		leftPos = (Vector2)arrLeftArm[tmpIndex]; 
-		rightPos = (Vector2)arrRightArm[tmpIndex]; 
+		leftPos = (Vector2)arrLeftArm[nearIndex]; 
+		rightPos = (Vector2)arrRightArm[nearIndex]; 
 
-		return (Vector2)arrObj[tmpIndex];
+		return (Vector2)arrObj[nearIndex];
 	}
 
 	////////////////////// 在队列数组中找到离目标点最近的 ////////////////////////////////
