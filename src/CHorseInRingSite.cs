@@ -284,23 +284,23 @@ public class CHorseInRingSite : CHorse
     void DealHorseCollision(Transform transform, ref Collision other)
     {
         float angle = Vector3.Angle(transform.forward, other.transform.forward);
-        bool b = false;
+        bool bOtherAhead = false;
         bAddSpeed = true;
         Vector3 vtDis = other.transform.position - transform.position;
         if (Vector3.Dot(transform.forward.normalized, vtDis.normalized) > 0)
         {
-            b = true;
+            bOtherAhead = true;
             bAddSpeed = false;
         }
 
         //马和马碰撞同向直线速度有限制
-        if (b && angle > 20 && m_oHorseEntity.m_fCurSpeed > 20)
+        if (bOtherAhead && angle > 20 && m_oHorseEntity.m_fCurSpeed > 20)
         {
             m_oHorseEntity.m_fCurSpeed = 20;
             m_fCurSpeed = 20;
         }        
         //马和马碰撞同向和反向速度系数不同
-        if (b)
+        if (bOtherAhead)
         {
             if (angle > 90)
             {
@@ -327,14 +327,14 @@ public class CHorseInRingSite : CHorse
         pos.y = -0.03f;
         transform.position = pos;
         transform.position = new Vector3(transform.position.x, -0.03f, transform.position.z);
-        if (b)
+        if (bOtherAhead)
         {
             float fDistTmp = Quar.GetDisToCenter(transform.position.x, transform.position.z);
             float fOtherDistTmp = Quar.GetDisToCenter(other.transform.position.x, other.transform.position.z);
             float fHorseDist = Vector3.Distance(transform.position, other.transform.position);
             if (Mathf.Abs(transform.position.z) > 130)
             {
-                if (b && m_oHorseEntity.m_fCurSpeed > 20)
+                if (bOtherAhead && m_oHorseEntity.m_fCurSpeed > 20)
                 {
                     m_oHorseEntity.m_fCurSpeed = 20;
                     m_fCurSpeed = 20;
@@ -443,13 +443,13 @@ public class CHorseInRingSite : CHorse
                 {
                     if (Mathf.Abs(transform.position.x) - (117f - 4.1f) > 5f)
                     {
-                        float xx = (transform.position.x > 0) ? (transform.position.x - 1.4f * 2 * 0.6f) : (transform.position.x + 1.4f * 2 * 0.6f);
-                        other.transform.position = new Vector3(xx, transform.position.y, transform.position.z);
+                        float fOtherX = (transform.position.x > 0) ? (transform.position.x - 1.4f * 2 * 0.6f) : (transform.position.x + 1.4f * 2 * 0.6f);
+                        other.transform.position = new Vector3(fOtherX, transform.position.y, transform.position.z);
                     }
                     else
                     {
-                        float xx = (transform.position.x > 0) ? (transform.position.x + 1.4f * 2 * 0.6f) : (transform.position.x - 1.4f * 2 * 0.6f);
-                        other.transform.position = new Vector3(xx, transform.position.y, transform.position.z);
+                        float fOtherX = (transform.position.x > 0) ? (transform.position.x + 1.4f * 2 * 0.6f) : (transform.position.x - 1.4f * 2 * 0.6f);
+                        other.transform.position = new Vector3(fOtherX, transform.position.y, transform.position.z);
                     }
                 }
                 other.transform.eulerAngles = transform.eulerAngles;
@@ -472,7 +472,7 @@ public class CHorseInRingSite : CHorse
             bool bSelf = false;
 
             //////////////////////////////////////////{{让双方的位置分开，以连线的方向}}////////////////////////////////
-            if (b)
+            if (bOtherAhead)
             {
                 Vector3 tempV3 = transform.forward * fCollisionInnerPosFactor;
                 other.transform.position = other.transform.position + tempV3;
@@ -1553,10 +1553,10 @@ public class CHorseInRingSite : CHorse
     /// <param name="transform"></param>
     void AutoRotate(float point_z, Transform transform)
     {
-        Vector3 vector0 = new Vector3(transform.position.x, transform.position.y, transform.position.z - point_z);
-        Vector3 vector1 = transform.forward;
-        float v = Vector3.Angle(vector0, vector1);
-        transform.Rotate(0f, v - 90f, 0f);
+        Vector3 vtFromCenter = new Vector3(transform.position.x, transform.position.y, transform.position.z - point_z);
+        Vector3 vtForward = transform.forward;
+        float fAngle = Vector3.Angle(vtFromCenter, vtForward);
+        transform.Rotate(0f, fAngle - 90f, 0f);
     }
    
 }
