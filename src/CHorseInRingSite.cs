@@ -321,8 +321,7 @@ public class CHorseInRingSite : CHorse
         }
 
         float fCollisionInnerPosFactor = Time.time - fBeginRotateTimeCollideHorse;
-        Vector3 vtPosTmp = other.contacts[0].point;
-        Vector3 pos = new Vector3(vtPosTmp.x, transform.position.y, other.contacts[0].point.z);
+        Vector3 pos = new Vector3(other.contacts[0].point.x, transform.position.y, other.contacts[0].point.z);
         pos = transform.position + (transform.position - pos).normalized * fCollisionInnerPosFactor;
         pos.y = -0.03f;
         transform.position = pos;
@@ -480,8 +479,7 @@ public class CHorseInRingSite : CHorse
             }
             else
             {
-                Vector3 vv = other.transform.position - transform.position;
-                Vector3 tempV3 = vv.normalized;
+                Vector3 tempV3 = (other.transform.position - transform.position).normalized;
 
                 transform.position = transform.position + tempV3 * fCollisionInnerPosFactor;
                 other.transform.position = other.transform.position - tempV3 * fCollisionInnerPosFactor;
@@ -516,8 +514,7 @@ public class CHorseInRingSite : CHorse
                     Vector3 v3 = new Vector3(transform.position.x - ox, transform.position.y, transform.position.z - oz);
                     angle = Vector3.Angle(transform.forward, v3);
                     angle -= 90;
-                    Vector3 localV3 = transform.localEulerAngles;
-                    Quaternion r = Quaternion.Euler(localV3.x, transform.localEulerAngles.y + angle, transform.localEulerAngles.z);
+                    Quaternion r = Quaternion.Euler(transform.localEulerAngles.x, transform.localEulerAngles.y + angle, transform.localEulerAngles.z);
                     transform.rotation = Quaternion.Lerp(transform.rotation, r, fTurnToDire);
                 }
                 else
