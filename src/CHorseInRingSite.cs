@@ -6,7 +6,7 @@ public class CHorseInRingSite : CHorse
     protected const float m_fFieldMid = 119.0f;
 
     float curLapLength = 0.0f;
-    Vector2 vtTmp = new Vector2();
+    Vector2 vtFromArcCenter = new Vector2();
     Vector2 vtBoundary = new Vector2();
     /// <summary>
     ///圆弧角速度与缩短距离的转化比例
@@ -1404,11 +1404,11 @@ public class CHorseInRingSite : CHorse
                 //已经跑完了至少第一段直线
                 if (m_oCheckLapCount.IsAddPart1())
                 {                    
-                    vtTmp.x = pos.x;
-                    vtTmp.y = pos.z - 130;
+                    vtFromArcCenter.x = pos.x;
+                    vtFromArcCenter.y = pos.z - 130;
                     vtBoundary.x = 1;
                     vtBoundary.y = 0;
-                    curLapLength = (halfCircleLength * (Vector2.Angle(vtTmp.normalized, vtBoundary) / 180.0f));
+                    curLapLength = (halfCircleLength * (Vector2.Angle(vtFromArcCenter.normalized, vtBoundary) / 180.0f));
                     curLapLength += 130 + 130;
                 }
                 else
@@ -1440,11 +1440,11 @@ public class CHorseInRingSite : CHorse
             case 4:
                 if (m_oCheckLapCount.IsAddPart3())
                 {
-                    vtTmp.x = pos.x;
-                    vtTmp.y = pos.z + 130;
+                    vtFromArcCenter.x = pos.x;
+                    vtFromArcCenter.y = pos.z + 130;
                     vtBoundary.x = -1;
                     vtBoundary.y = 0;
-                    curLapLength = halfCircleLength * (Vector2.Angle(vtTmp.normalized, vtBoundary.normalized)/ 180.0f);
+                    curLapLength = halfCircleLength * (Vector2.Angle(vtFromArcCenter.normalized, vtBoundary.normalized)/ 180.0f);
                     curLapLength += 130 + 130 + 130 + 130 + halfCircleLength;
                 }
                 else
