@@ -157,12 +157,12 @@ public class UIFirstPage : UI_Logic
 
 	public void ShowOrHideNetworkFlag()
 	{
-		bool flag = Platform.IsConnectNetwork();
+		bool bConnected = Platform.IsConnectNetwork();
 		// The more-games reminder is shown only until the player first taps More Games, and only
 		// while online.
 		if (CFileData.bFirstAwakeMoreGame && !CFileData.bCompleteMoreGameClick)
 		{
-			if (flag)
+			if (bConnected)
 			{
 				DynamicLoadUI.instance.ActiveMoreGameAwakeUI();
 			}
@@ -229,38 +229,38 @@ public class UIFirstPage : UI_Logic
 
 	public override void findTransform()
 	{
-		string strA = "moregames";
-		string strA2 = "dailylogin";
-		string strA3 = "start";
-		string strA4 = "gameset";
+		string strMoreGames = "moregames";
+		string strDailyLogin = "dailylogin";
+		string strStart = "start";
+		string strGameSet = "gameset";
 		// Child names are lowered before the exact match, so "Start" and "START" both bind; each
 		// match gets a new ClickButton whose m_iSign (170–173) is the code commonClickButton
 		// switches on.
 		Transform[] componentsInChildren = oDlayShowUIParent.transform.GetComponentsInChildren<Transform>();
-		foreach (Transform transform in componentsInChildren)
+		foreach (Transform child in componentsInChildren)
 		{
-			string strB = transform.name.ToLower();
-			if (strA.Equals(strB))
+			string strName = child.name.ToLower();
+			if (strMoreGames.Equals(strName))
 			{
-				clickbtnMoreGames = transform.gameObject.AddComponent<ClickButton>();
+				clickbtnMoreGames = child.gameObject.AddComponent<ClickButton>();
 				clickbtnMoreGames.m_iSign = 170;
 				CommonClickbtnSet(clickbtnMoreGames);
 			}
-			else if (strA3.Equals(strB))
+			else if (strStart.Equals(strName))
 			{
-				clickbtnStart = transform.gameObject.AddComponent<ClickButton>();
+				clickbtnStart = child.gameObject.AddComponent<ClickButton>();
 				clickbtnStart.m_iSign = 172;
 				CommonClickbtnSet(clickbtnStart);
 			}
-			else if (strA2.Equals(strB))
+			else if (strDailyLogin.Equals(strName))
 			{
-				clickbtnDailyLogin = transform.gameObject.AddComponent<ClickButton>();
+				clickbtnDailyLogin = child.gameObject.AddComponent<ClickButton>();
 				clickbtnDailyLogin.m_iSign = 171;
 				CommonClickbtnSet(clickbtnDailyLogin);
 			}
-			else if (strA4.Equals(strB))
+			else if (strGameSet.Equals(strName))
 			{
-				clickbtnGameSet = transform.gameObject.AddComponent<ClickButton>();
+				clickbtnGameSet = child.gameObject.AddComponent<ClickButton>();
 				clickbtnGameSet.m_iSign = 173;
 				CommonClickbtnSet(clickbtnGameSet);
 			}
