@@ -236,8 +236,7 @@ public class UIFirstPage : UI_Logic
 		// Child names are lowered before the exact match, so "Start" and "START" both bind; each
 		// match gets a new ClickButton whose m_iSign (170–173) is the code commonClickButton
 		// switches on.
-		Transform[] componentsInChildren = oDlayShowUIParent.transform.GetComponentsInChildren<Transform>();
-		foreach (Transform child in componentsInChildren)
+		foreach (Transform child in oDlayShowUIParent.transform.GetComponentsInChildren<Transform>())
 		{
 			string strName = child.name.ToLower();
 			if (strMoreGames.Equals(strName))
