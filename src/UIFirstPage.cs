@@ -242,25 +242,25 @@ public class UIFirstPage : UI_Logic
 			if (strMoreGames.Equals(strName))
 			{
 				clickbtnMoreGames = child.gameObject.AddComponent<ClickButton>();
-				clickbtnMoreGames.m_iSign = 170;
+				clickbtnMoreGames.m_iSign = UI_Sign.FIRST_UI_MOREGAMES;
 				CommonClickbtnSet(clickbtnMoreGames);
 			}
 			else if (strStart.Equals(strName))
 			{
 				clickbtnStart = child.gameObject.AddComponent<ClickButton>();
-				clickbtnStart.m_iSign = 172;
+				clickbtnStart.m_iSign = UI_Sign.FIRST_UI_START;
 				CommonClickbtnSet(clickbtnStart);
 			}
 			else if (strDailyLogin.Equals(strName))
 			{
 				clickbtnDailyLogin = child.gameObject.AddComponent<ClickButton>();
-				clickbtnDailyLogin.m_iSign = 171;
+				clickbtnDailyLogin.m_iSign = UI_Sign.FIRST_UI_DAILYLOGIN;
 				CommonClickbtnSet(clickbtnDailyLogin);
 			}
 			else if (strGameSet.Equals(strName))
 			{
 				clickbtnGameSet = child.gameObject.AddComponent<ClickButton>();
-				clickbtnGameSet.m_iSign = 173;
+				clickbtnGameSet.m_iSign = UI_Sign.FIRST_UI_GAMESET;
 				CommonClickbtnSet(clickbtnGameSet);
 			}
 		}
@@ -291,7 +291,7 @@ public class UIFirstPage : UI_Logic
 		m_oAudio.PlaySound(EuAudioType.enum_type_btn_stone);
 		switch (baseObj.m_iSign)
 		{
-		case 172:
+		case UI_Sign.FIRST_UI_START:
 			DynamicLoadUI.instance.InactiveMoreGameAwakeUI();
 			DynamicLoadUI.instance.InactiveDailyBonusAwakeUI();
 			DynamicLoadUI.instance.InactiveDailyBonusNotConnectInternetAwakeUI();
@@ -309,11 +309,11 @@ public class UIFirstPage : UI_Logic
 				EnableGamingScence();
 			}
 			break;
-		case 173:
+		case UI_Sign.FIRST_UI_GAMESET:
 			bDisplayChildUI = true;
 			DynamicLoadUI.instance.ActiveCenterUI();
 			break;
-		case 171:
+		case UI_Sign.FIRST_UI_DAILYLOGIN:
 			// Offline, a not-connected hint appears and is hidden again after 2 seconds; online,
 			// the panel opens only when the platform allows it.
 			if (!Platform.IsConnectNetwork())
@@ -328,7 +328,7 @@ public class UIFirstPage : UI_Logic
 				DynamicLoadUI.instance.ActiveDailyLoginUI();
 			}
 			break;
-		case 170:
+		case UI_Sign.FIRST_UI_MOREGAMES:
 			// The first tap records the click and removes the reminder; every tap opens the
 			// more-games list.
 			if (!CFileData.bCompleteMoreGameClick)
