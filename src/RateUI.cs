@@ -39,12 +39,12 @@ public class RateUI : UI_Logic {
 				clickbtnGo = childs[i].gameObject.AddComponent<ClickButton>();
 				// The sign is the only thing commonClickButton switches on, so it must match the
 				// case values 240 and 241 below.
-				clickbtnGo.m_iSign = 240 ; 
+				clickbtnGo.m_iSign = UI_Sign.RATE_UI_GO ; 
 				commonClickBtnDelegateSet(clickbtnGo) ; 	
 			}else if(childs[i].name.Equals("cancel"))
 			{
 				clickbtnCancel = childs[i].gameObject.AddComponent<ClickButton>();
-				clickbtnCancel.m_iSign = 241 ;  
+				clickbtnCancel.m_iSign = UI_Sign.RATE_UI_CANCEL ;  
 				commonClickBtnDelegateSet(clickbtnCancel) ; 
 			}			
 		}				
@@ -73,11 +73,11 @@ public class RateUI : UI_Logic {
 	{
 		switch(baseObj.m_iSign)
 		{ 
-			case 241:
+			case UI_Sign.RATE_UI_CANCEL:
 				OnCancel() ; 
 			break ; 
 			
-			case 240:					
+			case UI_Sign.RATE_UI_GO:					
 				ChooseLevel.bShowRateUI = false ; 			
 				Platform.rating() ; 
 				gameObject.SetActiveRecursively( false ) ;					
