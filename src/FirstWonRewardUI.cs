@@ -41,7 +41,7 @@ public class FirstWonRewardUI : UI_Logic
     {
         clickbtnClaimReward = objClaimReward.AddComponent<ClickButton>();
 
-        clickbtnClaimReward.m_iSign = 250;
+        clickbtnClaimReward.m_iSign = UI_Sign.FIRST_WON_REWARD_UI_CLAIM;
 
         commonClickBtnDelegateSet(clickbtnClaimReward);
 
@@ -57,7 +57,7 @@ public class FirstWonRewardUI : UI_Logic
         int iSign = baseObj.m_iSign;
         switch (iSign)
         {
-            case 250:
+            case UI_Sign.FIRST_WON_REWARD_UI_CLAIM:
                 {
                     CUIScenceAudio.instance.PlaySound(EuAudioType.enum_type_btn_wood);
                     CFileData.SaveFirstWonReward(euFirstWinTool, iToolcount);
