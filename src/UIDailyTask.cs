@@ -147,7 +147,7 @@ public class UIDailyTask : UI_Logic,IRewardCallBack
        		if (strCancel.Equals(obj.name))
         	{
 				this.clickbtnCancel = obj.gameObject.AddComponent<ClickButton>();
-				this.clickbtnCancel.m_iSign = 210;
+				this.clickbtnCancel.m_iSign = UI_Sign.DAILY_TASK_UI_CANCEL;
 				commonClickBtnDelegateSet(this.clickbtnCancel);
 			}
 		}
@@ -497,7 +497,7 @@ public class UIDailyTask : UI_Logic,IRewardCallBack
 		m_oAudio.PlaySound(EuAudioType.enum_type_btn_stone);
 		switch(baseObj.m_iSign)
 		{
-		case 210:
+		case UI_Sign.DAILY_TASK_UI_CANCEL:
 			ShiftUI("OnDealCancel");	
 			break;
 		}
