@@ -31,9 +31,9 @@ public class UIDailyTask : UI_Logic,IRewardCallBack
 	private Vector3 vt3ItemParentPos = Vector3.zero;
 	
 	private GameObject[] arrItem = null;
-	private GameObject[] arrClickbtnTaskItem = new GameObject[5];
-	private GameObject[] arrComplete = new GameObject[5];
-	private GameObject[] arrObjProgress = new GameObject[5];
+	private GameObject[] arrClickbtnTaskItem = new GameObject[TASK_COUNT];
+	private GameObject[] arrComplete = new GameObject[TASK_COUNT];
+	private GameObject[] arrObjProgress = new GameObject[TASK_COUNT];
 	
 	private float beginY = 0f;
 	private float endY = 0f;
@@ -317,7 +317,7 @@ public class UIDailyTask : UI_Logic,IRewardCallBack
 	/// </summary>
 	private void RefreshData()
 	{
-		for(int i=0;i < 5;i++)
+		for(int i=0;i < TASK_COUNT;i++)
 		{
 			switch(CFileData.arrResultClaimTask[i])
 			{
