@@ -142,11 +142,11 @@ public class UIDailyTask : UI_Logic,IRewardCallBack
 	public override void findTransform()
 	{
 		Transform arr = opParent.GetComponent<Transform>();
-		foreach(Transform obj in arr)
+		foreach(Transform child in arr)
 		{
-       		if (strCancel.Equals(obj.name))
+       		if (strCancel.Equals(child.name))
         	{
-				this.clickbtnCancel = obj.gameObject.AddComponent<ClickButton>();
+				this.clickbtnCancel = child.gameObject.AddComponent<ClickButton>();
 				this.clickbtnCancel.m_iSign = UI_Sign.DAILY_TASK_UI_CANCEL;
 				commonClickBtnDelegateSet(this.clickbtnCancel);
 			}
@@ -371,8 +371,8 @@ public class UIDailyTask : UI_Logic,IRewardCallBack
 					this.fSlideTime = SLIDE_TIME_FACTOR;
 				}
 				
-				Vector2 vt2 = touch.position;
-				if( (vt2.y-this.endY)*(this.endY - this.beginY) < 0)
+				Vector2 vt2TouchPos = touch.position;
+				if( (vt2TouchPos.y-this.endY)*(this.endY - this.beginY) < 0)
 				{
 					this.beginY = touch.position.y;
 				}
@@ -403,8 +403,8 @@ public class UIDailyTask : UI_Logic,IRewardCallBack
 					this.fSlideTime = SLIDE_TIME_FACTOR;
 				}
 				
-				Vector3 vt3 = Input.mousePosition;
-				if( (vt3.y-this.endY)*(this.endY - this.beginY) < 0)
+				Vector3 vt3MousePos = Input.mousePosition;
+				if( (vt3MousePos.y-this.endY)*(this.endY - this.beginY) < 0)
 				{
 					this.beginY = Input.mousePosition.y;
 				}
