@@ -141,8 +141,7 @@ public class UIDailyTask : UI_Logic,IRewardCallBack
 	
 	public override void findTransform()
 	{
-		Transform arr = opParent.GetComponent<Transform>();
-		foreach(Transform child in arr)
+		foreach(Transform child in opParent.GetComponent<Transform>())
 		{
        		if (strCancel.Equals(child.name))
         	{
