@@ -113,12 +113,12 @@ public class DailyLoginUI : UI_Logic {
 		
 		string LOAD_BIG_PRE_PATH = "UI/LoginDayItemUI";
 		
-		Object loadZzz = Resources.Load (LOAD_BIG_PRE_PATH, typeof(GameObject) );
+		Object loginDayPrefab = Resources.Load (LOAD_BIG_PRE_PATH, typeof(GameObject) );
 		GameObject[] arrLoginDay = new GameObject[7];
 		
 		int tempSignTimes = UIFirstPage.instance.signTimes-1;
 		for(int i=0;i<TOTAL_SIGN_TIMES;i++){
-			arrLoginDay[i] = Instantiate(loadZzz) as GameObject;
+			arrLoginDay[i] = Instantiate(loginDayPrefab) as GameObject;
 			arrLoginDay[i].transform.localPosition = new Vector3(i*0.2f, 0, 0);
 			arrLoginDay[i].transform.parent = objDayUIParent.transform;	//将对象设置为在gameobject（左侧icon）之下
 			foreach(Transform TempChild in arrLoginDay[i].transform.GetComponent<Transform>())
