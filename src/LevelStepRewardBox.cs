@@ -18,9 +18,9 @@ public static class LevelStepRewardBox
 	static LevelStepRewardBox()
 	{
 		TextAsset textAsset = ( TextAsset )Resources.Load ( "Data/stepBox");
-		string text = textAsset.text;
+		string strData = textAsset.text;
 		Resources.UnloadAsset(textAsset);
-		string[] strArr = text.Split (new char[]{ '|' });
+		string[] strArr = strData.Split (new char[]{ '|' });
 		
 		//跳过空行
 		int iMaxLen = strArr.Length - 1;
