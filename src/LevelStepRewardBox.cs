@@ -48,7 +48,7 @@ public static class LevelStepRewardBox
 	/// </summary>
 	public static int GetRewardOfCurStep(int chapter, int step)
 	{
-		if(chapter < 0 || chapter >= 10 || step < 0 || step >= totalStep)
+		if(chapter < 0 || chapter >= CommonData.m_iTotalChapterCount || step < 0 || step >= totalStep)
 		{
 			return 0;
 		}
