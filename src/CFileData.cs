@@ -58,8 +58,8 @@ public class CFileData : MonoBehaviour {
 	public  static bool[]   arrbHorseUnlock   = new bool[6];
 	
 	//---章节关卡奖励
-	private static string[,] arrChapterStepRewardName = new string[10, CHAPTER_STEP];
-	public  static int[,] arrChapterStepRewardFlag = new int[10 , CHAPTER_STEP];
+	private static string[,] arrChapterStepRewardName = new string[CommonData.m_iTotalChapterCount, CHAPTER_STEP];
+	public  static int[,] arrChapterStepRewardFlag = new int[CommonData.m_iTotalChapterCount , CHAPTER_STEP];
 	
 	//---马匹的装备信息
 	public static string[,] arrEquipName     = new string[6, EQUIP_COUNT];
@@ -303,7 +303,7 @@ public class CFileData : MonoBehaviour {
 		//---获取章节关卡的奖励情况
 		string strChapterStepReward = "step";
 		
-		for(int i = 0; i < 10; ++i) {
+		for(int i = 0; i < CommonData.m_iTotalChapterCount; ++i) {
 			
 			for(int j = 0; j < CHAPTER_STEP; ++j) {
 				
@@ -1070,7 +1070,7 @@ public class CFileData : MonoBehaviour {
 	//---章节关卡奖励
 	public static void SetChapterStepRewardFlag(int chapter, int step) {
 		
-		if(chapter < 0 || chapter >= 10 || step < 0 || step >= CHAPTER_STEP) {
+		if(chapter < 0 || chapter >= CommonData.m_iTotalChapterCount || step < 0 || step >= CHAPTER_STEP) {
 			return;
 		}
 		
@@ -1167,7 +1167,7 @@ public class CFileData : MonoBehaviour {
 			}
 		}
 		
-		for(int i = 0; i < 10; ++i) {
+		for(int i = 0; i < CommonData.m_iTotalChapterCount; ++i) {
 			
 			for(int j = 0; j < CHAPTER_STEP; ++j) {
 				PlayerPrefs.SetInt(arrChapterStepRewardName[i, j], 0);
