@@ -34,8 +34,8 @@ public class CFileData : MonoBehaviour {
 	public static int adFree;
 
 	//---每关存储的分数
-	public static string[] arrLevelNum = new string[60];
-	public static int[] arrLevelStar = new int[60];
+	public static string[] arrLevelNum = new string[CommonData.m_iTotalLevelCount];
+	public static int[] arrLevelStar = new int[CommonData.m_iTotalLevelCount];
 	
 	//---已解锁的马匹数量
 	public static string HORSE_COUNT = "horseCount";
@@ -145,8 +145,8 @@ public class CFileData : MonoBehaviour {
 	public  static bool bShowOfferTime;
 	
 	//--首次胜利
-	private static string[] arrStrFirstWonReward = new string[60];
-	public  static bool[]   arrFirstWonReward    = new bool[60];
+	private static string[] arrStrFirstWonReward = new string[CommonData.m_iTotalLevelCount];
+	public  static bool[]   arrFirstWonReward    = new bool[CommonData.m_iTotalLevelCount];
 	
 	//---更多游戏
 	private static string FIRST_AWAKE_MORE_GAME = "firstAwakeMoreGame";
@@ -271,7 +271,7 @@ public class CFileData : MonoBehaviour {
 		
 		maxLevelNum = PlayerPrefs.GetInt(MAX_LEVEL_NUM, 1);
 		
-		for(int i = 0; i < 60; ++i) {
+		for(int i = 0; i < CommonData.m_iTotalLevelCount; ++i) {
 			
 			arrLevelNum[i]  = "levelNum" + i;
 			arrLevelStar[i] = PlayerPrefs.GetInt(arrLevelNum[i], 0);
@@ -418,7 +418,7 @@ public class CFileData : MonoBehaviour {
 		}
 		
 		//---获取每关的首次通关奖励标识
-		for(int i = 0; i < 60; ++i) {
+		for(int i = 0; i < CommonData.m_iTotalLevelCount; ++i) {
 			
 			arrStrFirstWonReward[i] = "firstWonReward" + i;
 			
@@ -511,7 +511,7 @@ public class CFileData : MonoBehaviour {
 			return;
 		}
 		
-		if(CFileData.maxLevelNum >= 60) {
+		if(CFileData.maxLevelNum >= CommonData.m_iTotalLevelCount) {
 			return;
 		}
 				
@@ -1047,8 +1047,8 @@ public class CFileData : MonoBehaviour {
 			++maxLevelNum;
 		}
 		
-		if(maxLevelNum > 60) {
-			maxLevelNum = 60;
+		if(maxLevelNum > CommonData.m_iTotalLevelCount) {
+			maxLevelNum = CommonData.m_iTotalLevelCount;
 		}
 		
 		PlayerPrefs.SetInt(MAX_LEVEL_NUM, maxLevelNum);
@@ -1205,7 +1205,7 @@ public class CFileData : MonoBehaviour {
 		PlayerPrefs.SetInt(LASTSELECTHORSEINDEX, 0);
 		
 		//---重置是否第一次通关的标识
-		for(int i = 0; i < 60; ++i) {
+		for(int i = 0; i < CommonData.m_iTotalLevelCount; ++i) {
 			
 			PlayerPrefs.SetInt(arrStrFirstWonReward[i], 0);
 		}
