@@ -1150,7 +1150,7 @@ public class CFileData : MonoBehaviour {
 		
 		for(int i = 0; i < 6; ++i) {
 			
-			for(int j = 0; j < 4; ++j) {
+			for(int j = 0; j < EQUIP_COUNT; ++j) {
 				
 				PlayerPrefs.SetInt(arrEquipName[i, j], 0);
 			}
@@ -1159,7 +1159,7 @@ public class CFileData : MonoBehaviour {
 		string[] strEquipName = { "rein", "saddle", "shoe", "whip" };
 		for(int i = 0; i < 6; ++i) {
 			
-			for(int j = 0; j < 4; ++j) {
+			for(int j = 0; j < EQUIP_COUNT; ++j) {
 				
 				arrEquipName[i, j] = i + "_" + strEquipName[j];
 				
