@@ -131,7 +131,7 @@ public class ChooseLevel : UI_Logic ,IRewardCallBack{
 		private const string STEPTHREE      =   "step3";
 		
 		public const string VIDEOAD			= 	"videoad";
-		private GameObject g;
+		private GameObject objVideoLight;
 		
 		//integer
 		public static int 		m_iLevelNum;
@@ -1070,15 +1070,15 @@ public class ChooseLevel : UI_Logic ,IRewardCallBack{
 			// The video button needs a VideoBtn component and a sibling called "g"; when the
 			// platform hides video, both objects are destroyed, and RefreshVideoBtnStatus checks
 			// for null before using the button.
-			g = UiLevelSelectOp.transform.FindChild ("g").gameObject;
-			clickbtnVideoAD.GetComponent<VideoBtn>().Init (g);
+			objVideoLight = UiLevelSelectOp.transform.FindChild ("g").gameObject;
+			clickbtnVideoAD.GetComponent<VideoBtn>().Init (objVideoLight);
 			RefreshVideoBtnStatus();
 			
 			if (!Platform.IsShowVideoBtn()) {
-				g.SetActiveRecursively (false);
+				objVideoLight.SetActiveRecursively (false);
 				clickbtnVideoAD.gameObject.SetActiveRecursively(false);
 				Destroy (clickbtnVideoAD.gameObject);
-				Destroy(g);
+				Destroy(objVideoLight);
 			}
 		}
 		
