@@ -539,9 +539,9 @@ public class ChooseLevel : UI_Logic ,IRewardCallBack{
 					continue;
 				}
 				//set texture's index into global texture variable 
-				string[] tempString2 =sIconIndex[i].Split('_');
-				for (int j=0, sTempLength=tempString2.Length; j<sTempLength; j++) {
-					int index = int.Parse(tempString2[j])-1;
+				string[] sLevelNumbers =sIconIndex[i].Split('_');
+				for (int j=0, sTempLength=sLevelNumbers.Length; j<sTempLength; j++) {
+					int index = int.Parse(sLevelNumbers[j])-1;
 					// Numbers outside 1 to 60 are ignored instead of throwing.
 					if (index >= 0 && index < nArrLength) {
 						arrSmallIcon[index]  = tex;
