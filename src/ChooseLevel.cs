@@ -12,7 +12,7 @@ using UnityEngine;
 
 /// <summary>
 /// IRewardCallBack is why this object is passed to SetRewardContent for the three chapter milestone
-/// rewards; the step index given there comes back as the item argument of SaveRewardData.
+/// rewards; the step index given there comes back as the stepIndex argument of SaveRewardData.
 /// </summary>
 public class ChooseLevel : UI_Logic ,IRewardCallBack{
 	private CAudio m_oAudio;
@@ -1315,15 +1315,15 @@ public class ChooseLevel : UI_Logic ,IRewardCallBack{
 			oTextRemark.transform.position = new Vector3(1.5f,0.56f, 5f);
 		}
 		
-		public void SaveRewardData(int item) {
-			// item is the step index 0 to 2 handed to SetRewardContent; the coins are added and
+		public void SaveRewardData(int stepIndex) {
+			// stepIndex is the step 0 to 2 handed to SetRewardContent; the coins are added and
 			// the step is saved as claimed before the panel is redrawn.
-			CFileData.SetCoinCount(LevelStepRewardBox.GetRewardOfCurStep(iCurPage, item ));
-			CFileData.SetChapterStepRewardFlag(iCurPage, item);
-			arrEnableOpenBox[item] = false;
+			CFileData.SetCoinCount(LevelStepRewardBox.GetRewardOfCurStep(iCurPage, stepIndex ));
+			CFileData.SetChapterStepRewardFlag(iCurPage, stepIndex);
+			arrEnableOpenBox[stepIndex] = false;
 			
 			if (m_oStepBox != null) {
-				m_oStepBox.DisableFlag(item);
+				m_oStepBox.DisableFlag(stepIndex);
 			}
 			
 			textCoin.text = gameDataObj.ShowCoin();
