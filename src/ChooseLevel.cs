@@ -636,7 +636,7 @@ public class ChooseLevel : UI_Logic ,IRewardCallBack{
 				curPageLesson[i] = curPageObj[i].gameObject.AddComponent<ClickButton>();
 				// Signs 25 to 30 map to slots 0 to 5 in every touch, click and leave handler
 				// below.
-				curPageLesson[i].m_iSign = 25+i;
+				curPageLesson[i].m_iSign = UI_Sign.LEVEL_UI_NUMONE+i;
 				commonClickbtnSet(curPageLesson[i]);
 			}
 		}
@@ -1033,35 +1033,35 @@ public class ChooseLevel : UI_Logic ,IRewardCallBack{
 			foreach (Transform tranObj in UiLevelSelectOp.GetComponentsInChildren<Transform>()) {
 				if(tranObj.gameObject.name.ToLower().Equals(BACK)) {
 					clickbtnBack	=	tranObj.gameObject.AddComponent<ClickButton>();	
-					clickbtnBack.m_iSign	=	20;
+					clickbtnBack.m_iSign	=	UI_Sign.LEVEL_UI_BACK;
 					commonClickbtnSet(clickbtnBack);
 				}else if (tranObj.gameObject.name.ToLower().Equals(PROPAGE)) {
 					clickbtnPrePage	=	tranObj.gameObject.AddComponent<ClickButton>();
-					clickbtnPrePage.m_iSign	=	22;
+					clickbtnPrePage.m_iSign	=	UI_Sign.LEVEL_UI_PREPAGE;
 					commonClickbtnSet(clickbtnPrePage);
 				}else if (tranObj.gameObject.name.ToLower().Equals(NEXTPAGE)) {
 					clickbtnNextPage		=	tranObj.gameObject.AddComponent<ClickButton>();
-					clickbtnNextPage.m_iSign	=	23;
+					clickbtnNextPage.m_iSign	=	UI_Sign.LEVEL_UI_NEXTPAGE;
 					commonClickbtnSet(clickbtnNextPage);
 				}else if (tranObj.gameObject.name.ToLower().Equals(STORE)) {
 					clickbtnStore 		=   tranObj.gameObject.AddComponent<ClickButton>();
-					clickbtnStore.m_iSign	=	24;
+					clickbtnStore.m_iSign	=	UI_Sign.LEVEL_UI_STORE;
 					commonClickbtnSet (clickbtnStore);
 				}else if (tranObj.gameObject.name.Equals(STEPONE)) {
 					clickbtnStepOne 		=   tranObj.gameObject.AddComponent<ClickButton>();
-					clickbtnStepOne.m_iSign	=	31;
+					clickbtnStepOne.m_iSign	=	UI_Sign.LEVEL_UI_STEPONE;
 					commonClickbtnSet (clickbtnStepOne);
 				}else if (tranObj.gameObject.name.Equals(STEPTWO)) {
 					clickbtnStepTwo 		=   tranObj.gameObject.AddComponent<ClickButton>();
-					clickbtnStepTwo.m_iSign	=	32;
+					clickbtnStepTwo.m_iSign	=	UI_Sign.LEVEL_UI_STEPTWO;
 					commonClickbtnSet (clickbtnStepTwo);
 				}else if (tranObj.gameObject.name.Equals(STEPTHREE)) {
 					clickbtnStepThree		=   tranObj.gameObject.AddComponent<ClickButton>();
-					clickbtnStepThree.m_iSign=	33;
+					clickbtnStepThree.m_iSign=	UI_Sign.LEVEL_UI_STEPTHREE;
 					commonClickbtnSet (clickbtnStepThree);
 				}else if (tranObj.gameObject.name.Equals(VIDEOAD)) {
 					clickbtnVideoAD 		=	tranObj.gameObject.AddComponent<ClickButton>();
-					clickbtnVideoAD.m_iSign =	1000;
+					clickbtnVideoAD.m_iSign =	UI_Sign.VIDEO_AD;
 					commonClickbtnSet (clickbtnVideoAD);
 				}
 			}
@@ -1096,25 +1096,25 @@ public class ChooseLevel : UI_Logic ,IRewardCallBack{
 		public override void commonDragButton(BaseButton baseObj) {
 			// Dragging has no effect on any button.
 			switch (baseObj.m_iSign) {
-			case 20:
+			case UI_Sign.LEVEL_UI_BACK:
 				break;
-			case 22:
+			case UI_Sign.LEVEL_UI_PREPAGE:
 				break;
-			case 23:
+			case UI_Sign.LEVEL_UI_NEXTPAGE:
 				break;
-			case 24:
+			case UI_Sign.LEVEL_UI_STORE:
 				break;
-			case 25:
+			case UI_Sign.LEVEL_UI_NUMONE:
 				break;
-			case 26:
+			case UI_Sign.LEVEL_UI_NUMTWO:
 				break;
-			case 27:
+			case UI_Sign.LEVEL_UI_NUMTHREE:
 				break;
-			case 28:
+			case UI_Sign.LEVEL_UI_NUMFOUR:
 				break;
-			case 29:
+			case UI_Sign.LEVEL_UI_NUMFIVE:
 				break;
-			case 30:
+			case UI_Sign.LEVEL_UI_NUMSIX:
 				break;
 			}
 		}
@@ -1127,17 +1127,17 @@ public class ChooseLevel : UI_Logic ,IRewardCallBack{
 			}
 			
 			switch (baseObj.m_iSign) {
-				case 1000://videoad
+				case UI_Sign.VIDEO_AD://videoad
 					if (!(Platform.g_bAdIsReady)){
 						return false;
 					}
 					
 				break;
 				
-				case 20:
+				case UI_Sign.LEVEL_UI_BACK:
 
 				break;
-				case 22:
+				case UI_Sign.LEVEL_UI_PREPAGE:
 					if (iCurPage < 1) {
 						return false;
 					}
@@ -1145,7 +1145,7 @@ public class ChooseLevel : UI_Logic ,IRewardCallBack{
 						return false;
 					}
 				break;
-				case 23:
+				case UI_Sign.LEVEL_UI_NEXTPAGE:
 					if (iCurPage >= 9) {
 						return false;
 					}
@@ -1153,10 +1153,10 @@ public class ChooseLevel : UI_Logic ,IRewardCallBack{
 						return false;
 					}
 				break;
-				case 24:
+				case UI_Sign.LEVEL_UI_STORE:
 
 				break;
-				case 31:
+				case UI_Sign.LEVEL_UI_STEPONE:
 					// Milestone buttons refuse presses unless ProfilerCurChapterTotalStarStep
 					// marked that step as claimable, and during a page slide, before it has run
 					// for the new chapter.
@@ -1164,34 +1164,34 @@ public class ChooseLevel : UI_Logic ,IRewardCallBack{
 						return false;
 					}
 				break;
-				case 32:
+				case UI_Sign.LEVEL_UI_STEPTWO:
 					if (!arrEnableOpenBox[1] || bResumeStart) {
 						return false;
 					}
 				break;
-				case 33:
+				case UI_Sign.LEVEL_UI_STEPTHREE:
 					if (!arrEnableOpenBox[2] || bResumeStart) {
 						return false;
 					}
 				break;
-				case 25:
+				case UI_Sign.LEVEL_UI_NUMONE:
 					// Level presses only change how the button looks; the level is chosen later in
 					// commonClickButton.
 					ButtonDown(iCurPage*6);
 					break;
-				case 26:
+				case UI_Sign.LEVEL_UI_NUMTWO:
 					ButtonDown(iCurPage*6+1);
 					break;
-				case 27:
+				case UI_Sign.LEVEL_UI_NUMTHREE:
 					ButtonDown(iCurPage*6+2);
 					break;
-				case 28:
+				case UI_Sign.LEVEL_UI_NUMFOUR:
 					ButtonDown(iCurPage*6+3);
 					break;
-				case 29:
+				case UI_Sign.LEVEL_UI_NUMFIVE:
 					ButtonDown(iCurPage*6+4);
 					break;
-				case 30:
+				case UI_Sign.LEVEL_UI_NUMSIX:
 					ButtonDown(iCurPage*6+5);
 					break;
 			}
@@ -1204,13 +1204,13 @@ public class ChooseLevel : UI_Logic ,IRewardCallBack{
 		public override void commonClickButton(BaseButton baseObj) {
 			//------------
 			//play audio effect
-			if (baseObj.m_iSign == 23 || baseObj.m_iSign == 22) {
+			if (baseObj.m_iSign == UI_Sign.LEVEL_UI_NEXTPAGE || baseObj.m_iSign == UI_Sign.LEVEL_UI_PREPAGE) {
 				this.m_oAudio.PlaySound(EuAudioType.enum_type_turn_page);
 				this.m_oAudio.PlaySound(EuAudioType.enum_type_btn_stone);
-			} else if(baseObj.m_iSign >= 25 && baseObj.m_iSign <=30) {
+			} else if(baseObj.m_iSign >= UI_Sign.LEVEL_UI_NUMONE && baseObj.m_iSign <=UI_Sign.LEVEL_UI_NUMSIX) {
 				// Stores the absolute level in the static m_iLevelNum, for example page 2 and sign
 				// 27 give 12 + 2 = 14; locked levels get no sound.
-				m_iLevelNum = iCurPage*6+(baseObj.m_iSign-25);
+				m_iLevelNum = iCurPage*6+(baseObj.m_iSign-UI_Sign.LEVEL_UI_NUMONE);
 				if( m_iLevelNum < CGameData.GetInstance().iMaxLevelNum) {
 					this.m_oAudio.PlaySound(EuAudioType.enum_type_btn_wood);
 				}
@@ -1221,11 +1221,11 @@ public class ChooseLevel : UI_Logic ,IRewardCallBack{
 			
 		
 			switch (baseObj.m_iSign) {
-			case 20:
+			case UI_Sign.LEVEL_UI_BACK:
 				Platform.hideFeatureView();
 				ShiftUI("EnableBack");
 				break;
-			case 22:	//back
+			case UI_Sign.LEVEL_UI_PREPAGE:	//back
 				// iCurPage and the chapter name change at once, while the slide itself is played
 				// over the following Updates by TurnPageLevel.
 				iCurPage--;
@@ -1234,17 +1234,17 @@ public class ChooseLevel : UI_Logic ,IRewardCallBack{
 			
 				DisableLeftOrRightBtn();
 				break;
-			case 23:	//next
+			case UI_Sign.LEVEL_UI_NEXTPAGE:	//next
 				iCurPage++;
 				textChpaterNum.text = arrChapterName[iCurPage];
 				TurningPage(-1);
 				DisableLeftOrRightBtn();
 				break;
-			case 24:
+			case UI_Sign.LEVEL_UI_STORE:
 				Platform.hideFeatureView();
 				ShiftUI("EnableStore");
 				break;
-			case 31:
+			case UI_Sign.LEVEL_UI_STEPONE:
 				//get rewards
 				DynamicLoadUI.instance.ActiveRewardUI();
 				// Passes this object and the step index to the confirm UI; bWaitClaimReward then
@@ -1252,20 +1252,20 @@ public class ChooseLevel : UI_Logic ,IRewardCallBack{
 				DynamicLoadUI.instance.objRewardUI.GetComponent<RewardConfirmUI>().SetRewardContent("step reward", LevelStepRewardBox.GetRewardOfCurStep(iCurPage,0),0,this);
 				RewardConfirmUI.bWaitClaimReward = true;
 				break;
-			case 32:
+			case UI_Sign.LEVEL_UI_STEPTWO:
 				//get rewards
 				DynamicLoadUI.instance.ActiveRewardUI();
 				DynamicLoadUI.instance.objRewardUI.GetComponent<RewardConfirmUI>().SetRewardContent("step reward", LevelStepRewardBox.GetRewardOfCurStep(iCurPage,1),1,this);
 				RewardConfirmUI.bWaitClaimReward = true;
 				break;
-			case 33:
+			case UI_Sign.LEVEL_UI_STEPTHREE:
 				//get rewards
 
 				DynamicLoadUI.instance.ActiveRewardUI();
 				DynamicLoadUI.instance.objRewardUI.GetComponent<RewardConfirmUI>().SetRewardContent("step reward", LevelStepRewardBox.GetRewardOfCurStep(iCurPage,2),2,this);
 				RewardConfirmUI.bWaitClaimReward = true;
 				break;
-			case 1000://video ad
+			case UI_Sign.VIDEO_AD://video ad
 					// The ad plays only if one is ready, and the level screen is recorded as the
 					// UI that lies below the video.
 					if ( Platform.g_bAdIsReady) {
@@ -1279,7 +1279,7 @@ public class ChooseLevel : UI_Logic ,IRewardCallBack{
 			
 			
 			// Everything below handles level buttons only.
-			if (baseObj.m_iSign < 25 || baseObj.m_iSign > 30) {
+			if (baseObj.m_iSign < UI_Sign.LEVEL_UI_NUMONE || baseObj.m_iSign > UI_Sign.LEVEL_UI_NUMSIX) {
 				return;
 			}
 			
@@ -1347,32 +1347,32 @@ public class ChooseLevel : UI_Logic ,IRewardCallBack{
 		
 		public override void commonLeaveButton(BaseButton baseObj) {
 			switch (baseObj.m_iSign) {
-				case 20:
+				case UI_Sign.LEVEL_UI_BACK:
 					break;
-				case 22:
+				case UI_Sign.LEVEL_UI_PREPAGE:
 					break;
-				case 23:
+				case UI_Sign.LEVEL_UI_NEXTPAGE:
 					break;
-				case 24:
+				case UI_Sign.LEVEL_UI_STORE:
 					break;
-				case 25:
+				case UI_Sign.LEVEL_UI_NUMONE:
 					// Release uses the same iCurPage * 6 + slot index as the press, so the saved
 					// originals go back to the same button.
 					ButtonUp(iCurPage*6+0);
 					break;
-				case 26:
+				case UI_Sign.LEVEL_UI_NUMTWO:
 					ButtonUp(iCurPage*6+1);
 					break;
-				case 27:
+				case UI_Sign.LEVEL_UI_NUMTHREE:
 					ButtonUp(iCurPage*6+2);
 					break;
-				case 28:
+				case UI_Sign.LEVEL_UI_NUMFOUR:
 					ButtonUp(iCurPage*6+3);
 					break;
-				case 29:
+				case UI_Sign.LEVEL_UI_NUMFIVE:
 					ButtonUp(iCurPage*6+4);
 					break;
-				case 30:
+				case UI_Sign.LEVEL_UI_NUMSIX:
 					ButtonUp(iCurPage*6+5);
 					break;
 			}
