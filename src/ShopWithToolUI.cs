@@ -59,7 +59,7 @@ public class ShopWithToolUI : UI_Logic,IRewardCallBack{
 	/// Child named g; it is handed to VideoBtn.Init and destroyed together with the video button
 	/// when the platform shows no video button.
 	/// </summary>
-	private GameObject g;
+	private GameObject objVideoLight;
 
 	private CGameData gameDataObj;
 
@@ -287,17 +287,17 @@ public class ShopWithToolUI : UI_Logic,IRewardCallBack{
 		
 		
 		
-		// The video button is initialised with g and its status refreshed before the platform
-		// check, which may then destroy both.
-		g = objShopWithToolUiOpParent.transform.FindChild("g").gameObject;
-		clickbtnVideoAD.GetComponent<VideoBtn>().Init(g);
+		// The video button is initialised with objVideoLight and its status refreshed before
+		// the platform check, which may then destroy both.
+		objVideoLight = objShopWithToolUiOpParent.transform.FindChild("g").gameObject;
+		clickbtnVideoAD.GetComponent<VideoBtn>().Init(objVideoLight);
 		
 		RefreshVideoBtnStatus();
 		
 		if (!Platform.IsShowVideoBtn())
 		{
-            g.SetActiveRecursively(false);
-			Destroy(g);
+            objVideoLight.SetActiveRecursively(false);
+			Destroy(objVideoLight);
 			clickbtnVideoAD.gameObject.SetActiveRecursively(false);
 			Destroy(clickbtnVideoAD.gameObject);
 		}
