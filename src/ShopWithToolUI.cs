@@ -262,25 +262,25 @@ public class ShopWithToolUI : UI_Logic,IRewardCallBack{
             else if (strToolAddSpeed.Equals(childTransform.gameObject.name))
             {
                 clickbtnAddSpeed = childTransform.gameObject.AddComponent<ClickButton>();
-                clickbtnAddSpeed.m_iSign = 132;
+                clickbtnAddSpeed.m_iSign = UI_Sign.SHOP_WITH_TOOL_UI_ADDSPEED;
                 commonClickSet(clickbtnAddSpeed);
             }
             else if (strToolShield.Equals(childTransform.gameObject.name))
             {
                 clickbtnShield = childTransform.gameObject.AddComponent<ClickButton>();
-                clickbtnShield.m_iSign = 133;
+                clickbtnShield.m_iSign = UI_Sign.SHOP_WITH_TOOL_UI_SHIELD;
                 commonClickSet(clickbtnShield);
             }
             else if (strToolAutoJump.Equals(childTransform.gameObject.name))
             {
                 clickbtnAutoJump = childTransform.gameObject.AddComponent<ClickButton>();
-                clickbtnAutoJump.m_iSign = 134;
+                clickbtnAutoJump.m_iSign = UI_Sign.SHOP_WITH_TOOL_UI_AUTOJUMP;
                 commonClickSet(clickbtnAutoJump);
             }
             else if ("videoad".Equals(childTransform.gameObject.name))
             {
                 clickbtnVideoAD = childTransform.gameObject.AddComponent<ClickButton>();
-                clickbtnVideoAD.m_iSign = 1000;
+                clickbtnVideoAD.m_iSign = UI_Sign.VIDEO_AD;
                 commonClickSet(clickbtnVideoAD);
             }
         }
@@ -333,7 +333,7 @@ public class ShopWithToolUI : UI_Logic,IRewardCallBack{
 
 		switch(baseObj.m_iSign)
 		{
-        case 1000:
+        case UI_Sign.VIDEO_AD:
             return Platform.g_bAdIsReady;
 		case 120:
 			break;
@@ -353,11 +353,11 @@ public class ShopWithToolUI : UI_Logic,IRewardCallBack{
 			clickbtnOffertime.guiTexture.texture = textureSelectOffertime;
             ButtonUpDownState.DownStateOfText(textOfTime);
 			break;
-		case 132:
+		case UI_Sign.SHOP_WITH_TOOL_UI_ADDSPEED:
 			break;
-		case 133:
+		case UI_Sign.SHOP_WITH_TOOL_UI_SHIELD:
 			break;
-		case 134:
+		case UI_Sign.SHOP_WITH_TOOL_UI_AUTOJUMP:
 			break;
 		}
 
@@ -380,11 +380,11 @@ public class ShopWithToolUI : UI_Logic,IRewardCallBack{
 			break;
 		case 125:
 			break;
-		case 132:
+		case UI_Sign.SHOP_WITH_TOOL_UI_ADDSPEED:
 			break;
-		case 133:
+		case UI_Sign.SHOP_WITH_TOOL_UI_SHIELD:
 			break;
-		case 134:
+		case UI_Sign.SHOP_WITH_TOOL_UI_AUTOJUMP:
 			break;
 		}
 	}
@@ -418,7 +418,7 @@ public class ShopWithToolUI : UI_Logic,IRewardCallBack{
 		
 		switch(baseObj.m_iSign)
 		{
-        case 1000:
+        case UI_Sign.VIDEO_AD:
             // Ad readiness is checked again at click time. The enum records this shop as the
             // screen beneath the video overlay.
             if (Platform.g_bAdIsReady)
@@ -446,14 +446,14 @@ public class ShopWithToolUI : UI_Logic,IRewardCallBack{
 			UiOfferTime.bFromShopUI = true;
 			DynamicLoadUI.instance.ActiveOfferTimeUI();
 			break;
-		case 132:
+		case UI_Sign.SHOP_WITH_TOOL_UI_ADDSPEED:
 			// The tool index passed here follows the arrToolPrice order.
 			BuyTool(0);
 			break;
-		case 133:
+		case UI_Sign.SHOP_WITH_TOOL_UI_SHIELD:
 			BuyTool(1);
 			break;
-		case 134:
+		case UI_Sign.SHOP_WITH_TOOL_UI_AUTOJUMP:
 			BuyTool(2);
 			break;
 		}
@@ -567,11 +567,11 @@ public class ShopWithToolUI : UI_Logic,IRewardCallBack{
             ButtonUpDownState.UpStateOfText(textOfTime);
 			clickbtnOffertime.guiTexture.texture = textureNoSelectOffertime;
 			break;
-		case 132:
+		case UI_Sign.SHOP_WITH_TOOL_UI_ADDSPEED:
 			break;
-		case 133:
+		case UI_Sign.SHOP_WITH_TOOL_UI_SHIELD:
 			break;
-		case 134:
+		case UI_Sign.SHOP_WITH_TOOL_UI_AUTOJUMP:
 			break;
 		}
 	}
