@@ -21,15 +21,15 @@ public class UiCenter : UI_Logic
     /// A sign identifies which child a ClickButton sits on, and every callback switches on m_iSign
     /// against these values, so they must stay distinct.
     /// </summary>
-    private const int signBtnCancel = 140;
-    private const int signBtnGravity = 141;
-    private const int signBtnManual = 142;
-    private const int signBtnMusic = 143;
-    private const int signBtnSound = 144;
-    private const int signBtnSensitive = 145;
-    private const int signBtnCredit = 146;
-    private const int signBtnNotify = 148;
-    private const int signBtnRandomUsername = 149;
+    private const int signBtnCancel = UI_Sign.CENTER_UI_CANCEL;
+    private const int signBtnGravity = UI_Sign.CENTER_UI_GRAVITY;
+    private const int signBtnManual = UI_Sign.CENTER_UI_MANUAL;
+    private const int signBtnMusic = UI_Sign.CENTER_UI_MUSIC;
+    private const int signBtnSound = UI_Sign.CENTER_UI_SOUND;
+    private const int signBtnSensitive = UI_Sign.CENTER_UI_SENSITIVE;
+    private const int signBtnCredit = UI_Sign.CENTER_UI_CREDIT;
+    private const int signBtnNotify = UI_Sign.CENTER_UI_NOTIFY;
+    private const int signBtnRandomUsername = UI_Sign.CENTER_UI_USERNAME;
 
     // ================================================================================================================
     //Sound
