@@ -229,9 +229,9 @@ public class UiCenter : UI_Logic
     }
 
     //基类回调。通用
-    private void CommonClickSet(ClickButton obj)
+    private void CommonClickSet(ClickButton btn)
     {
-        commonClickBtnDelegateSet(obj);
+        commonClickBtnDelegateSet(btn);
     }
 
     //基类回调。重要交互回调。按下
