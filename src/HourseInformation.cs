@@ -14,10 +14,10 @@ public struct Equip
 		arisePowerFactor   = arisePower;
 		ariseStaminaFactor = ariseStamina;
 
-		int c = updatePirce.Length;
-		arisePrice = new int[c];
+		int priceCount = updatePirce.Length;
+		arisePrice = new int[priceCount];
 		
-		for(int i=0; i<c; i++)
+		for(int i=0; i<priceCount; i++)
 		{
 			arisePrice[i] = updatePirce[i];						//初始化
 		}
