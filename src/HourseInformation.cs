@@ -122,30 +122,30 @@ public class PlayerHorseData
 		arrOriData = new HorseInformation[6];
 
 		TextAsset textAsset = ( TextAsset )Resources.Load ( "Data/unlockHorseInfo" );
-		string text = textAsset.text;
+		string horseText = textAsset.text;
 		Resources.UnloadAsset(textAsset);
-		string[] strArr = text.Split (new char[]{ '|' });
+		string[] horseArr = horseText.Split (new char[]{ '|' });
 		
 		TextAsset textAssetEq = ( TextAsset )Resources.Load ( "Data/equipData" );
-		string textEq = textAssetEq.text;
+		string equipText = textAssetEq.text;
 		Resources.UnloadAsset(textAssetEq);
-		string[] equipArr = textEq.Split (new char[]{ '|' });
+		string[] equipArr = equipText.Split (new char[]{ '|' });
 
 		//数据总长度
 		int dataLength = 24;
 		
 		string zero = string.Empty + 0;
 		//拆分的数据
-		int 	temp=0;
-		int 	length = strArr.Length;
+		int 	horseIndex=0;
+		int 	length = horseArr.Length;
 		for(int i = 0; i < dataLength; i += 4)
 		{
-			if(temp >= length)
+			if(horseIndex >= length)
 			{
 				break;
 			}
 			
-			string[] tempArr 	= strArr[temp].ToString().Split(new char[]{','});
+			string[] horseTemp 	= horseArr[horseIndex].ToString().Split(new char[]{','});
 			string[] reinTemp 	= equipArr[i].ToString().Split(new char[]{','});
 			string[] saddleTemp = equipArr[i+1].ToString().Split(new char[]{','});
 			string[] shoeTemp 	= equipArr[i+2].ToString().Split(new char[]{','});
@@ -174,18 +174,18 @@ public class PlayerHorseData
 				}
 			}
 			
-			arrHorseInformation[temp] = new HorseInformation(temp,
-			                                        		 float.Parse(tempArr[0], CultureInfo.InvariantCulture),
-															 float.Parse(tempArr[1], CultureInfo.InvariantCulture),
-															 float.Parse(tempArr[2], CultureInfo.InvariantCulture),
-															 float.Parse(tempArr[3], CultureInfo.InvariantCulture),
-															 int.Parse(tempArr[4]),
-															 int.Parse(tempArr[5]),
-															 int.Parse(tempArr[6]),
-															 int.Parse(tempArr[7]),
-															 tempArr[8].ToString(),
+			arrHorseInformation[horseIndex] = new HorseInformation(horseIndex,
+			                                        		 float.Parse(horseTemp[0], CultureInfo.InvariantCulture),
+															 float.Parse(horseTemp[1], CultureInfo.InvariantCulture),
+															 float.Parse(horseTemp[2], CultureInfo.InvariantCulture),
+															 float.Parse(horseTemp[3], CultureInfo.InvariantCulture),
+															 int.Parse(horseTemp[4]),
+															 int.Parse(horseTemp[5]),
+															 int.Parse(horseTemp[6]),
+															 int.Parse(horseTemp[7]),
+															 horseTemp[8].ToString(),
 															 reinTemp, saddleTemp, shoeTemp, whipTemp);
-			temp++;
+			horseIndex++;
 		}
 		
 		//最开始的马匹数据
