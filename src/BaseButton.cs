@@ -27,7 +27,7 @@ public class BaseButton : MonoBehaviour {
 	
 	public Rect rectPixelinsetDown;
 	public Rect rectPixelinsetUp;
-	private float N = 0.9f;
+	private float fDownScale = 0.9f;
 	
 	void Awake() {
 		ResetRect();
@@ -40,10 +40,10 @@ public class BaseButton : MonoBehaviour {
 		rectPixelinsetUp = guiTexture.pixelInset;
 		
 		//按下的效果（缩小10%）
-		rectPixelinsetDown.x = rectPixelinsetUp.x * N;
-		rectPixelinsetDown.y = rectPixelinsetUp.y * N;
-		rectPixelinsetDown.width = rectPixelinsetUp.width * N;
-		rectPixelinsetDown.height = rectPixelinsetUp.height * N;
+		rectPixelinsetDown.x = rectPixelinsetUp.x * fDownScale;
+		rectPixelinsetDown.y = rectPixelinsetUp.y * fDownScale;
+		rectPixelinsetDown.width = rectPixelinsetUp.width * fDownScale;
+		rectPixelinsetDown.height = rectPixelinsetUp.height * fDownScale;
 	}
 	
 	//ExtraRect扩大比率，范围0~1
@@ -66,10 +66,10 @@ public class BaseButton : MonoBehaviour {
 		rectPixelinsetUp = guiTexture.pixelInset;
 		
 		//按下的效果（缩小10%）
-		rectPixelinsetDown.x = rectPixelinsetUp.x * N;
-		rectPixelinsetDown.y = rectPixelinsetUp.y * N;
-		rectPixelinsetDown.width = rectPixelinsetUp.width * N;
-		rectPixelinsetDown.height = rectPixelinsetUp.height * N;
+		rectPixelinsetDown.x = rectPixelinsetUp.x * fDownScale;
+		rectPixelinsetDown.y = rectPixelinsetUp.y * fDownScale;
+		rectPixelinsetDown.width = rectPixelinsetUp.width * fDownScale;
+		rectPixelinsetDown.height = rectPixelinsetUp.height * fDownScale;
 	}
 	
 	
