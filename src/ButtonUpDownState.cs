@@ -4,7 +4,7 @@ using UnityEngine;
 public class ButtonUpDownState
 {
 	private const int nLen 		= 4;
-	const  float  N = 0.9f;
+	const  float  fDownScale = 0.9f;
 	static Vector3 vtOriYellowPos;
 
 	static bool bArrDown          = false;
@@ -34,11 +34,11 @@ public class ButtonUpDownState
 				{
 					if(!bLeftSide)
 					{
-						btn[nIndex].gameObject.guiTexture.pixelInset = new Rect (arrLeft [nIndex] + left * 0.05f, arrTop [nIndex] * N + top * 0.02f, arrWidth [nIndex] * N, arrHeight [nIndex] * N);
+						btn[nIndex].gameObject.guiTexture.pixelInset = new Rect (arrLeft [nIndex] + left * 0.05f, arrTop [nIndex] * fDownScale + top * 0.02f, arrWidth [nIndex] * fDownScale, arrHeight [nIndex] * fDownScale);
 					}
 					else
 					{
-						btn[nIndex].gameObject.guiTexture.pixelInset = new Rect (arrLeft [nIndex] - left * 0.102f, arrTop [nIndex] * N + top * 0.02f, arrWidth [nIndex] * N, arrHeight [nIndex] * N);
+						btn[nIndex].gameObject.guiTexture.pixelInset = new Rect (arrLeft [nIndex] - left * 0.102f, arrTop [nIndex] * fDownScale + top * 0.02f, arrWidth [nIndex] * fDownScale, arrHeight [nIndex] * fDownScale);
 					}
 					
 					if(nIndex == 1)
@@ -55,7 +55,7 @@ public class ButtonUpDownState
 				}
 				else
 				{
-					btn[nIndex].gameObject.guiTexture.pixelInset = new Rect (arrLeft [nIndex] * N, arrTop [nIndex] * N, arrWidth [nIndex] * N, arrHeight [nIndex] * N);
+					btn[nIndex].gameObject.guiTexture.pixelInset = new Rect (arrLeft [nIndex] * fDownScale, arrTop [nIndex] * fDownScale, arrWidth [nIndex] * fDownScale, arrHeight [nIndex] * fDownScale);
 				}
 			}
 			bArrDown = true;
@@ -87,7 +87,7 @@ public class ButtonUpDownState
 			scale_x = text.transform.localScale.x;
 			scale_y = text.transform.localScale.y;
 			
-			text.transform.localScale = new Vector3(scale_x * N, scale_y * N, text.transform.localScale.z);		
+			text.transform.localScale = new Vector3(scale_x * fDownScale, scale_y * fDownScale, text.transform.localScale.z);		
 			bScale = true;
 		}
 	}
