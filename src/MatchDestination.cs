@@ -190,7 +190,7 @@ public class MatchDestination : MonoBehaviour
 	{
 		float fTem =2.0f;
 		// z is the match length minus 91, so a length of 500 puts the line at z = 409.
-		transform.position  = new Vector3(121,0,LevelInformation.arrLevel[ChooseLevel.m_iLevelNum].sMatchLength + -93 + fTem);
+		transform.position  = new Vector3(121,0,LevelInformation.arrLevel[ChooseLevel.m_iLevelNum].sMatchLength + CommonData.BEGIN_POS_LINE_SITE + fTem);
 	}
 	
 	private delegate void DelegateSetDesLinePos();
