@@ -733,13 +733,13 @@ public class UiPlayerGaming : UI_Logic {
 			if (item.name.ToLower().Equals("push"))
             {
 				clickbtnPush =  item.gameObject.AddComponent<ClickButton>();
-                clickbtnPush.m_iSign = 1;
+                clickbtnPush.m_iSign = CommonData.iSkillPush;
                 commonClickBtnSet(clickbtnPush);
 			}
 			else if (item.name.ToLower().Equals("easy"))
             {
 				clickbtnEasy =  item.gameObject.AddComponent<ClickButton>();
-                clickbtnEasy.m_iSign = 2;
+                clickbtnEasy.m_iSign = CommonData.iSkillEasy;
                 commonClickBtnSet(clickbtnEasy);
 			}
 			else if (item.name.ToLower().Equals("skill"))
@@ -751,19 +751,19 @@ public class UiPlayerGaming : UI_Logic {
 			else if (item.name.ToLower().Equals("pause"))
             {
 				clickbtnPause =  item.gameObject.AddComponent<ClickButton>();
-                clickbtnPause.m_iSign = 4;
+                clickbtnPause.m_iSign = CommonData.iSkillPause;
                 commonClickBtnSet(clickbtnPause);
 			}
 			else if (item.name.ToLower().Equals("left"))
             {
 				clickbtnLeft =  item.gameObject.AddComponent<ClickButton>();
-                clickbtnLeft.m_iSign = 5;
+                clickbtnLeft.m_iSign = CommonData.iSkillLeft;
                 commonClickBtnSet(clickbtnLeft);
 			}
 			else if (item.name.ToLower().Equals("right"))
             {
 				clickbtnRight =  item.gameObject.AddComponent<ClickButton>();
-                clickbtnRight.m_iSign = 6;
+                clickbtnRight.m_iSign = CommonData.iSkillRight;
                 commonClickBtnSet(clickbtnRight);
 			}
             else if (item.gameObject.name.Equals("shield"))
@@ -812,21 +812,21 @@ public class UiPlayerGaming : UI_Logic {
 
 		switch(clickID)
 		{
-		case 1: //点击音速口哨按钮，可以对AI和自己使用
+		case CommonData.iSkillPush: //点击音速口哨按钮，可以对AI和自己使用
 				// 第一章节的节奏教学，只有再回到自身角色时才可以点击
 			if(!CFileData.bCompleteBaseOperationOfTutorial && CTutorialBaseOperation.instance.IsDealCurUI(EuCurActiveUI.enum_cur_active_ui_push))
 			{
 				bResult = true;
 			}
 			break;
-		case 5: // 左转
-		case 6: // 右转
+		case CommonData.iSkillLeft: // 左转
+		case CommonData.iSkillRight: // 右转
 			if(!CFileData.bCompleteBaseOperationOfTutorial && CTutorialBaseOperation.instance.bRotateTutorial)
 			{
 				bResult = true;
 			}
 			break;
-		case 7: // 点击道具，使用加速道具
+		case CommonData.iSkillAddSpeed: // 点击道具，使用加速道具
 			if(ChooseLevel.m_iLevelNum == 3 && !CFileData.bUseAddSpeedToolTutorial 
 			   && CTutorialBaseOperation.instance.bUseAddSpeedToolTutorial)
 			{
@@ -1570,7 +1570,7 @@ public class UiPlayerGaming : UI_Logic {
         // the icon once it drops below zero.
         if (OtherGamingUI.instance != null)
         {
-            CPlayer.fMagnetTime = 12f;
+            CPlayer.fMagnetTime = CommonData.MAGNET_TIME;
             OtherGamingUI.instance.oMagnetIconUI.active = true;
         }
     }
