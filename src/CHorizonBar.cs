@@ -33,7 +33,7 @@ public class CHorizonBar :CObstacle
     {
         float x0 = 0.0f, y0 = 0, x1 = 0, y1 = 0, x2 = 0, y2 = 0, x3 = 0, y3 = 0;
         int i = 0;
-        if (Mathf.Abs(transform.position.z) > 130f)
+        if (Mathf.Abs(transform.position.z) > CommonData.m_fHalfStraFieldLen)
         {
             Quar.ConstructRect(this.transform, 2.5f, m_fCollisionRange, ref x0, ref y0, ref x1, ref y1, ref x2, ref y2, ref x3, ref y3);
             for (i = 0; i < CommonData.m_iHorseCount; ++i)

@@ -325,11 +325,11 @@ public class CMatchModel
     {
         if (transform.position.x > 0)
         {
-            if (transform.position.z > 130f)
+            if (transform.position.z > CommonData.m_fHalfStraFieldLen)
             {
                 RightRotateTop();
             }
-            else if (transform.position.z < -130f)
+            else if (transform.position.z < -CommonData.m_fHalfStraFieldLen)
             {
                 RightRotateDown();
             }
@@ -340,11 +340,11 @@ public class CMatchModel
         }
         else
         {
-            if (transform.position.z > 130f)
+            if (transform.position.z > CommonData.m_fHalfStraFieldLen)
             {
                 LeftRotateDown();
             }
-            else if (transform.position.z < -130f)
+            else if (transform.position.z < -CommonData.m_fHalfStraFieldLen)
             {
                 LeftRotateTop();
             }
@@ -388,22 +388,22 @@ public class CMatchModel
 
     private void RightRotateTop()
     {
-        AutoRotate(130f);
+        AutoRotate(CommonData.m_fHalfStraFieldLen);
     }
 
     private void RightRotateDown()
     {
-        AutoRotate(-130f);
+        AutoRotate(-CommonData.m_fHalfStraFieldLen);
     }
 
     private void LeftRotateDown()
     {
-        AutoRotate(130f);
+        AutoRotate(CommonData.m_fHalfStraFieldLen);
     }
 
     private void LeftRotateTop()
     {
-        AutoRotate(-130f);
+        AutoRotate(-CommonData.m_fHalfStraFieldLen);
     }
 
 

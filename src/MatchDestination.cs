@@ -164,7 +164,7 @@ public class MatchDestination : MonoBehaviour
 		float angle;
 		Vector3 vectem;
 		Quaternion q1;
-		if(Mathf.Abs(transform.position.z) > 130)
+		if(Mathf.Abs(transform.position.z) > CommonData.m_fHalfStraFieldLen)
 		{
 			angle= Quar.CalculateAngle(transform.position.x, transform.position.z);
 			transform.rotation = Quaternion.Euler(transform.eulerAngles.x, transform.eulerAngles.y - angle, transform.eulerAngles.z);

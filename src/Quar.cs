@@ -272,7 +272,7 @@ public class Quar {
 	public static EuOperateDir GetOperateDir(Transform obstTs, Transform horTs, float fInnerJumpDis, float cirDis, CRect rect) {
 		float curseDis;
 		if (IsInside(rect, new Point( obstTs.position.x, obstTs.position.z))) {
-			if (Mathf.Abs(obstTs.position.z) > 130) {
+			if (Mathf.Abs(obstTs.position.z) > CommonData.m_fHalfStraFieldLen) {
 				curseDis = GetDisToCenter(horTs.position.x, horTs.position.z);
 				if (Mathf.Abs(curseDis - cirDis) < fInnerJumpDis) {
 					return EuOperateDir.enum_jump;

@@ -330,7 +330,7 @@ public class UiPlayerGaming : UI_Logic {
     /// </summary>
     void RotateOfTutorial()
     {
-        if (GameLogic.instance.m_InstanHorse.m_arrHorsePos[CommonData.m_AiCount].position.z > 130f)
+        if (GameLogic.instance.m_InstanHorse.m_arrHorsePos[CommonData.m_AiCount].position.z > CommonData.m_fHalfStraFieldLen)
         {
             if ((!CFileData.bCompleteBaseOperationOfTutorial && CTutorialBaseOperation.instance.IsDealCurUI(EuCurActiveUI.enum_cur_active_gravity_rotate))
                 || CTutorialBaseOperation.instance.IsDealCurUI(EuCurActiveUI.enum_cur_active_ui_rotate))
