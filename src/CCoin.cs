@@ -33,14 +33,14 @@ public class CCoin : BaseEquipment {
             // covers a quarter of the gap this frame; x and z are then truncated to three
             // decimals.
             step = (int)(GetSpeedFly() * Time.deltaTime * 1000);
-            tmp = vtFlyDirection * (step * 0.001f);
+            vtFlyStep = vtFlyDirection * (step * 0.001f);
             
-            step = (int)(tmp.x * 1000);
-            tmp.x = step * 0.001f;
+            step = (int)(vtFlyStep.x * 1000);
+            vtFlyStep.x = step * 0.001f;
 
-            step = (int)(tmp.z * 1000);
-            tmp.z = step * 0.001f; 
-            transform.position += tmp;
+            step = (int)(vtFlyStep.z * 1000);
+            vtFlyStep.z = step * 0.001f; 
+            transform.position += vtFlyStep;
         }
 
 	}
@@ -50,7 +50,7 @@ public class CCoin : BaseEquipment {
 	private Vector3 vtPlayerPos;
 	private float speed = 0.0f;
 	private int step = 0;
-	private Vector3 tmp;
+	private Vector3 vtFlyStep;
 	
 	float GetSpeedFly()
 	{ 
