@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class speedLine : MonoBehaviour {
 	private CAudio m_oAudio;
-	private float random;
-	private float xx;
+	private float fOffsetStep;
+	private float fTextureOffsetX;
 	public float speed;
 	public Renderer wave;
 	private CHorse player;
@@ -11,7 +11,7 @@ public class speedLine : MonoBehaviour {
 	private Color colorWave;
 	private static bool bPlayWind = true;
 	private float fOffSet;
-	private float dmp;
+	private float fAlphaFactor;
 	// Use this for initialization
 	void Start () {
 		player = CPlayer.m_oInstance.m_objHorse;
@@ -26,18 +26,18 @@ public class speedLine : MonoBehaviour {
 				m_oAudio.PlaySound(EuAudioType.enum_type_wind);
 				bPlayWind=false;
 			}
-			dmp=1-(1-player.m_fCurSpeed/player.m_oHorseEntity.m_fMaxSpeed)*10;
-			aph=Mathf.Lerp(0,1,dmp);
+			fAlphaFactor=1-(1-player.m_fCurSpeed/player.m_oHorseEntity.m_fMaxSpeed)*10;
+			aph=Mathf.Lerp(0,1,fAlphaFactor);
 			colorWave.a=aph;
 			wave.material.color=colorWave;
-			random=player.m_fCurSpeed/15f*Time.deltaTime;
-			xx+=-random;
-			if(xx>1){
-				xx--;
-			}else if(xx<-1){
-				xx++;
+			fOffsetStep=player.m_fCurSpeed/15f*Time.deltaTime;
+			fTextureOffsetX+=-fOffsetStep;
+			if(fTextureOffsetX>1){
+				fTextureOffsetX--;
+			}else if(fTextureOffsetX<-1){
+				fTextureOffsetX++;
 			}
-			wave.material.mainTextureOffset=new Vector2(xx,0);
+			wave.material.mainTextureOffset=new Vector2(fTextureOffsetX,0);
 
 		}
 		else{
