@@ -8,8 +8,8 @@ public class DestroyHorseCollide : MonoBehaviour
 	{
 		if (CFileData.euPhoneConfiguration == EuPhoneConfiguration.enum_config_smallphone && this.arrCollide != null)
 		{
-			int num = this.arrCollide.Length;
-			for (int i = 0; i < num; i++)
+			int count = this.arrCollide.Length;
+			for (int i = 0; i < count; i++)
 			{
 				UnityEngine.Object.Destroy(this.arrCollide[i]);
 				this.arrCollide[i] = null;
