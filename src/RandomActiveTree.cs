@@ -60,10 +60,10 @@ public class RandomActiveTree : MonoBehaviour
 			nTempTree = (int)( 0.5f * nTotalTree );
 			for ( int i = 0; i < nTempTree; i ++ )
 			{
-				int nTempLength = Random.Range(0,nTotalTree);
-				bool bTempIndex = arrTree[nTempLength];
-				arrTree[nTempLength] = arrTree[0];
-				arrTree[0] = bTempIndex;
+				int nRandomIndex = Random.Range(0,nTotalTree);
+				bool bTempShow = arrTree[nRandomIndex];
+				arrTree[nRandomIndex] = arrTree[0];
+				arrTree[0] = bTempShow;
 			}
 			
 			//disable or destroy tree.
