@@ -161,14 +161,14 @@ public class UiPlayerGaming : UI_Logic {
 	void Awake ()
     {
 		instance = this;
-		foreach (Transform item in GetComponentInChildren<Transform>()) {
-			if(item.name.Equals("UigamingOp"))
+		foreach (Transform child in GetComponentInChildren<Transform>()) {
+			if(child.name.Equals("UigamingOp"))
 			{
-				oGamingOpParent = item.gameObject;
+				oGamingOpParent = child.gameObject;
 			}
-			else if(item.name.Equals("UigamingShow"))
+			else if(child.name.Equals("UigamingShow"))
 			{
-				objGamingDisplayUi = item.gameObject;
+				objGamingDisplayUi = child.gameObject;
 			}
 		}
 		// The "as Texture" casts leave a field null if the resource is missing.
@@ -460,38 +460,38 @@ public class UiPlayerGaming : UI_Logic {
 	/// </summary>
 	void InitUiData()
 	{
-		foreach (Transform item in objGamingDisplayUi.GetComponentInChildren<Transform>()) {
-            if (item.gameObject.name.ToLower().Equals("speedvalue"))
+		foreach (Transform child in objGamingDisplayUi.GetComponentInChildren<Transform>()) {
+            if (child.gameObject.name.ToLower().Equals("speedvalue"))
             {
-                textureSpeedValue = item.gameObject.guiTexture;
+                textureSpeedValue = child.gameObject.guiTexture;
             }
-            else if (item.gameObject.name.ToLower().Equals("staminavalue"))
+            else if (child.gameObject.name.ToLower().Equals("staminavalue"))
             {
-                textureStaminaValue = item.gameObject.guiTexture;
+                textureStaminaValue = child.gameObject.guiTexture;
             }
-			else if(item.gameObject.name.ToLower().Equals("value"))
+			else if(child.gameObject.name.ToLower().Equals("value"))
 			{
-				speedBackground = item.gameObject;
+				speedBackground = child.gameObject;
 			}
-			else if(item.gameObject.name.Equals("speed"))
+			else if(child.gameObject.name.Equals("speed"))
 			{
-				guitextSpeed = item.gameObject.guiText;
+				guitextSpeed = child.gameObject.guiText;
 			}
-			else if (item.gameObject.name.Equals ("TextTask1")) 
+			else if (child.gameObject.name.Equals ("TextTask1")) 
 			{
-				textTask1 = item.gameObject.guiText;
+				textTask1 = child.gameObject.guiText;
 			}
-            else if (item.gameObject.name.Equals("AddSdCount"))
+            else if (child.gameObject.name.Equals("AddSdCount"))
             {
-                AddSdCount = item.gameObject.guiText;
+                AddSdCount = child.gameObject.guiText;
             }
-            else if (item.gameObject.name.Equals("shieldCount"))
+            else if (child.gameObject.name.Equals("shieldCount"))
             {
-                shieldCount = item.gameObject.guiText;
+                shieldCount = child.gameObject.guiText;
             }
-            else if (item.gameObject.name.Equals("autoJumpCount"))
+            else if (child.gameObject.name.Equals("autoJumpCount"))
             {
-                autoJumpCount = item.gameObject.guiText;
+                autoJumpCount = child.gameObject.guiText;
             }
 		}
 	}
@@ -724,63 +724,63 @@ public class UiPlayerGaming : UI_Logic {
 		// The hierarchy is activated first because GetComponentsInChildren without includeInactive
 		// skips inactive objects; the search includes this object and all descendants.
 		gameObject.SetActiveRecursively(true);
-		foreach (Transform item in GetComponentsInChildren<Transform>())
+		foreach (Transform trans in GetComponentsInChildren<Transform>())
         {
 			// Each matching object gets a new ClickButton, so this must run once per object; a
 			// second call adds a second component. Push through right get fixed signs 1–6, which
 			// bDealTouch and the switches rely on. The three power-ups take their signs from
 			// CommonData and are matched by exact name.
-			if (item.name.ToLower().Equals("push"))
+			if (trans.name.ToLower().Equals("push"))
             {
-				clickbtnPush =  item.gameObject.AddComponent<ClickButton>();
+				clickbtnPush =  trans.gameObject.AddComponent<ClickButton>();
                 clickbtnPush.m_iSign = CommonData.iSkillPush;
                 commonClickBtnSet(clickbtnPush);
 			}
-			else if (item.name.ToLower().Equals("easy"))
+			else if (trans.name.ToLower().Equals("easy"))
             {
-				clickbtnEasy =  item.gameObject.AddComponent<ClickButton>();
+				clickbtnEasy =  trans.gameObject.AddComponent<ClickButton>();
                 clickbtnEasy.m_iSign = CommonData.iSkillEasy;
                 commonClickBtnSet(clickbtnEasy);
 			}
-			else if (item.name.ToLower().Equals("skill"))
+			else if (trans.name.ToLower().Equals("skill"))
             {
-				clickbtnSkill =  item.gameObject.AddComponent<ClickButton>();
+				clickbtnSkill =  trans.gameObject.AddComponent<ClickButton>();
                 clickbtnSkill.m_iSign = 3;
                 commonClickBtnSet(clickbtnSkill);
 			}
-			else if (item.name.ToLower().Equals("pause"))
+			else if (trans.name.ToLower().Equals("pause"))
             {
-				clickbtnPause =  item.gameObject.AddComponent<ClickButton>();
+				clickbtnPause =  trans.gameObject.AddComponent<ClickButton>();
                 clickbtnPause.m_iSign = CommonData.iSkillPause;
                 commonClickBtnSet(clickbtnPause);
 			}
-			else if (item.name.ToLower().Equals("left"))
+			else if (trans.name.ToLower().Equals("left"))
             {
-				clickbtnLeft =  item.gameObject.AddComponent<ClickButton>();
+				clickbtnLeft =  trans.gameObject.AddComponent<ClickButton>();
                 clickbtnLeft.m_iSign = CommonData.iSkillLeft;
                 commonClickBtnSet(clickbtnLeft);
 			}
-			else if (item.name.ToLower().Equals("right"))
+			else if (trans.name.ToLower().Equals("right"))
             {
-				clickbtnRight =  item.gameObject.AddComponent<ClickButton>();
+				clickbtnRight =  trans.gameObject.AddComponent<ClickButton>();
                 clickbtnRight.m_iSign = CommonData.iSkillRight;
                 commonClickBtnSet(clickbtnRight);
 			}
-            else if (item.gameObject.name.Equals("shield"))
+            else if (trans.gameObject.name.Equals("shield"))
             {
-                clickbtnShield = item.gameObject.AddComponent<ClickButton>();
+                clickbtnShield = trans.gameObject.AddComponent<ClickButton>();
                 clickbtnShield.m_iSign = CommonData.iSkillShield;
                 commonClickBtnSet(clickbtnShield);
             }
-            else if (item.gameObject.name.Equals("autoJump"))
+            else if (trans.gameObject.name.Equals("autoJump"))
             {
-                clickbtnAutoJump = item.gameObject.AddComponent<ClickButton>();
+                clickbtnAutoJump = trans.gameObject.AddComponent<ClickButton>();
                 clickbtnAutoJump.m_iSign = CommonData.iSkillAutoJump;
                 commonClickBtnSet(clickbtnAutoJump);
             }
-            else if (item.gameObject.name.Equals("addSpeed"))
+            else if (trans.gameObject.name.Equals("addSpeed"))
             {
-                clickbtnAddSpeed = item.gameObject.AddComponent<ClickButton>();
+                clickbtnAddSpeed = trans.gameObject.AddComponent<ClickButton>();
                 clickbtnAddSpeed.m_iSign = CommonData.iSkillAddSpeed;
                 commonClickBtnSet(clickbtnAddSpeed);
             }
@@ -1386,9 +1386,9 @@ public class UiPlayerGaming : UI_Logic {
         {
             return;
         }
-        foreach (Transform item in oGamingOpParent.GetComponentInChildren<Transform>())
+        foreach (Transform child in oGamingOpParent.GetComponentInChildren<Transform>())
         {
-            if (IsInArea(item.guiTexture.GetScreenRect(), Input.mousePosition))
+            if (IsInArea(child.guiTexture.GetScreenRect(), Input.mousePosition))
             {
                 return;
             }
