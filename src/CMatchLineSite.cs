@@ -220,18 +220,18 @@ public class CMatchLineSite : CMatchModel
 			if (this.m_objHorse.m_bAvoidWoodWall && !this.m_objHorse.m_bJump)
 			{
 				this.m_objHorse.m_fStartAvoidWallTime = Time.time - 1f;
-				float num = Vector3.Distance(base.transform.position, this.vtLeftArmPos);
-				float num2 = Vector3.Distance(base.transform.position, this.vtRightArmPos);
-				float num3 = Vector3.Distance(base.transform.position, this.vtCurObsPos);
-				if (num3 < num && num3 < num2)
+				float disToLeftArm = Vector3.Distance(base.transform.position, this.vtLeftArmPos);
+				float disToRightArm = Vector3.Distance(base.transform.position, this.vtRightArmPos);
+				float disToObs = Vector3.Distance(base.transform.position, this.vtCurObsPos);
+				if (disToObs < disToLeftArm && disToObs < disToRightArm)
 				{
 					this.vtTargetPos = this.vtCurObsPos;
 				}
-				else if (num < num3 && num < num2)
+				else if (disToLeftArm < disToObs && disToLeftArm < disToRightArm)
 				{
 					this.vtTargetPos = this.vtLeftArmPos;
 				}
-				else if (num2 < num3 && num2 < num)
+				else if (disToRightArm < disToObs && disToRightArm < disToLeftArm)
 				{
 					this.vtTargetPos = this.vtRightArmPos;
 				}
@@ -254,13 +254,13 @@ public class CMatchLineSite : CMatchModel
 
 	private void DecideDirection()
 	{
-		bool flag = false;
+		bool toolInTarget = false;
 		if (this.toolName != EuToolName.enum_default)
 		{
-			flag = this.CheckToolInTarget();
+			toolInTarget = this.CheckToolInTarget();
 		}
-		bool flag2 = true;
-		bool flag3 = true;
+		bool canTurnLeft = true;
+		bool canTurnRight = true;
 		float disToCenter;
 		if (Mathf.Abs(base.transform.position.z) > 130f)
 		{
@@ -272,13 +272,13 @@ public class CMatchLineSite : CMatchModel
 		}
 		if (disToCenter > 125f)
 		{
-			flag2 = true;
-			flag3 = false;
+			canTurnLeft = true;
+			canTurnRight = false;
 		}
 		else if (disToCenter < 118f)
 		{
-			flag3 = true;
-			flag2 = false;
+			canTurnRight = true;
+			canTurnLeft = false;
 		}
 		switch (this.m_iOperDirCal)
 		{
@@ -290,7 +290,7 @@ public class CMatchLineSite : CMatchModel
 			}
 			return;
 		case 1:
-			if (flag)
+			if (toolInTarget)
 			{
 				this.m_euRunState = CMatchModel.EuRunState.enum_run_state_to_target;
 				return;
@@ -300,7 +300,7 @@ public class CMatchLineSite : CMatchModel
 			this.m_euRunState = CMatchModel.EuRunState.enum_run_state_left;
 			return;
 		case 2:
-			if (flag)
+			if (toolInTarget)
 			{
 				this.m_euRunState = CMatchModel.EuRunState.enum_run_state_to_target;
 				return;
@@ -310,19 +310,19 @@ public class CMatchLineSite : CMatchModel
 			this.m_euRunState = CMatchModel.EuRunState.enum_run_state_right;
 			return;
 		case 3:
-			if (flag)
+			if (toolInTarget)
 			{
 				this.m_euRunState = CMatchModel.EuRunState.enum_run_state_to_target;
 				return;
 			}
 			this.vtOriForward = base.transform.forward;
 			this.vtOriRight = base.transform.right;
-			if (flag2)
+			if (canTurnLeft)
 			{
 				this.m_euRunState = CMatchModel.EuRunState.enum_run_state_left;
 				return;
 			}
-			if (flag3)
+			if (canTurnRight)
 			{
 				this.m_euRunState = CMatchModel.EuRunState.enum_run_state_right;
 				return;
@@ -332,21 +332,21 @@ public class CMatchLineSite : CMatchModel
 			this.m_euRunState = CMatchModel.EuRunState.enum_run_state_forward;
 			return;
 		case 5:
-			if (flag)
+			if (toolInTarget)
 			{
 				this.m_euRunState = CMatchModel.EuRunState.enum_run_state_to_target;
 				return;
 			}
 			return;
 		case 6:
-			if (flag)
+			if (toolInTarget)
 			{
 				this.m_euRunState = CMatchModel.EuRunState.enum_run_state_to_target;
 				return;
 			}
 			return;
 		case 7:
-			if (flag)
+			if (toolInTarget)
 			{
 				this.m_euRunState = CMatchModel.EuRunState.enum_run_state_to_target;
 				return;
@@ -359,10 +359,10 @@ public class CMatchLineSite : CMatchModel
 
 	private void DealRunToTarget()
 	{
-		Vector3 normalized = (this.vtTargetPos - base.transform.position).normalized;
-		normalized.y = 0f;
-		float num = Vector3.Angle(base.transform.forward, normalized.normalized);
-		if (num > 90f)
+		Vector3 dirToTarget = (this.vtTargetPos - base.transform.position).normalized;
+		dirToTarget.y = 0f;
+		float angleToTarget = Vector3.Angle(base.transform.forward, dirToTarget.normalized);
+		if (angleToTarget > 90f)
 		{
 			this.m_euRunState = CMatchModel.EuRunState.enum_run_state_forward;
 			this.m_objHorse.m_bAvoidWoodWall = false;
@@ -372,11 +372,11 @@ public class CMatchLineSite : CMatchModel
 			this.m_euRunState = CMatchModel.EuRunState.enum_run_state_transition;
 			this.m_objHorse.m_bAvoidWoodWall = false;
 		}
-		if (num > 3f)
+		if (angleToTarget > 3f)
 		{
-			base.transform.forward = Vector3.Lerp(base.transform.forward, normalized.normalized, 3f * (Time.time - this.m_objHorse.m_fStartAvoidWallTime));
+			base.transform.forward = Vector3.Lerp(base.transform.forward, dirToTarget.normalized, 3f * (Time.time - this.m_objHorse.m_fStartAvoidWallTime));
 		}
-		if (num < 1f || Vector3.Dot(base.transform.forward, normalized.normalized) < 0f || this.GetDis(base.transform.position, this.vtTargetPos) < 2f)
+		if (angleToTarget < 1f || Vector3.Dot(base.transform.forward, dirToTarget.normalized) < 0f || this.GetDis(base.transform.position, this.vtTargetPos) < 2f)
 		{
 			this.m_euRunState = CMatchModel.EuRunState.enum_run_state_transition;
 			this.m_objHorse.m_bAvoidWoodWall = false;
@@ -468,13 +468,13 @@ public class CMatchLineSite : CMatchModel
 		{
 			return false;
 		}
-		Vector3 vector = base.transform.right * 0.6f;
-		Vector3 vector2 = base.transform.forward * 2.8f * 3f;
-		this.leftPosTop = base.transform.position + 2f * vector2 - vector;
-		this.leftPosRight = base.transform.position - vector2 - vector;
-		vector *= 2f;
-		this.leftPosLeft = this.leftPosTop - vector;
-		this.leftPosBottom = this.leftPosRight - vector;
+		Vector3 sideOffset = base.transform.right * 0.6f;
+		Vector3 forwardOffset = base.transform.forward * 2.8f * 3f;
+		this.leftPosTop = base.transform.position + 2f * forwardOffset - sideOffset;
+		this.leftPosRight = base.transform.position - forwardOffset - sideOffset;
+		sideOffset *= 2f;
+		this.leftPosLeft = this.leftPosTop - sideOffset;
+		this.leftPosBottom = this.leftPosRight - sideOffset;
 		this.rectLeft.SetValue(this.leftPosLeft, this.leftPosTop, this.leftPosRight, this.leftPosBottom);
 		for (int i = CommonData.m_AiCount; i >= 0; i--)
 		{
@@ -496,13 +496,13 @@ public class CMatchLineSite : CMatchModel
 		{
 			return false;
 		}
-		Vector3 vector = base.transform.right * 0.6f;
-		Vector3 vector2 = base.transform.forward * 2.8f * 3f;
-		this.rightPosLeft = base.transform.position + 2f * vector2 + vector;
-		this.rightPosBottom = base.transform.position - vector2 + vector;
-		vector *= 2f;
-		this.rightPosTop = this.rightPosLeft + vector;
-		this.rightPosRight = this.rightPosBottom + vector;
+		Vector3 sideOffset = base.transform.right * 0.6f;
+		Vector3 forwardOffset = base.transform.forward * 2.8f * 3f;
+		this.rightPosLeft = base.transform.position + 2f * forwardOffset + sideOffset;
+		this.rightPosBottom = base.transform.position - forwardOffset + sideOffset;
+		sideOffset *= 2f;
+		this.rightPosTop = this.rightPosLeft + sideOffset;
+		this.rightPosRight = this.rightPosBottom + sideOffset;
 		this.rectRight.SetValue(this.rightPosLeft, this.rightPosTop, this.rightPosRight, this.rightPosBottom);
 		for (int i = CommonData.m_AiCount; i >= 0; i--)
 		{
