@@ -27,7 +27,7 @@ public class CPlayer : MonoBehaviour
     GameObject oTutorial;
 	private Transform m_TransformHorse;
 	
-	private float tmp;
+	private float fPushForwardFactor;
 	private Vector3 nowPosition;
 	
 	public ENUM_OP_DIREC m_enum_direc;
@@ -600,13 +600,13 @@ public class CPlayer : MonoBehaviour
 		
 	        if(m_bPumpForwardHorse)
 	        {
-	            tmp = Mathf.Lerp(tmp,1f,Time.deltaTime);
+	            fPushForwardFactor = Mathf.Lerp(fPushForwardFactor,1f,Time.deltaTime);
 	        }
 	        else
 	        {
-	            tmp = Mathf.Lerp(tmp,0f,Time.deltaTime);
+	            fPushForwardFactor = Mathf.Lerp(fPushForwardFactor,0f,Time.deltaTime);
 	        }
-        nowPosition = originPosition.position + (forwardPosition.position - originPosition.position)*tmp;
+        nowPosition = originPosition.position + (forwardPosition.position - originPosition.position)*fPushForwardFactor;
         m_TransformHorse.position = nowPosition;
     }
 	
@@ -660,10 +660,10 @@ public class CPlayer : MonoBehaviour
 	
 	public EuOperateDir GetTouchDir()
 	{
-		Vector3 vt1 = Camera.main.ScreenToWorldPoint(new Vector3(vtEndPos.x, vtEndPos.y, 2));
-    	Vector3 vt2 = Camera.main.ScreenToWorldPoint(new Vector3(vtStartPos.x, vtStartPos.y, 2));
+		Vector3 vtEndWorldPos = Camera.main.ScreenToWorldPoint(new Vector3(vtEndPos.x, vtEndPos.y, 2));
+    	Vector3 vtStartWorldPos = Camera.main.ScreenToWorldPoint(new Vector3(vtStartPos.x, vtStartPos.y, 2));
 		
-    	if (Mathf.Abs(vt1.y - vt2.y) > fMinVertiDis || Mathf.Abs(vt1.x - vt2.x) > fMinVertiDis) return EuOperateDir.enum_jump;
+    	if (Mathf.Abs(vtEndWorldPos.y - vtStartWorldPos.y) > fMinVertiDis || Mathf.Abs(vtEndWorldPos.x - vtStartWorldPos.x) > fMinVertiDis) return EuOperateDir.enum_jump;
     	else return EuOperateDir.enum_none;
 	}
 	
