@@ -247,7 +247,7 @@ public class CPlayer : MonoBehaviour
             return;
         }
         pushTimeInUseAddTool = Time.time;
-        m_oHorseSkill.Skill += m_oHorseSkill.m_arrFun[2];
+        m_oHorseSkill.Skill += m_oHorseSkill.m_arrFun[(int)ENUM_SKILL.enum_Speed];
         CTPCamera.m_oInstance.EnableBlur();
         Invoke("EndBlur", 0.5f);
         return;
