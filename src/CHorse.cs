@@ -86,10 +86,10 @@ public class CHorse
 	public bool bJumpBar;
 	public bool bPlayPushAnimation;
 
-    float tmp = 0f;
+    float fSpeedLerpFactor = 0f;
     private float fStartAddSpeedTime;
     private bool bBalanceAddSpeed;
-    private float fValue;
+    private float fAddedSpeed;
 
 	protected Vector3 v3RotaAngle = Vector3.zero;
 	public CHorse(CHorseEntity horseEntity, float jumpRate,bool bPlayer)
@@ -275,7 +275,7 @@ public class CHorse
             else
             {
                 percent = (Time.time - fStartAddSpeedTime) / 0.5f;
-                m_fCurSpeed += percent * fValue;
+                m_fCurSpeed += percent * fAddedSpeed;
                 if (m_fCurSpeed > m_oHorseEntity.m_fCurSpeed)
                 {
                     m_fCurSpeed = m_oHorseEntity.m_fCurSpeed;
@@ -283,11 +283,11 @@ public class CHorse
             }
             return;
         }
-        tmp =Mathf.Lerp(tmp, 1, Time.deltaTime);
-        m_fCurSpeed += (m_oHorseEntity.m_fCurSpeed - m_fCurSpeed) * tmp;     
-        if (tmp > 0.97f)
+        fSpeedLerpFactor =Mathf.Lerp(fSpeedLerpFactor, 1, Time.deltaTime);
+        m_fCurSpeed += (m_oHorseEntity.m_fCurSpeed - m_fCurSpeed) * fSpeedLerpFactor;     
+        if (fSpeedLerpFactor > 0.97f)
         {
-            tmp = 0.0f;
+            fSpeedLerpFactor = 0.0f;
             m_fCurSpeed = m_oHorseEntity.m_fCurSpeed;
         }
         if (m_oHorseEntity.m_fCurSpeed < 0.2f)
@@ -360,12 +360,12 @@ public class CHorse
 		float percent = m_oHorseEntity.m_fCurStamina / m_oHorseEntity.m_fMaxStamina;
 		if(percent >= 0.3f)                           
 		{
-            fValue = m_oHorseEntity.m_fCurSpeed;
+            fAddedSpeed = m_oHorseEntity.m_fCurSpeed;
 			m_oHorseEntity.m_fCurSpeed += 1.25f * percent * FACTOR_P;
 			fIncreaseSpeedOffTime = 1.0f;
             fStartAddSpeedTime = Time.time;
 		    CheckSpeed();
-            fValue = m_oHorseEntity.m_fCurSpeed - fValue;
+            fAddedSpeed = m_oHorseEntity.m_fCurSpeed - fAddedSpeed;
 		}
 	}
 
@@ -379,13 +379,13 @@ public class CHorse
         float percent = m_oHorseEntity.m_fCurStamina / m_oHorseEntity.m_fMaxStamina;
         if (percent >= 0.3f)
         {
-            fValue = m_oHorseEntity.m_fCurSpeed;
+            fAddedSpeed = m_oHorseEntity.m_fCurSpeed;
             m_oHorseEntity.m_fCurSpeed += 1.25f * percent * FACTOR_P;
             fIncreaseSpeedOffTime = 1.0f;
             fStartAddSpeedTime = Time.time;
             bBalanceAddSpeed = true;
             CheckSpeed();
-            fValue = m_oHorseEntity.m_fCurSpeed - fValue;
+            fAddedSpeed = m_oHorseEntity.m_fCurSpeed - fAddedSpeed;
         }
     }
 
