@@ -514,8 +514,7 @@ public class CHorse
     /// </summary>
 	public void CalculateGameTime()
     {
-        int count = (int)(Time.time - GameLogic.fStartRacingTime);
-        m_iCurRunSecond = count;
+        m_iCurRunSecond = (int)(Time.time - GameLogic.fStartRacingTime);
         bAddTime = true;
     }
 
