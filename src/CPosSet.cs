@@ -8,7 +8,7 @@ public class CPosSet {
 	public float[] arrToolPos;
 	private float[] arrPointRingTop;
 	private float[] arrPointRingBottom;
-	private int length = 828;
+	private int ringPointCount = 828;
 	private CPosSet() { }
 
 	public static CPosSet instance = new CPosSet();
@@ -34,29 +34,29 @@ public class CPosSet {
     }
 
 	public void InitRingData() {
-		arrPointRingTop = new float[length];
-		arrPointRingBottom = new float[length];
+		arrPointRingTop = new float[ringPointCount];
+		arrPointRingBottom = new float[ringPointCount];
 		TextAsset textAsset = Resources.Load("Data/PosData/RingTopData") as TextAsset;
 		string str = textAsset.text;
-		string[] sl = str.Split(',');
-		int count = sl.Length;
+		string[] arrTopValue = str.Split(',');
+		int count = arrTopValue.Length;
 		for (int j = 0; j < count; j++)
 		{
-			if (j < length)
+			if (j < ringPointCount)
 			{
-				arrPointRingTop[j] = float.Parse(sl[j], CultureInfo.InvariantCulture);
+				arrPointRingTop[j] = float.Parse(arrTopValue[j], CultureInfo.InvariantCulture);
 			}
 		}
 		
 		textAsset = Resources.Load("Data/PosData/RingBottomData") as TextAsset;
 		str = textAsset.text;
-		string[] sl1 = str.Split(',');
-		count = sl1.Length;
+		string[] arrBottomValue = str.Split(',');
+		count = arrBottomValue.Length;
 		for (int j = 0; j < count; j++)
 		{
-			if (j < length)
+			if (j < ringPointCount)
 			{
-				arrPointRingBottom[j] = float.Parse(sl1[j], CultureInfo.InvariantCulture); 
+				arrPointRingBottom[j] = float.Parse(arrBottomValue[j], CultureInfo.InvariantCulture); 
 			}
 		}
 	}
@@ -77,7 +77,7 @@ public class CPosSet {
 			arrToolPos[j] = arrNearIn[index];
 			arrToolPos[j + 1] = z_pos + (j / 12) * 5;
 		}
-		for ( int i = 0; i < length; ++i ) {
+		for ( int i = 0; i < ringPointCount; ++i ) {
 			arrToolPos[j++] = arrPointRingTop[i];
 		}
 		begin = j + 612;
@@ -88,7 +88,7 @@ public class CPosSet {
 			arrToolPos[j] = -arrNearIn[index];
 			arrToolPos[j + 1] = z_pos - ( (j - 1440) / 12) * 5;
 		}
-		for ( int i = 0; i < length; ++i ) {
+		for ( int i = 0; i < ringPointCount; ++i ) {
 			arrToolPos[j++] = arrPointRingBottom[i];
 		}
 		arrPointRingTop = null;
