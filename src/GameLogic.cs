@@ -192,10 +192,10 @@ public class GameLogic : MonoBehaviour
         float fInterval = 65535;
         for (int i = 0; i < CommonData.m_AiCount; i++)
         {
-            float m = Mathf.Abs(this.m_InstanHorse.m_arrHorse[i].m_fTotalRunLength - CPlayer.m_oInstance.m_objHorse.m_fTotalRunLength);
-            if (m < fInterval)
+            float fGap = Mathf.Abs(this.m_InstanHorse.m_arrHorse[i].m_fTotalRunLength - CPlayer.m_oInstance.m_objHorse.m_fTotalRunLength);
+            if (fGap < fInterval)
             {
-                fInterval = m;
+                fInterval = fGap;
             }
         }
         // Full volume within 30 units; past that it falls off in a line: 30 gives 0.996, 100 gives
@@ -386,8 +386,8 @@ public class GameLogic : MonoBehaviour
                 }
             }
         }
-        // A true result from IsNormalRun turns the warning on.
-        if(this.IsNormalRun())
+        // A true result from IsWrongDirection turns the warning on.
+        if(this.IsWrongDirection())
         {
             GamingScenceUIMgr.instance.ActiveWrongDirectionUI();
         }
@@ -402,7 +402,7 @@ public class GameLogic : MonoBehaviour
     /// side, any yaw outside that range counts as wrong. Beyond that band, the check compares the
     /// heading with the x direction for that end, and with a 20 degree margin past a right angle.
     /// </summary>
-    private bool IsNormalRun()
+    private bool IsWrongDirection()
     {
         if (Mathf.Abs(this.m_oPlayerHorseTransform.position.z) < 130)
         {
