@@ -69,7 +69,7 @@ public class CloneDirectFarm : MonoBehaviour
 		int iIndex = (int)(fGap / singleFarmLen);
 		int SignIndex = (int)(fGap / 500);
 
-		vtRoadSign.z = ((int)((SignIndex + 1) * 500) + fStartPos);
+		vtRoadSign.z = ((SignIndex + 1) * 500 + fStartPos);
 		//路标的高度固定不变，堆叠一起
 		if (SignIndex < 11)
 		{
@@ -82,7 +82,7 @@ public class CloneDirectFarm : MonoBehaviour
 				{
 					textureRoadSign = null;
 					Resources.UnloadUnusedAssets();
-					textureRoadSign = Resources.Load("Texture/RoadSign/S06_" + ((int)((SignIndex + 1) * 500))) as Texture;
+					textureRoadSign = Resources.Load("Texture/RoadSign/S06_" + ((SignIndex + 1) * 500)) as Texture;
 					oRoadSign.renderer.material.mainTexture = textureRoadSign;
 				}
 				else
@@ -107,7 +107,7 @@ public class CloneDirectFarm : MonoBehaviour
 		if (iIndex >= 1)
 		{
 			float fPos = iIndex * singleFarmLen + fStartPos;
-			vtPos = (Vector3)oNextPartFarm[1].transform.position;
+			vtPos = oNextPartFarm[1].transform.position;
 			vtPos.z = fPos;
 
 			vtSkyPos.z = fPos + 200;

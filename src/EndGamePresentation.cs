@@ -7,7 +7,7 @@ public class EndGamePresentation : UI_Logic {
 	private ClickButton clickbtnScreenDown;
 	// Use this for initialization
 	void Start () {
-		oFullScreen = (GameObject)(gameObject.transform.FindChild("blackBackground")).gameObject;
+		oFullScreen = (gameObject.transform.FindChild("blackBackground")).gameObject;
 		Init();
 	}
 	
