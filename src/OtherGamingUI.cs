@@ -18,23 +18,23 @@ public class OtherGamingUI : MonoBehaviour {
         instance = this;
         // Includes this object's own Transform but skips inactive children; if a name repeats, the
         // last match in the array wins.
-        Transform[] ts = transform.GetComponentsInChildren<Transform>();
+        Transform[] children = transform.GetComponentsInChildren<Transform>();
 
-        for (int i = 0; i < ts.Length; i++) {
-            if (ts[i].name.Equals("magnetIcon")) {
-                oMagnetIconUI = ts[i].gameObject;
-            } else if (ts[i].name.Equals("toolAddSpeed")) {
-                oToolAddSpeedShellUI = ts[i].gameObject;
+        for (int i = 0; i < children.Length; i++) {
+            if (children[i].name.Equals("magnetIcon")) {
+                oMagnetIconUI = children[i].gameObject;
+            } else if (children[i].name.Equals("toolAddSpeed")) {
+                oToolAddSpeedShellUI = children[i].gameObject;
 
                 // Throws if the shell has no "textLife" child, ending the scan before later
                 // children are bound.
                 textAddSpeedLifeTime = oToolAddSpeedShellUI.transform.FindChild("textLife").guiText;
-            } else if (ts[i].name.Equals("toolAutoJump")) {
-                oToolAutoJumpShellUI = ts[i].gameObject;
+            } else if (children[i].name.Equals("toolAutoJump")) {
+                oToolAutoJumpShellUI = children[i].gameObject;
 
                 textAutoJumpLifeTime = oToolAutoJumpShellUI.transform.FindChild("textLife").guiText;
-            } else if (ts[i].name.Equals("toolShield")) {
-                oToolShieldShellUI = ts[i].gameObject;
+            } else if (children[i].name.Equals("toolShield")) {
+                oToolShieldShellUI = children[i].gameObject;
 
                 textShieldLifeTime = oToolShieldShellUI.transform.FindChild("textLife").guiText;
             }
