@@ -107,10 +107,10 @@ public class CMatchRingSite : CMatchModel
 
 	private void DealRunToTarget()
 	{
-		Vector3 normalized = (this.vtTargetPos - base.transform.position).normalized;
-		normalized.y = 0f;
-		float num = Vector3.Angle(base.transform.forward, normalized.normalized);
-		if (num > 90f)
+		Vector3 vtToTarget = (this.vtTargetPos - base.transform.position).normalized;
+		vtToTarget.y = 0f;
+		float angleToTarget = Vector3.Angle(base.transform.forward, vtToTarget.normalized);
+		if (angleToTarget > 90f)
 		{
 			this.m_euRunState = CMatchModel.EuRunState.enum_run_state_forward;
 			this.m_objHorse.m_bAvoidWoodWall = false;
@@ -120,11 +120,11 @@ public class CMatchRingSite : CMatchModel
 			this.m_euRunState = CMatchModel.EuRunState.enum_run_state_transition;
 			this.m_objHorse.m_bAvoidWoodWall = false;
 		}
-		if (num > 3f)
+		if (angleToTarget > 3f)
 		{
-			base.transform.forward = Vector3.Lerp(base.transform.forward, normalized.normalized, 3f * (Time.time - this.m_objHorse.m_fStartAvoidWallTime));
+			base.transform.forward = Vector3.Lerp(base.transform.forward, vtToTarget.normalized, 3f * (Time.time - this.m_objHorse.m_fStartAvoidWallTime));
 		}
-		if (num < 1f || Vector3.Dot(base.transform.forward, normalized.normalized) < 0f || this.GetDis(base.transform.position, this.vtTargetPos) < 2f)
+		if (angleToTarget < 1f || Vector3.Dot(base.transform.forward, vtToTarget.normalized) < 0f || this.GetDis(base.transform.position, this.vtTargetPos) < 2f)
 		{
 			this.m_euRunState = CMatchModel.EuRunState.enum_run_state_transition;
 			this.m_objHorse.m_bAvoidWoodWall = false;
@@ -211,18 +211,18 @@ public class CMatchRingSite : CMatchModel
 			if (this.m_objHorse.m_bAvoidWoodWall && !this.m_objHorse.m_bJump)
 			{
 				this.m_objHorse.m_fStartAvoidWallTime = Time.time - 1f;
-				float num = Vector3.Distance(base.transform.position, this.vtLeftArmPos);
-				float num2 = Vector3.Distance(base.transform.position, this.vtRightArmPos);
-				float num3 = Vector3.Distance(base.transform.position, this.vtCurObsPos);
-				if (num3 < num && num3 < num2)
+				float disToLeftArm = Vector3.Distance(base.transform.position, this.vtLeftArmPos);
+				float disToRightArm = Vector3.Distance(base.transform.position, this.vtRightArmPos);
+				float disToObs = Vector3.Distance(base.transform.position, this.vtCurObsPos);
+				if (disToObs < disToLeftArm && disToObs < disToRightArm)
 				{
 					this.vtTargetPos = this.vtCurObsPos;
 				}
-				else if (num < num3 && num < num2)
+				else if (disToLeftArm < disToObs && disToLeftArm < disToRightArm)
 				{
 					this.vtTargetPos = this.vtLeftArmPos;
 				}
-				else if (num2 < num3 && num2 < num)
+				else if (disToRightArm < disToObs && disToRightArm < disToLeftArm)
 				{
 					this.vtTargetPos = this.vtRightArmPos;
 				}
@@ -245,13 +245,13 @@ public class CMatchRingSite : CMatchModel
 
 	private void DecideDirection()
 	{
-		bool flag = false;
+		bool toolInTarget = false;
 		if (this.toolName != EuToolName.enum_default)
 		{
-			flag = this.CheckToolInTarget();
+			toolInTarget = this.CheckToolInTarget();
 		}
-		bool flag2 = true;
-		bool flag3 = true;
+		bool canGoLeft = true;
+		bool canGoRight = true;
 		float disToCenter;
 		if (Mathf.Abs(base.transform.position.z) > 130f)
 		{
@@ -263,13 +263,13 @@ public class CMatchRingSite : CMatchModel
 		}
 		if (disToCenter > 125f)
 		{
-			flag2 = true;
-			flag3 = false;
+			canGoLeft = true;
+			canGoRight = false;
 		}
 		else if (disToCenter < 118f)
 		{
-			flag3 = true;
-			flag2 = false;
+			canGoRight = true;
+			canGoLeft = false;
 		}
 		switch (this.m_iOperDirCal)
 		{
@@ -281,7 +281,7 @@ public class CMatchRingSite : CMatchModel
 			}
 			return;
 		case 1:
-			if (flag)
+			if (toolInTarget)
 			{
 				this.m_euRunState = CMatchModel.EuRunState.enum_run_state_to_target;
 				return;
@@ -291,7 +291,7 @@ public class CMatchRingSite : CMatchModel
 			this.m_euRunState = CMatchModel.EuRunState.enum_run_state_left;
 			return;
 		case 2:
-			if (flag)
+			if (toolInTarget)
 			{
 				this.m_euRunState = CMatchModel.EuRunState.enum_run_state_to_target;
 				return;
@@ -301,19 +301,19 @@ public class CMatchRingSite : CMatchModel
 			this.m_euRunState = CMatchModel.EuRunState.enum_run_state_right;
 			return;
 		case 3:
-			if (flag)
+			if (toolInTarget)
 			{
 				this.m_euRunState = CMatchModel.EuRunState.enum_run_state_to_target;
 				return;
 			}
 			this.vtOriForward = base.transform.forward;
 			this.vtOriRight = base.transform.right;
-			if (flag2)
+			if (canGoLeft)
 			{
 				this.m_euRunState = CMatchModel.EuRunState.enum_run_state_left;
 				return;
 			}
-			if (flag3)
+			if (canGoRight)
 			{
 				this.m_euRunState = CMatchModel.EuRunState.enum_run_state_right;
 				return;
@@ -323,21 +323,21 @@ public class CMatchRingSite : CMatchModel
 			this.m_euRunState = CMatchModel.EuRunState.enum_run_state_forward;
 			return;
 		case 5:
-			if (flag)
+			if (toolInTarget)
 			{
 				this.m_euRunState = CMatchModel.EuRunState.enum_run_state_to_target;
 				return;
 			}
 			return;
 		case 6:
-			if (flag)
+			if (toolInTarget)
 			{
 				this.m_euRunState = CMatchModel.EuRunState.enum_run_state_to_target;
 				return;
 			}
 			return;
 		case 7:
-			if (flag)
+			if (toolInTarget)
 			{
 				this.m_euRunState = CMatchModel.EuRunState.enum_run_state_to_target;
 				return;
@@ -378,21 +378,21 @@ public class CMatchRingSite : CMatchModel
 		}
 		else
 		{
-			float num = 0f;
-			float num2 = 130f;
+			float centerX = 0f;
+			float centerZ = 130f;
 			if (base.transform.position.z < 0f)
 			{
-				num2 = -num2;
+				centerZ = -centerZ;
 			}
-			Vector3 from = new Vector3(base.transform.position.x - num, base.transform.position.y, base.transform.position.z - num2);
-			float num3 = Vector3.Angle(base.transform.forward, from);
-			num3 -= 90f;
-			if (this.CheckCurve(num3))
+			Vector3 vtFromCenter = new Vector3(base.transform.position.x - centerX, base.transform.position.y, base.transform.position.z - centerZ);
+			float turnAngle = Vector3.Angle(base.transform.forward, vtFromCenter);
+			turnAngle -= 90f;
+			if (this.CheckCurve(turnAngle))
 			{
 				this.m_euRunState = CMatchModel.EuRunState.enum_run_state_forward;
 			}
-			Quaternion b = Quaternion.Euler(base.transform.eulerAngles.x, base.transform.localEulerAngles.y + num3, base.transform.localEulerAngles.z);
-			base.transform.rotation = Quaternion.Lerp(base.transform.rotation, b, t);
+			Quaternion targetRotation = Quaternion.Euler(base.transform.eulerAngles.x, base.transform.localEulerAngles.y + turnAngle, base.transform.localEulerAngles.z);
+			base.transform.rotation = Quaternion.Lerp(base.transform.rotation, targetRotation, t);
 		}
 	}
 
