@@ -253,7 +253,7 @@ public class CMatchRingSite : CMatchModel
 		bool canGoLeft = true;
 		bool canGoRight = true;
 		float disToCenter;
-		if (Mathf.Abs(base.transform.position.z) > 130f)
+		if (Mathf.Abs(base.transform.position.z) > CommonData.m_fHalfStraFieldLen)
 		{
 			disToCenter = Quar.GetDisToCenter(base.transform.position.x, base.transform.position.z);
 		}
@@ -361,7 +361,7 @@ public class CMatchRingSite : CMatchModel
 	private void DealTransitionState()
 	{
 		float t = Time.time - this.m_objHorse.m_fStartRotateTime;
-		if (Mathf.Abs(base.transform.position.z) < 130f)
+		if (Mathf.Abs(base.transform.position.z) < CommonData.m_fHalfStraFieldLen)
 		{
 			if (base.transform.position.x > 0f)
 			{
@@ -379,7 +379,7 @@ public class CMatchRingSite : CMatchModel
 		else
 		{
 			float centerX = 0f;
-			float centerZ = 130f;
+			float centerZ = CommonData.m_fHalfStraFieldLen;
 			if (base.transform.position.z < 0f)
 			{
 				centerZ = -centerZ;
