@@ -8,8 +8,8 @@ public class CVerticalBar : CObstacle
     {
         m_oRect = new CRect();
         m_fDis = Quar.GetDisToCenter(transform.position.x, transform.position.z);
-        m_fBeginJumpDis = 8.4f;
-        if(Mathf.Abs(transform.position.z) > 130f)
+        m_fBeginJumpDis = CommonData.m_fBeginVertiJumpDis;
+        if(Mathf.Abs(transform.position.z) > CommonData.m_fHalfStraFieldLen)
         {
             float angle = Quar.CalculateAngle(this.gameObject.transform.position.x, this.gameObject.transform.position.z);
             Quaternion q = Quaternion.Euler(transform.eulerAngles.x, transform.eulerAngles.y - angle, transform.eulerAngles.z);//记住转换就用这个
@@ -34,7 +34,7 @@ public class CVerticalBar : CObstacle
 
         if (Quar.IsInside(m_oRect, new Point(this.transform.position.x, this.transform.position.z)))
         {
-            if (Mathf.Abs(transform.position.z) > 130f)
+            if (Mathf.Abs(transform.position.z) > CommonData.m_fHalfStraFieldLen)
             {
                 float disForHorse = Quar.GetDisToCenter(ts.position.x, ts.position.z);
                 if (disForHorse > m_fDis)
