@@ -62,7 +62,7 @@ public class CHorseSkill
 
     private void Shield()
     {
-        m_oHorse.fShieldTime = 8f;
+        m_oHorse.fShieldTime = CommonData.SHIELD_TIME;
     }
 
     private void Magnet()
@@ -72,7 +72,7 @@ public class CHorseSkill
 
     private void AutoJump()
     {
-        m_oHorse.fAutoJumpTime = 12f;
+        m_oHorse.fAutoJumpTime = CommonData.AUTOJUMP_TIME;
     }
 
 }
