@@ -849,8 +849,8 @@ public class CManagerPool {
         Vector3 tmpVec3 = new Vector3(0, 0, 0);
        
 
-        int min = iRefreshIndex * 600 + -93;
-        int max = (iRefreshIndex + 1) * 600 + -93;
+        int min = iRefreshIndex * 600 + CommonData.BEGIN_POS_LINE_SITE;
+        int max = (iRefreshIndex + 1) * 600 + CommonData.BEGIN_POS_LINE_SITE;
         for (int i = 0, iMax = arrList[iLap].Count; i < iMax; i++) {
             tmpNode = arrList[iLap][i];
             if (tmpNode.iIndexPos >= iToolPosLength || tmpNode.iIndexPos + 1 >= iToolPosLength) {
@@ -877,7 +877,7 @@ public class CManagerPool {
         if (iRefreshIndex < 1) {
             return;
         }
-        float limit = iRefreshIndex * 600 - 300 + -93; 
+        float limit = iRefreshIndex * 600 - 300 + CommonData.BEGIN_POS_LINE_SITE; 
         foreach (string key in hashtabUsingGameObject.Keys) {
             int iLap = int.Parse(key.Substring(0, 1));
             int index = int.Parse(key.Substring(1));
