@@ -415,7 +415,7 @@ public class CHorseInLineSite:CHorse
     }
     public override float GetHorseRunLength(Vector3 pos)
     {
-        m_fTotalRunLength = (int)pos.z-(-93);
+        m_fTotalRunLength = (int)pos.z-CommonData.BEGIN_POS_LINE_SITE;
         return m_fTotalRunLength;
     }
     void CollisionWithBar(Transform transform,Collision other)
