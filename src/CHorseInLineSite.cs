@@ -302,13 +302,13 @@ public class CHorseInLineSite:CHorse
                 }
                 if(Mathf.Abs(transform.position.x)-112.9f >5)
                 {
-                    float y = (transform.position.x>0)?transform.position.x-1.6800001f:transform.position.x+1.6800001f;
-                    other.transform.position = new Vector3(y,transform.position.y,transform.position.z);
+                    float otherX = (transform.position.x>0)?transform.position.x-1.6800001f:transform.position.x+1.6800001f;
+                    other.transform.position = new Vector3(otherX,transform.position.y,transform.position.z);
                 }
                 else
                 {
-                    float z = (transform.position.x>0)?transform.position.x+1.6800001f:transform.position.x-1.6800001f;
-                    other.transform.position = new Vector3(z,transform.position.y,transform.position.z);
+                    float otherX = (transform.position.x>0)?transform.position.x+1.6800001f:transform.position.x-1.6800001f;
+                    other.transform.position = new Vector3(otherX,transform.position.y,transform.position.z);
                 }
                 transform.position = new Vector3(transform.position.x, -0.03f, transform.position.z);
                 other.transform.eulerAngles = transform.eulerAngles;
@@ -342,10 +342,10 @@ public class CHorseInLineSite:CHorse
                     binitRotate = true;
                     bBinitPosition = true;
                 }
-                float fff = (1-factor) * 0.6f;
+                float fAngleFactor = (1-factor) * 0.6f;
                 if(binitRotate)
                 {
-                    transform.rotation = Quaternion.Lerp(transform.rotation,Quaternion.Euler(Vector3.zero),fff);
+                    transform.rotation = Quaternion.Lerp(transform.rotation,Quaternion.Euler(Vector3.zero),fAngleFactor);
                 }
                 float fStep = 0.6f;
                 if(bBinitPosition)
