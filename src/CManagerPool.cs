@@ -646,14 +646,14 @@ public class CManagerPool {
             float z = oPosSet.arrToolPos[tmpNode.iIndexPos + 1];
                         
             if (iRefreshIndex % 2 == 0) {
-                if (z > -130 && hashtabUsingGameObject[key] != null) {
+                if (z > -CommonData.m_fHalfStraFieldLen && hashtabUsingGameObject[key] != null) {
                     var tmpGo = hashtabUsingGameObject[key] as GameObject;
                     arrToolPool[(int)tmpNode.toolName].Push(ref tmpGo);                                                                             
                     readyRemovyKey.Add(key);                    
                 }
             }
             else {
-                if (z < 130 && hashtabUsingGameObject[key] != null) {
+                if (z < CommonData.m_fHalfStraFieldLen && hashtabUsingGameObject[key] != null) {
                     var tmpGo = hashtabUsingGameObject[key] as GameObject;
                     arrToolPool[(int)tmpNode.toolName].Push(ref tmpGo);                    
                     readyRemovyKey.Add(key);
@@ -730,7 +730,7 @@ public class CManagerPool {
         //ring site
         
         {
-            if (Mathf.Abs(oTool.transform.position.z) > 130) {
+            if (Mathf.Abs(oTool.transform.position.z) > CommonData.m_fHalfStraFieldLen) {
                 float tmpAngle = Quar.CalculateAngle(oTool.transform.position.x, oTool.transform.position.z);
                 Quaternion quaternion = Quaternion.Euler(oTool.transform.eulerAngles.x, oTool.transform.eulerAngles.y - tmpAngle, oTool.transform.eulerAngles.z);
                 oTool.transform.rotation = quaternion;
@@ -753,7 +753,7 @@ public class CManagerPool {
     private void SetHorizonAngles(ref GameObject oTool) {
         //ring site
         {
-            if (Mathf.Abs(oTool.transform.position.z) > 130) {
+            if (Mathf.Abs(oTool.transform.position.z) > CommonData.m_fHalfStraFieldLen) {
                 float tmpAngle = Quar.CalculateAngle(oTool.transform.position.x, oTool.transform.position.z);
                 Quaternion quaternion = Quaternion.Euler(oTool.transform.eulerAngles.x, oTool.transform.eulerAngles.y - tmpAngle, oTool.transform.eulerAngles.z);
                 oTool.transform.rotation = quaternion;
@@ -775,7 +775,7 @@ public class CManagerPool {
     private void SetLongfenceAngles(ref GameObject oTool) {
         //ring site        
         {
-            if (Mathf.Abs(oTool.transform.position.z) > 130) {
+            if (Mathf.Abs(oTool.transform.position.z) > CommonData.m_fHalfStraFieldLen) {
                 float tmpAngle = Quar.CalculateAngle(oTool.transform.position.x, oTool.transform.position.z);
                 Quaternion quaternion = Quaternion.Euler(oTool.transform.eulerAngles.x, oTool.transform.eulerAngles.y - tmpAngle, oTool.transform.eulerAngles.z);
                 oTool.transform.rotation = quaternion;
@@ -796,7 +796,7 @@ public class CManagerPool {
     }
     private void SetWaterAngles(ref GameObject oTool) {
         //ring site        
-        if (Mathf.Abs(oTool.transform.position.z) > 130) {
+        if (Mathf.Abs(oTool.transform.position.z) > CommonData.m_fHalfStraFieldLen) {
             float tmpAngle = Quar.CalculateAngle(oTool.transform.position.x, oTool.transform.position.z);
             Quaternion quaternion = Quaternion.Euler(oTool.transform.eulerAngles.x, oTool.transform.eulerAngles.y - tmpAngle, oTool.transform.eulerAngles.z);
             oTool.transform.rotation = quaternion;
@@ -807,7 +807,7 @@ public class CManagerPool {
 
             }
         }
-        if (oTool.transform.position.z < -130) {
+        if (oTool.transform.position.z < -CommonData.m_fHalfStraFieldLen) {
             oTool.transform.eulerAngles = new Vector3(oTool.transform.eulerAngles.x, oTool.transform.eulerAngles.y - 190, oTool.transform.eulerAngles.z);
         }
 
@@ -818,7 +818,7 @@ public class CManagerPool {
             oTool.transform.eulerAngles = new Vector3(oTool.transform.eulerAngles.x, oTool.transform.eulerAngles.y - 190, oTool.transform.eulerAngles.z);
         }
 
-        if (Mathf.Abs(oTool.transform.position.z) > 130) {
+        if (Mathf.Abs(oTool.transform.position.z) > CommonData.m_fHalfStraFieldLen) {
             float tmpAngle = Quar.CalculateAngle(oTool.transform.position.x, oTool.transform.position.z);
             Quaternion quaternion = Quaternion.Euler(oTool.transform.eulerAngles.x, oTool.transform.eulerAngles.y - tmpAngle, oTool.transform.eulerAngles.z);
             oTool.transform.rotation = quaternion;
