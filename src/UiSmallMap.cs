@@ -152,11 +152,11 @@ public class UiSmallMap : MonoBehaviour
 	{
 		// For a 1000-unit match and 500 run, 500 × 0.6 / 1000 = 0.3, giving x 0.5; lengths past
 		// the finish stay at 0.8.
-		float num = (float)length * 0.6f / (float)LevelInformation.arrLevel[ChooseLevel.m_iLevelNum].sMatchLength;
-		if (num > 0.6f)
+		float mapOffset = (float)length * 0.6f / (float)LevelInformation.arrLevel[ChooseLevel.m_iLevelNum].sMatchLength;
+		if (mapOffset > 0.6f)
 		{
-			num = 0.6f;
+			mapOffset = 0.6f;
 		}
-		return num + 0.2f;
+		return mapOffset + 0.2f;
 	}
 }
