@@ -64,16 +64,16 @@ public class UiSmallMap : MonoBehaviour
 		}
 		// Iterating a Transform walks its direct children, so "player" and "vectoryflag" must sit
 		// directly under this object.
-		foreach (Transform transform in base.gameObject.GetComponentInChildren<Transform>())
+		foreach (Transform child in base.gameObject.GetComponentInChildren<Transform>())
 		{
-			if (transform.gameObject.name.Equals("player"))
+			if (child.gameObject.name.Equals("player"))
 			{
-				arrHorseInMap[CommonData.m_AiCount] = transform.gameObject;
+				arrHorseInMap[CommonData.m_AiCount] = child.gameObject;
 				arrHorseInMap[CommonData.m_AiCount].transform.localPosition = new Vector3(0.2f, 0.055f, 2f);
 			}
-			else if (transform.gameObject.name.Equals("vectoryflag"))
+			else if (child.gameObject.name.Equals("vectoryflag"))
 			{
-				objFlag = transform.gameObject;
+				objFlag = child.gameObject;
 			}
 		}
 	}
