@@ -85,7 +85,7 @@ public class UiSmallMap : MonoBehaviour
 		{
 			RefreshHorseInMapPos();
 			EnableFlag();
-			fRefreshTime = 0.5f;
+			fRefreshTime = REFRESH_FACTOR;
 		}
 	}
 
