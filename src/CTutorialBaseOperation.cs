@@ -44,13 +44,13 @@ public class CTutorialBaseOperation : MonoBehaviour {
 		oRingParent = transform.FindChild( "RingEffect" ).gameObject ; 
 		iJumpTutorialCount = 0 ; 
 		
-		foreach( Transform floorIter in this.oRingParent.GetComponentInChildren<Transform>() ){
-			if( floorIter.name.Equals( "particleRing" )){
-				oParticleRing =  floorIter.gameObject ; 				
-			}else if( floorIter.name.Equals( "cameraTutorial")){
-				oCameraTutorial = floorIter.gameObject ; 
-			}else if( floorIter.name.Equals( "textRemark" )){
-				oTxtRemark =  floorIter.gameObject ; 				
+		foreach( Transform child in this.oRingParent.GetComponentInChildren<Transform>() ){
+			if( child.name.Equals( "particleRing" )){
+				oParticleRing =  child.gameObject ; 				
+			}else if( child.name.Equals( "cameraTutorial")){
+				oCameraTutorial = child.gameObject ; 
+			}else if( child.name.Equals( "textRemark" )){
+				oTxtRemark =  child.gameObject ; 				
 			}				
 		}
 	}
