@@ -341,7 +341,7 @@ public class UiEnd : UI_Logic
     {
         Transform[] arrTransform = uiEndShow.GetComponentsInChildren<Transform>();
         short iReward = 0;
-        int iIndex = 0;
+        int iStarCount = 0;
 
         for (int i = 0,i_max = arrTransform.Length; i < i_max; i++)
         {
@@ -363,7 +363,7 @@ public class UiEnd : UI_Logic
                 if (IsGetReward(LevelInformation.arrLevel[ChooseLevel.m_iLevelNum].euTaskOne, LevelInformation.arrLevel[ChooseLevel.m_iLevelNum].sParamTaskOne))
                 {
                     totalReward += iReward;
-                    iIndex += 1;
+                    iStarCount += 1;
                     arrTransform[i].gameObject.guiText.material = materialYellow;
                     arrFlagShow[0] = true;
                 }
@@ -387,7 +387,7 @@ public class UiEnd : UI_Logic
                 if (IsGetReward(LevelInformation.arrLevel[ChooseLevel.m_iLevelNum].euTaskTwo, LevelInformation.arrLevel[ChooseLevel.m_iLevelNum].sParamTaskTwo))
                 {
                     totalReward += iReward;
-                    iIndex += 1;
+                    iStarCount += 1;
                     arrTransform[i].gameObject.guiText.material = materialYellow;
                     arrFlagShow[1] = true;
                 }
@@ -411,7 +411,7 @@ public class UiEnd : UI_Logic
                 if (IsGetReward(LevelInformation.arrLevel[ChooseLevel.m_iLevelNum].euTaskThree, LevelInformation.arrLevel[ChooseLevel.m_iLevelNum].sParamTaskThree))
                 {
                     totalReward += iReward;
-                    iIndex += 1;
+                    iStarCount += 1;
                     arrTransform[i].gameObject.guiText.material = materialYellow;
                     arrFlagShow[2] = true;
                 }
@@ -450,7 +450,7 @@ public class UiEnd : UI_Logic
             textTotalReward.text = " " + totalReward.ToString();
         }
 
-        levelStarCount = iIndex;
+        levelStarCount = iStarCount;
         if (levelStarCount > 0 && ChooseLevel.m_iLevelNum == 6 && !CFileData.bOfferTimeTutorial)
         {
             ChooseLevel.bShowLevelOffertime = true;
