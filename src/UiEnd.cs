@@ -41,11 +41,11 @@ public class UiEnd : UI_Logic
 
     int levelStarCount = 0;
     int totalReward = 0;
-    float perFrameDelta = 0f;
+    float rewardPerSecond = 0f;
     bool bUpdateTotalReward = false;
     GUIText textTotalReward;
 
-    float fStart = 0f;
+    float fShownReward = 0f;
     int iShow = 0;
 
     bool[] arrFlagShow = new bool[3];
@@ -179,9 +179,9 @@ public class UiEnd : UI_Logic
 
     void UpdateTotalReward()
     {
-        fStart += perFrameDelta * Time.deltaTime;
-        fStart = fStart > totalReward ? totalReward : fStart;
-        iShow = (int)fStart;
+        fShownReward += rewardPerSecond * Time.deltaTime;
+        fShownReward = fShownReward > totalReward ? totalReward : fShownReward;
+        iShow = (int)fShownReward;
         textTotalReward.text = " " + iShow.ToString();
         if (iShow == totalReward)
         {
@@ -441,7 +441,7 @@ public class UiEnd : UI_Logic
 
         if (totalReward > 0)
         {
-            perFrameDelta = totalReward / 2f;
+            rewardPerSecond = totalReward / 2f;
             bUpdateTotalReward = true;
             m_oAudio.PlaySound(EuAudioType.enum_type_reward);
         }
