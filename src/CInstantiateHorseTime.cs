@@ -30,15 +30,15 @@ public class CInstantiateHorseTime : CInstantiateHorses
 			-103
 		};
 		
-		int iTemp = 0;
-		for (iTemp = 0; iTemp < CommonData.m_AiCount; iTemp++)
+		int iHorse = 0;
+		for (iHorse = 0; iHorse < CommonData.m_AiCount; iHorse++)
 		{
-			m_arrAiHorseGb[iTemp].transform.parent.position = new Vector3( arrAiPosX [iTemp], -0.03f, arrAiPosZ [iTemp] );
-			m_arrAiHorseGb[iTemp].transform.localPosition = Vector3.zero;
+			m_arrAiHorseGb[iHorse].transform.parent.position = new Vector3( arrAiPosX [iHorse], -0.03f, arrAiPosZ [iHorse] );
+			m_arrAiHorseGb[iHorse].transform.localPosition = Vector3.zero;
 			
-			m_arrHorsePos[iTemp] = m_arrAiHorseGb[iTemp].transform;
+			m_arrHorsePos[iHorse] = m_arrAiHorseGb[iHorse].transform;
 		}
-		m_arrHorse [iTemp] = oPlayer;
-		m_arrHorsePos [iTemp] = m_oPlayerHorseTransform;
+		m_arrHorse [iHorse] = oPlayer;
+		m_arrHorsePos [iHorse] = m_oPlayerHorseTransform;
 	}
 }
